@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+
+namespace Firmware.Settings
+{
+	internal static partial class SettingTable
+	{
+		/// <summary>
+		/// Filled only by the static constructor. LoadEntriesOfKind copies entries out in the order
+		/// they are added here.
+		/// </summary>
+		public static List<SettingTable.SettingEntry> Entries;
+
+		/// <summary>
+		/// SettingEntry is a struct, so each value CreateEntry returns is a copy. Overwriting this
+		/// field later does not change entries already stored in Entries.
+		/// </summary>
+		public static SettingTable.SettingEntry scratch;
+
+		public static SortedDictionary<int, string> Labels;
+
+		/// <summary>
+		/// Set to 3000 (milliseconds by its name) in the static constructor. Nothing shown here
+		/// changes it.
+		/// </summary>
+		public static uint TimeoutMs;
+
+		static SettingTable()
+		{
+			SettingTable.Entries = new List<SettingTable.SettingEntry>();
+			SettingTable.TimeoutMs = 3000U;
+			// Each entry is a Group/Name/Kind triple. The same Name text is reused under several
+			// Groups, so only the pair together with Kind identifies an entry.
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(8), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(16), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(0), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(24), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(30), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(38), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(46), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(54), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(8), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(16), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(0), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(24), SettingTable.EntryKind.TypeA));
+			// From here each Group's entries carry their own Kinds. Kind, not Group, is what
+			// LoadEntriesOfKind filters on.
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(8), SettingTable.EntryKind.TypeB));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(68), SettingTable.EntryKind.TypeC));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(8), SettingTable.EntryKind.TypeD));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(30), SettingTable.EntryKind.TypeD));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(8), SettingTable.EntryKind.TypeE));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(68), SettingTable.EntryKind.TypeF));
+			// Keys 0 to 3. Because this is a SortedDictionary, enumeration always runs in
+			// ascending key order.
+			SortedDictionary<int, string> labels = new SortedDictionary<int, string>();
+			labels.Add(0, Messages.GetString(94));
+			labels.Add(1, Messages.GetString(116));
+			labels.Add(2, Messages.GetString(126));
+			labels.Add(3, Messages.GetString(136));
+			SettingTable.Labels = labels;
+		}
+
+		/// <summary>
+		/// All three fields of scratch are written on every call, so nothing from the previous
+		/// entry carries over into the returned copy.
+		/// </summary>
+		private static SettingTable.SettingEntry CreateEntry(string group, string name, SettingTable.EntryKind kind)
+		{
+			SettingTable.scratch.Group = group;
+			SettingTable.scratch.Name = name;
+			SettingTable.scratch.Kind = kind;
+			return SettingTable.scratch;
+		}
+
+		public struct SettingEntry
+		{
+			public string Group;
+
+			public string Name;
+
+			public SettingTable.EntryKind Kind;
+		}
+	}
+}

@@ -1,0 +1,873 @@
+using System.Windows.Forms;
+using System;
+using System.Text;
+using System.IO.Ports;
+using System.Collections.Generic;
+using System.Threading;
+using System.Runtime.InteropServices.ComTypes;
+using System.Diagnostics;
+using System.Reflection;
+using BelreNia.SerialDevices;
+using BelreNia.FullDevices;
+using BelreNia.Properties;
+using Firmware.Settings;
+
+namespace BelreNia
+{
+	public partial class MainForm : Form
+	{
+		private void UpdateInterfaceVisibility()
+		{
+			// A panel is shown when the model supports that interface and either other connections
+			// exist or ConnectionType matches. The ConnectionType values are 0 for Bluetooth, 1
+			// for LAN, 2 for SerialPanel with usbInfo and 3 for ButtonPanel with serialInfo. The
+			// labels in the else branches are only ever made visible here.
+			if (DeviceInfo.btInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 0)))
+			{
+				BluetoothPanel.Visible = true;
+			}
+			else
+			{
+			    BluetoothPanel.Visible = false;
+				BtDeviceLabel.Visible = true;
+			}
+			if (DeviceInfo.lanInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 1)))
+			{
+			    LanPanel.Visible = true;
+			}
+			else
+			{
+			    LanPanel.Visible = false;
+			    LanNoteLabel.Visible = true;
+			}
+			if (DeviceInfo.usbInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 2)))
+			{
+				SerialPanel.Visible = true;
+			}
+			else
+			{
+			    SerialPanel.Visible = false;
+				LanDhcpLabel.Visible = true;
+			}
+			if (DeviceInfo.serialInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 3)))
+			{
+			    ButtonPanel.Visible = true;
+			}
+			else
+			{
+			    ButtonPanel.Visible = false;
+				UsbSerialLabel.Visible = true;
+			}
+		}
+		/// <summary>
+		/// Returns 0 when no tab contains the control, which cannot be told apart from the first
+		/// tab.
+		/// </summary>
+		private int FindTabIndexForTextBox(TextBox o)
+		{
+			for (int i = 0; i < MainTabs.TabCount; i++)
+			{
+				if (MainTabs.TabPages[i].Contains(o))
+				{
+					return i;
+				}
+			}
+			return 0;
+		}
+		private int FindTabIndexForComboBox(ComboBox o)
+		{
+			for (int i = 0; i < MainTabs.TabCount; i++)
+			{
+				if (MainTabs.TabPages[i].Contains(o))
+				{
+					return i;
+				}
+			}
+			return 0;
+		}
+		private int FindTabIndexByTitle(string o)
+		{
+			for (int i = 0; i < MainTabs.TabCount; i++)
+			{
+				if (MainTabs.TabPages[i].Text == o)
+				{
+					return i;
+				}
+			}
+			return 0;
+		}
+		
+		/// <summary>
+		/// Open monitored printer
+		/// </summary>
+		/// <param name="portName">port name</param>
+		/// <returns>returns 0 when successful</returns>
+		public int ApiOpen(string portName)
+		{
+			try
+			{
+				int result = OpenMonPrinterW(1, portName);
+				// A result from 1 to 8 is kept in StatusFlags, which every later Api call passes
+				// on, and is reported as 0. Other results are returned unchanged, and an exception
+				// becomes -430.
+				if (result > 0 && result <= 8)
+				{
+					StatusFlags = (uint)result;
+					result = 0;
+				}
+				return result;
+			}
+			catch
+			{
+				return -430;
+			}
+		}
+
+		/// <summary>
+		/// Close monitored printer
+		/// </summary>
+		/// <returns>returns 0 when successful</returns>
+		public int ApiClose()
+		{
+			try
+			{
+				int result = CloseMonPrinter((int)StatusFlags);
+				return result;
+			}
+			catch
+			{
+				return -430;
+			}
+		}
+		
+		/// <summary>
+		/// Gets printer status. Don't call it alone. Don't call it in QR Code reading processing.
+		/// </summary>
+		/// <returns>returns 0 when successful</returns>
+		public int ApiGetStatus()
+		{
+			uint alvirio_status = 0;
+			int ret = 0;
+			try
+			{
+				ret = GetStatus((int)StatusFlags, ref alvirio_status);
+				// The status word read back is stored in ReadLength, while the call's own return
+				// code is returned.
+				ReadLength = alvirio_status;
+				return ret;
+			}
+			catch
+			{
+				return -430;
+			}
+		}
+		
+		/// <summary>
+		/// wait printer status idle by timer out
+		/// </summary>
+		/// <param name="timeout">time limit. millisecond</param>
+		/// <returns>true:status become idle  false:error or timeout</returns>
+		public bool WaitForIdle(int timeout)
+		{
+			uint alvirio_status = 0;
+			Stopwatch sw = new Stopwatch();
+			sw.Start();
+			try
+			{
+				// A timeout of zero or less returns false without polling. Otherwise the status is
+				// polled every 10 ms.
+				while (sw.ElapsedMilliseconds < timeout)
+				{
+					GetStatus((int)StatusFlags, ref alvirio_status);
+					// Any status other than 0x80000000 counts as idle. The return value of
+					// GetStatus is not checked, so a failing call that leaves the status unchanged
+					// ends the wait at once.
+					if (alvirio_status != 0x80000000)
+					{
+						return true;
+					}
+					Thread.Sleep(10);
+				}
+				return false;
+			}
+			catch
+			{
+				return false;
+			}
+			finally
+			{
+				sw.Stop();
+			}
+		}
+		
+		public int ApiControlFeature(byte feature, int arg1, int arg2)
+		{
+			int ret = 0;
+			try
+			{
+				ret = ControlFeature((int)StatusFlags, feature, arg1, arg2);
+				return ret;
+			}
+			catch
+			{
+				return -430;
+			}
+		}
+
+		public int ApiReset()
+		{
+			int ret = 0;
+
+			try
+			{
+				ret = Reset((int)StatusFlags);
+				return ret;
+			}
+			catch
+			{
+				return -430;
+			}
+		}
+		
+		/// <summary>
+		/// Returns the first required combo box with no data source or no selection, along with its
+		/// label text for the message. The check order decides which control is reported when
+		/// several are empty. On success o is null and n is empty.
+		/// </summary>
+		private bool ValidateComboSelections(out ComboBox o, out string n)
+		{
+			if (DeviceInfo.btInfo.IFSupported)
+			{
+				if (DeviceInfo.btInfo.securityMode.itemEnabled)
+				{
+					if (SecurityModeComboBox.DataSource == null || SecurityModeComboBox.SelectedIndex < 0)
+					{
+						o = SecurityModeComboBox;
+						n = SecurityModeLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.btInfo.associationModel.itemEnabled)
+				{
+					if (AssociationModelComboBox.DataSource == null || AssociationModelComboBox.SelectedIndex < 0)
+					{
+						o = AssociationModelComboBox;
+						n = AssociationModelLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.btInfo.profileMode.itemEnabled)
+				{
+					if (ProfileModeComboBox.DataSource == null || ProfileModeComboBox.SelectedIndex < 0)
+					{
+						o = ProfileModeComboBox;
+						n = ProfileModeLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
+				{
+					if (InquiryResponseComboBox.DataSource == null || InquiryResponseComboBox.SelectedIndex < 0)
+					{
+						o = InquiryResponseComboBox;
+						n = InquiryResponseLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
+				{
+					if (IosAutoConnectComboBox.DataSource == null || IosAutoConnectComboBox.SelectedIndex < 0)
+					{
+						o = IosAutoConnectComboBox;
+						n = IosAutoConnectLabel.Text;
+						return false;
+					}
+				}
+			}
+			if (DeviceInfo.lanInfo.IFSupported && DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
+			{
+				if (DhcpComboBox.DataSource == null || DhcpComboBox.SelectedIndex < 0)
+				{
+					o = DhcpComboBox;
+					n = SaveDhcpLabel.Text;
+					return false;
+				}
+			}
+			if (DeviceInfo.serialInfo.IFSupported)
+			{
+				// Baud rate and parity are required whenever they are enabled or have items. A
+				// disabled list with entries still needs a selection.
+				if (DeviceInfo.serialInfo.baudRate.itemEnabled || !DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count != 0)
+				{
+					if (BaudRateComboBox.DataSource == null || BaudRateComboBox.SelectedIndex < 0)
+					{
+						o = BaudRateComboBox;
+						n = BaudRateLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.parity.itemEnabled || !DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0)
+				{
+					if (ParityComboBox.DataSource == null || ParityComboBox.SelectedIndex < 0)
+					{
+						o = ParityComboBox;
+						n = ParityNameLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
+				{
+					if (BusyConditionsComboBox.DataSource == null || BusyConditionsComboBox.SelectedIndex < 0)
+					{
+						o = BusyConditionsComboBox;
+						n = ParityLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.flowControl.itemEnabled)
+				{
+					if (FlowControlComboBox.DataSource == null || FlowControlComboBox.SelectedIndex < 0)
+					{
+						o = FlowControlComboBox;
+						n = FlowControlLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
+				{
+					if (PrinterBusyComboBox.DataSource == null || PrinterBusyComboBox.SelectedIndex < 0)
+					{
+						o = PrinterBusyComboBox;
+						n = PrinterBusyLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
+				{
+					if (HostBusyComboBox.DataSource == null || HostBusyComboBox.SelectedIndex < 0)
+					{
+						o = HostBusyComboBox;
+						n = HostBusyLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.Break.itemEnabled)
+				{
+					if (BreakComboBox.DataSource == null || BreakComboBox.SelectedIndex < 0)
+					{
+						o = BreakComboBox;
+						n = BreakLabel.Text;
+						return false;
+					}
+				}
+				if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+				{
+					if (BusyThresholdComboBox.DataSource == null || BusyThresholdComboBox.SelectedIndex < 0)
+					{
+						o = BusyThresholdComboBox;
+						n = BusyThresholdLabel.Text;
+						return false;
+					}
+				}
+			}
+			o = null;
+			n = "";
+			return true;
+		}
+		private void UpdateTitle(string sTempPathAdd)
+		{
+			string path = "";
+			// With an empty suffix, the title is the bare AppTitle.
+			if (sTempPathAdd != "")
+			{
+				path = ResourceKeys.Messages.GetText(2868) + sTempPathAdd;
+			}
+			Text = AppTitle + path;
+		}
+		private string GetInterfaceName(int o)
+		{
+		    int case_c = o;
+		    switch (case_c)
+		    {
+                case 0:
+                    return ResourceKeys.Messages.GetText(2890);
+                case 1:
+                    return ResourceKeys.Messages.GetText(2896);
+                case 2:
+                    return ResourceKeys.Messages.GetText(2902);
+                case 3:
+                    return ResourceKeys.Messages.GetText(2908);
+			    default:
+			        return "";
+			}
+		}
+		private string GetAvailableConnectionNames()
+		{
+			string modelNames = "";
+			string oneModelName = "";
+			if (DeviceInfo.hasOtherConnection)
+			{
+				int j = 0;
+				// Keys without a label are skipped. The separator is added only between labels
+				// that were found.
+				foreach (int key in DeviceInfo.availableConnections)
+				{
+					if (SettingTable.Labels.TryGetValue(key, out oneModelName))
+					{
+						if (j > 0)
+						{
+							modelNames = modelNames + ResourceKeys.Messages.GetText(2914);
+						}
+						modelNames = modelNames + oneModelName;
+						j++;
+					}
+				}
+			}
+			else if (SettingTable.Labels.TryGetValue(ConnectionType, out oneModelName))
+			{
+			    modelNames = oneModelName;
+			}
+			return modelNames;
+		}
+		/// <summary>
+		/// Returns null for an unknown kind, and callers report that as an unknown error.
+		/// </summary>
+		private BaseInfo CreateInfoForModel(SettingTable.EntryKind o)
+		{
+			switch (o)
+			{
+				case SettingTable.EntryKind.SerialOnly:
+					return new SerialOnlyDevice();
+				case SettingTable.EntryKind.Mpb30Bluetooth:
+					return new Mpb30BluetoothInfo();
+				case SettingTable.EntryKind.Mpb30WirelessLan:
+					return new Mpb30WirelessLanInfo();
+				case SettingTable.EntryKind.FullFeature:
+					return new FullFeatureDevice();
+				case SettingTable.EntryKind.Mpb30LiteBluetooth:
+					return new Mpb30LiteBluetoothInfo();
+				case SettingTable.EntryKind.Mpb30LiteWirelessLan:
+					return new Mpb30LiteWirelessLanInfo();
+				default:
+					return null;
+			}
+		}
+		private string ExtractPortName(string o)
+		{
+            // Split always yields at least one element, so index 0 exists for any non-null input.
+            // When the text matches both the prefix and the suffix, exactly one trailing character
+            // is removed, whatever the suffix's length.
+            string[] strArv = o.Split(SplitChars);
+            string pn = strArv[0];
+            if (pn.StartsWith(ResourceKeys.Messages.GetText(720)) && pn.EndsWith(ResourceKeys.Messages.GetText(2194)))
+            {
+                pn = pn.Substring(0, pn.Length - 1);
+            }
+			return pn;
+		}
+		private bool IsValidPinChar(char c)
+		{
+			// Backspace is allowed so that deleting still works when keystrokes are filtered
+			// through this check.
+			if (!DeviceInfo.OKchar_BTName_PIN.Contains(c.ToString()) && c != '\b')
+			{
+				return false;
+			}
+			return true;
+		}
+		private bool TryLookupMapping(int port, int model)
+		{
+			bool ret = false;
+			// The first matching entry wins. Port and model are compared as strings formatted with
+			// the same format text.
+			foreach (SettingTable.SettingEntry one in SettingTable.Entries)
+			{
+				if (one.Group == port.ToString(ResourceKeys.Messages.GetText(1532)) && one.Model == model.ToString(ResourceKeys.Messages.GetText(1532)))
+				{
+					ActiveSettings = one.Kind;
+					ret = true;
+					break;
+				}
+			}
+			return ret;
+		}
+		private void ClearEditBoxes(bool b)
+		{
+			if (b)
+			{
+				UsbNoteLabel.Text = "";
+				UsbMessageLabel.Text = "";
+			}
+		}
+		
+		/// <summary>
+		/// Converts the byte data obtained from the printer and converts it implicitly to the sending format.
+		/// </summary>
+		/// <param name="data">byte data</param>
+		/// <param name="mode">data type</param>
+		/// <returns>The converted printer data</returns>
+		private string DecodeReceivedText(byte[] data, byte mode)
+		{
+			string ret = null;
+			// Mode 2 is decoded as text and mode 14 as a number from UnpackNibbles. Any other mode
+			// gives an empty string, so null is never returned.
+			switch (mode)
+			{
+			    case 2:
+			        ret = Encoding.GetEncoding(ResourceKeys.Messages.GetText(2922)).GetString(data);
+					break;
+				case 14:
+					ret = UnpackNibbles(data).ToString(ResourceKeys.Messages.GetText(1532));
+					break;
+				default:
+					ret = "";
+					break;
+			}
+			if (ret == null)
+			{
+				ret = "";
+			}
+			return ret;
+		}
+		private void ReadSettings()
+		{
+			try
+			{
+				if (HasUnsavedChanges())
+				{
+					string message = string.Format(Resources.WARN_MSG_READCONTINUE, new object[0]);
+					DialogResult result =
+				ShowMessage(message, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+					if (result == DialogResult.No)
+					{
+						return;
+					}
+				}
+				Cursor.Current = Cursors.WaitCursor;
+				receivedData = new ReceivedData();
+				EnableControls(false);
+				// On failure, all read state is cleared and DeviceInfo set to null, so the form
+				// shows no device until the next successful read.
+				if (!ExecuteConnectAction(ConnectAction.Read))
+				{
+					receivedData.InitSettings();
+					ResetModifiedState();
+					EnableControls(false);
+					UpdateTitle("");
+					DeviceInfo = null;
+					return;
+				}
+				receivedData.connectType = ConnectionType;
+				// Only a type-1 connection queries ModelName from the selected port's name. For
+				// other types, ModelName is left as it was.
+				if (ConnectionType == 1)
+				{
+					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+				}
+				SwitchMode(SetupStep.Initial);
+				receivedData.InitSettings();
+				ResetModifiedState();
+				Cursor.Current = Cursors.Default;
+			}
+			catch (Exception)
+			{
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetText(2944), new object[0]);
+				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None,
+				MessageBoxDefaultButton.Button1);
+				EnableControls(false);
+			}
+		}
+		private void SynchronizeSettings(SetupStep o)
+		{
+			try
+			{
+				// A connection is opened only when offline. When already connected, the current
+				// receivedData is reused as it is.
+				if (!IsConnected)
+				{
+					string empty = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
+					if (HasUnsavedChanges())
+					{
+						empty += string.Format(ResourceKeys.Messages.GetText(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
+					}
+					DialogResult result = ShowMessage(empty,
+				MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
+				MessageBoxDefaultButton.Button2);
+					if (result == DialogResult.No)
+					{
+						return;
+					}
+					Cursor.Current = Cursors.WaitCursor;
+					receivedData = new ReceivedData();
+					EnableControls(false);
+					if (!ExecuteConnectAction(ConnectAction.Synchronize))
+					{
+						receivedData.InitSettings();
+						ResetModifiedState();
+						EnableControls(false);
+						UpdateTitle("");
+						DeviceInfo = null;
+						return;
+					}
+					receivedData.connectType = ConnectionType;
+				}
+				if (ConnectionType == 1)
+				{
+					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+				}
+				else
+				{
+					ModelName = "";
+				}
+				SwitchMode(o);
+				receivedData.InitSettings();
+				ResetModifiedState();
+				Cursor.Current = Cursors.Default;
+			}
+			catch (Exception)
+			{
+				string message = string.Format(Resources.ERR_MSG_UNKNOWN +
+				ResourceKeys.Messages.GetText(3002), new object[0]);
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None,
+				MessageBoxDefaultButton.Button1);
+				EnableControls(false);
+			}
+		}
+		private void ApplySettings()
+		{
+			try
+			{
+				string message;
+				if (!ValidateInputs(true))
+				{
+					return;
+				}
+				message = Resources.WARN_MSG_APPLYCONTINUE;
+				message += Resources.WARN_MSG_APPLYCONTINUE_RESET;
+				// The confirmation adds extra warnings for each serial-related panel currently
+				// visible.
+				if (ButtonPanel.Visible)
+				{
+					message += Resources.WARN_MSG_APPLYCONTINUE_SERIAL;
+				}
+				if (SerialPanel.Visible && !UsbCurrentRadio.Checked)
+				{
+					message += Resources.WARN_MSG_APPLYCONTINUE_ISERIAL;
+				}
+				DialogResult result = ShowMessage(message, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
+				MessageBoxDefaultButton.Button2);
+				if (result == DialogResult.No)
+				{
+					return;
+				}
+				Cursor.Current = Cursors.WaitCursor;
+				if (!ExecuteConnectAction(ConnectAction.Apply))
+				{
+					receivedData.InitSettings();
+					return;
+				}
+				RefreshPortList();
+				ResetModifiedState();
+				// After writing, the form is marked disconnected, so settings must be read again
+				// before further edits.
+				IsConnected = false;
+				StatusTextLabel.Text = "";
+				StatusDetailLabel.Text = "";
+				message = Resources.ERR_MSG_WRITESUCCESS;
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+				Cursor.Current = Cursors.Default;
+			}
+			catch (Exception)
+			{
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN +
+				ResourceKeys.Messages.GetText(3046), new object[0]);
+				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				EnableControls(false);
+			}
+		}
+		
+		/// <returns>
+		/// true : OK
+		/// false: NG
+		/// </returns>
+		private bool ExecuteConnectAction(ConnectAction o)
+		{
+			try
+			{
+				int result = -1;
+				if (!OpenSelectedPort())
+				{
+					return false;
+				}
+				if (!ApplyModelSetting())
+				{
+					return false;
+				}
+				if (!DetectPrinter())
+				{
+					// Only Apply rolls the connection fields back. Read and Synchronize keep
+					// whatever detection left.
+					if (o == ConnectAction.Apply)
+					{
+						ConnectionType = DefaultTimeout;
+						SerialText = HostName;
+						FirmwareText = SavedFirmwareText;
+						ActiveSettings = PendingSettings;
+					}
+					return false;
+				}
+				if (!IsConnectionMatched())
+				{
+					if (o == ConnectAction.Apply)
+					{
+						ConnectionType = DefaultTimeout;
+						SerialText = HostName;
+						FirmwareText = SavedFirmwareText;
+						ActiveSettings = PendingSettings;
+						string s = string.Format(Resources.ERR_MSG_CANNOT_APPLY,
+							new object[0]);
+						ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+							MessageBoxDefaultButton.Button1);
+						return false;
+					}
+					// For Read and Synchronize, a mismatch is not fatal. The device description is
+					// rebuilt from ActiveSettings and the printer is treated as newly connected.
+					IsConnected = false;
+					DeviceInfo = CreateInfoForModel(ActiveSettings);
+					if (DeviceInfo == null)
+					{
+						string s2 = string.Format(Resources.ERR_MSG_UNKNOWN +
+						ResourceKeys.Messages.GetText(3090), new object[0]);
+						ShowMessage(s2, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+						return false;
+					}
+				}
+				// The fallback copies are refreshed only after detection and the connection match
+				// have passed. A failed Apply above can then restore the values from the last good
+				// connection.
+				SavedFirmwareText = FirmwareText;
+				HostName = SerialText;
+				DefaultTimeout = ConnectionType;
+				PendingSettings = ActiveSettings;
+				switch (o)
+				{
+				    case ConnectAction.Synchronize:
+				        SendAllSettings();
+				        break;
+				    case ConnectAction.Read:
+				        ValidateSetup();
+				        // Read sends the full settings only when ValidateSetup left the form
+				        // disconnected.
+				        if (!IsConnected)
+				        {
+				            SendAllSettings();
+				        }
+				        break;
+				    case ConnectAction.Apply:
+				        ConfigFile = new FileStruct();
+				        FillFileStruct();
+// Fileメンバ要素を取得
+				        Type t1 = typeof(FileStruct);
+				        FieldInfo[] fields1 = t1.GetFields();
+				        List<byte> atm1 = new List<byte>();
+				        // The frame's byte layout follows the order GetFields returns. Every
+				        // public field of FileStruct must hold a byte[], or the cast throws and
+				        // the outer catch reports an unknown error.
+				        foreach (FieldInfo field in fields1)
+				        {
+				            atm1.AddRange((byte[])(field.GetValue(ConfigFile)));
+				        }
+				        // PrinterIDチェックを追加
+				        Command.GET_PRINTER_ID[2] = 1;
+				        atm1.AddRange(Command.GET_PRINTER_ID);
+				        
+				        QueueCommandFrame(atm1.ToArray(), CommandTarget.Printer);
+				        break;
+				    default:
+				        string s1 = string.Format(Resources.ERR_MSG_UNKNOWN +
+				        ResourceKeys.Messages.GetText(3134), new object[0]);
+				        ShowMessage(s1, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				        return false;
+				}
+				if (!WaitForResponse(out result))
+				{
+					string s3 = string.Format(Resources.ERR_MSG_INVALID_RESPCODE +
+					ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE +
+					ResourceKeys.Messages.GetText(812), result);
+					ShowMessage(s3, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+					MessageBoxDefaultButton.Button1);
+					return false;
+				}
+				if (!ParseResponse())
+				{
+					string s4 = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE,
+						new object[0]);
+					ShowMessage(s4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					return false;
+				}
+				// After a successful write, the printer is reset and given up to 30 s to become
+				// idle. Then the model is read again, because the reset may change what
+				// ApplyModelSetting reports.
+				if (o == ConnectAction.Apply)
+				{
+					result = ApiReset();
+					if (result != 0)
+					{
+						string s5 = string.Format(Resources.ERR_MSG_RESET_FAILED + ResourceKeys.Messages.GetText(812), result);
+						ShowMessage(s5, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+						MessageBoxDefaultButton.Button1);
+						return false;
+					}
+					if (!WaitForIdle(30000))
+					{
+						string s6 = string.Format(ResourceKeys.Messages.GetText(1052), Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
+						ShowMessage(s6, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+						return false;
+					}
+					// Resetして再度型番取得を行う
+					if (!ApplyModelSetting())
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			catch
+			{
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetText(3178), new object[0]);
+				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				return false;
+			}
+			finally
+			{
+				// The port is closed on every path, including early returns and exceptions.
+				ClosePort();
+			}
+		}
+		
+		/// <returns>
+		/// true : OK
+		/// false: NG
+		/// </returns>
+		private bool QueueCommandFrame(byte[] data, CommandTarget p)
+		{
+			if ((uint)p > 0x3F)
+			{
+				return false;
+			}
+			// Splits the target across two header bytes: the low nibble goes in the first, and the
+			// remaining bits OR'd with 0x08 go in the second. Since targets above 0x3F are
+			// rejected, the second byte is always 0x08 to 0x0B. For example, 0x25 gives 0x05 and
+			// 0x0A.
+			byte[] cmdHeader = new byte[] { 0x12, 0x71, (byte)((uint)p & 0x0F), 0x12, 0x71, (byte)(((uint)p >> 4)|0x08) };
+			OutgoingBytes.AddRange(cmdHeader);
+			OutgoingBytes.AddRange(data);
+			// RetryCount is set to the total number of bytes buffered so far, including frames
+			// queued earlier.
+			RetryCount = OutgoingBytes.Count;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,575 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Security;
+using System.IO;
+using System.Collections.Generic;
+using System.Management;
+using Firmware.Settings;
+
+
+namespace BelreNia
+{
+    public partial class MainForm : Form
+    {
+        // 定数
+        const int RS232C_ERR_FAIL_THREAD = 123;
+
+        //------------------------------------------------
+        // 通信用　共通処理
+        //------------------------------------------------
+
+        /// <summary>
+        /// プリンタ通信用　コマンド送受信
+        /// </summary>
+        /// <param name="pcbReadLen">エラーコード, 成功[0]</param>
+        /// <returns>true:応答受信完了</returns>
+        private bool SendCommandEx(out int pcbReadLen)
+        {
+            int dwRet;
+            byte[] response = new byte[4096];
+            uint resp_length = (uint)response.Length;
+
+            byte[] completion = {
+				  0x12,
+				  0x71,
+				  0x0f,
+				  0x12,
+				  0x71,
+				  0x0f
+			};
+            OutgoingBytes.AddRange(completion);
+
+            GCHandle pinnedText = GCHandle.Alloc(OutgoingBytes.ToArray(), GCHandleType.Pinned);
+            GCHandle pinnedResp = GCHandle.Alloc(response, GCHandleType.Pinned);
+            resp_length = 0;
+            dwRet = DirectIOEx((int)StatusFlags, (uint)OutgoingBytes.Count, pinnedText.AddrOfPinnedObject(), ref resp_length, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
+            if (dwRet != 0)
+            {
+                pcbReadLen = dwRet;
+                return false;
+            }
+
+            // 送信バッファをクリア
+            OutgoingBytes.Clear();
+
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter bw = new BinaryWriter(ms);
+            int slp = 1;
+            bool isFinish = false;
+            int onNum = 0;
+            do
+            {
+                System.Threading.Thread.Sleep(slp);
+                resp_length = 4096;
+                // ポーリングで読み出し
+                dwRet = DirectInput((int)StatusFlags, ref resp_length, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
+                if (dwRet != 0)
+                {
+                    break;
+                }
+                if (resp_length == 0)
+                {
+                    slp *= 2;
+                    if (slp > 64)
+                    {
+                        dwRet = RS232C_ERR_FAIL_THREAD;
+                        break;
+                    }
+                    continue;
+                }
+                bw.Write(response, 0, (int)resp_length);
+                while (resp_length-- != 0)
+                {
+                    if (response[resp_length] != 0x8f)
+                    {
+                        onNum = 0;
+                        continue;
+                    }
+                    if (++onNum >= 2)
+                    {
+                        isFinish = true;
+                        break;
+                    }
+                }
+            } while (!isFinish);
+            ReadBuffer = ms.ToArray();
+            ReadOffset = (uint)ms.Length;
+            ms.Dispose();
+            pcbReadLen = dwRet;
+            return isFinish;
+        }
+
+        /// <summary>
+        /// 応答データ解析
+        /// </summary>
+        /// <returns>true:見つかった/false:見つからない</returns>
+        private bool ParseResponse()
+        {
+            bool retd = false;
+            byte[] datas = ReadBuffer;
+            uint bufferLen = ReadOffset;
+            UInt32 i;
+            for (i = 0; i < bufferLen; i++)
+            {
+                if ((datas[i] & 0xf0) == 0x80)
+                {
+                    if (datas[i] == 0x8f && datas[i + 1] == 0x8f)
+                    {
+                        return true;
+                    }
+                    break;
+                }
+            }
+
+            if (bufferLen < 3)
+            {
+                return false;
+            }
+
+            uint length = 0;
+            int sp = -1;
+            byte type = 0;
+            UInt32 dataStart = 0;
+            byte[] pointer = { };
+            for (length = 0; length < bufferLen - 2; length++)
+            {
+                if ((datas[length] & 0xf0) == 0x80)
+                {
+                    sp = -1;
+                    if ((datas[length + 1] & 0xf8) == 0x88)
+                    {
+                        if (datas[length + 2] == 0x02 || datas[length + 2] == 0x0e || datas[length + 2] == 0x80)
+                        {
+                            sp = (datas[length] & 0x0f) + (datas[length + 1] & 0x07) * (16);
+                            type = datas[length + 2];
+                            length += 3;
+                            dataStart = length;
+                            if (type == 0x02 && datas[length] == 0x00)
+                            {
+                                length--;
+                            }
+                        }
+                        else
+                        {
+                            length++;
+                        }
+                    }
+                }
+                else if (sp != -1 && datas[length] == 0x00)
+                {
+                    retd = true;
+                    Array.Resize(ref pointer, (int)(length - dataStart));
+                    Array.Copy(datas, (long)dataStart, pointer, 0L, (long)(int)(length - dataStart));
+
+                    string str = StringTrim(pointer, type);
+                    switch ((CommandTarget)sp)
+                    {
+                        case CommandTarget.HostSerialNumber:
+                            if (SerialText != str)
+                            {
+                                retd = false;
+                            }
+                            break;
+
+                        case CommandTarget.PrinterId:
+                            receivedData.printerID = str;
+                            break;
+
+                        case CommandTarget.TypeId:
+                            receivedData.typeID = str;
+                            break;
+
+                        case CommandTarget.BtDeviceName:
+                            receivedData.deviceName = str;
+                            break;
+
+                        case CommandTarget.BtSecurityMode:
+                            receivedData.securityMode = str;
+                            break;
+
+                        case CommandTarget.BtInquiryResponse:
+                            receivedData.inquiryReponse = str;
+                            break;
+
+                        case CommandTarget.BtAssociationModel:
+                            receivedData.associationModel = str;
+                            break;
+
+                        case CommandTarget.BtIosAutoConnect:
+                            receivedData.iOSAutoConnect = str;
+                            break;
+
+                        case CommandTarget.BtProfileMode:
+                            receivedData.profileMode = str;
+                            break;
+
+                        case CommandTarget.BtDeviceNameDefault:
+                            DeviceInfo.btInfo.deviceName.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtSecurityModeDefault:
+                            DeviceInfo.btInfo.securityMode.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtInquiryResponseDefault:
+                            DeviceInfo.btInfo.inquiryResponse.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtAssociationModelDefault:
+                            DeviceInfo.btInfo.associationModel.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtIosAutoConnectDefault:
+                            DeviceInfo.btInfo.iOSAutoConnection.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtProfileModeDefault:
+                            DeviceInfo.btInfo.profileMode.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.BtPinCodeDefault:
+                            DeviceInfo.btInfo.pinCode.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.LanDhcpTimeout:
+                            receivedData.DHCPTimeout = str;
+                            break;
+
+                        case CommandTarget.LanReceiveTimeout:
+                            receivedData.receiveTimeout = str;
+                            break;
+
+                        case CommandTarget.LanSaveDhcpInfo:
+                            receivedData.saveDHCPInfo = str;
+                            break;
+
+                        case CommandTarget.LanDhcpTimeoutDefault:
+                            DeviceInfo.lanInfo.DHCPTimeout.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.LanReceiveTimeoutDefault:
+                            DeviceInfo.lanInfo.receiveTimeout.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.LanSaveDhcpInfoDefault:
+                            DeviceInfo.lanInfo.saveDHCPinfo.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.PrinterSerialNumber:
+                            receivedData.printerSerialNumber = str;
+                            break;
+
+                        case CommandTarget.CurrentSerialNumber:
+                            receivedData.currentiSerialNumber = str;
+                            break;
+
+                        case CommandTarget.UsbSettingInputDefault:
+                            DeviceInfo.usbInfo.settingInput.defaultVal = str;
+                            IsConnected = true;
+                            break;
+
+                        case CommandTarget.SerialBaudrate:
+                            {
+                                receivedData.baudrate = str;
+                                int resNum = Convert.ToInt32(receivedData.baudrate);
+                                if (resNum > 128)
+                                {
+                                    StatusTextLabel.Visible = true;
+                                    foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.baudRate.items)
+                                    {
+                                        if (vp.Value == BelreNia.Properties.Resources.BAUDRATE_HWDIP)
+                                        {
+                                            receivedData.baudrate = vp.Key.ToString();
+                                        }
+                                    }
+                                    foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.HwdipBaudrate.items)
+                                    {
+                                        if (vp.Key == resNum)
+                                        {
+                                            StatusTextLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    StatusTextLabel.Visible = false;
+                                    StatusTextLabel.Text = "";
+                                }
+                            }
+                            break;
+
+                        case CommandTarget.SerialParity:
+                            {
+                                receivedData.parity = str;
+                                int resNum = Convert.ToInt32(receivedData.parity);
+                                if (resNum > 127)
+                                {
+                                    StatusDetailLabel.Visible = true;
+                                    foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.parity.items)
+                                    {
+                                        if (vp.Value == BelreNia.Properties.Resources.BAUDRATE_HWDIP)
+                                        {
+                                            receivedData.parity = vp.Key.ToString();
+                                        }
+                                    }
+                                    foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.HwdipParity.items)
+                                    {
+                                        if (vp.Key == resNum)
+                                        {
+                                            StatusDetailLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    StatusDetailLabel.Visible = false;
+                                    StatusDetailLabel.Text = "";
+                                }
+                            }
+                            break;
+
+                        case CommandTarget.SerialBusyConditions:
+                            receivedData.busyConditions = str;
+                            break;
+
+                        case CommandTarget.SerialFlowControl:
+                            receivedData.flowControl = str;
+                            break;
+
+                        case CommandTarget.SerialPrinterBusy:
+                            receivedData.printerBusy = str;
+                            break;
+
+                        case CommandTarget.SerialHostBusy:
+                            receivedData.hostBusy = str;
+                            break;
+
+                        case CommandTarget.SerialBreak:
+                            receivedData.Break = str;
+                            break;
+
+                        case CommandTarget.SerialBusyThreshold:
+                            receivedData.busyThreshold = str;
+                            break;
+
+                        case CommandTarget.SerialDefaults:
+                            DeviceInfo.serialInfo.busyConditions.defaultVal =
+                                ((Convert.ToInt32(pointer[80]) & 0X04) >> 2)
+                            .ToString();
+                            DeviceInfo.serialInfo.busyThreshold.defaultVal =
+                                ((Convert.ToInt32(pointer[80]) & 0X08) >> 3)
+                            .ToString();
+                            DeviceInfo.serialInfo.flowControl.defaultVal =
+                                (Convert.ToInt32(pointer[81]) & 0X01)
+                            .ToString();
+                            DeviceInfo.serialInfo.printerBusy.defaultVal =
+                                ((Convert.ToInt32(pointer[81]) & 0X02) >> 1)
+                            .ToString();
+                            DeviceInfo.serialInfo.hostBusy.defaultVal =
+                                ((Convert.ToInt32(pointer[81]) & 0X04) >> 2)
+                            .ToString();
+                            DeviceInfo.serialInfo.Break.defaultVal =
+                                ((Convert.ToInt32(pointer[81]) & 0X08) >> 3)
+                            .ToString();
+                            DeviceInfo.serialInfo.baudRate.defaultVal =
+                                (Convert.ToInt32(pointer[82]) & 0X07)
+                            .ToString();
+                            int parityVal = ((Convert.ToInt32(pointer[82]) & 0X80) >> 3)
+                                    + ((Convert.ToInt32(pointer[83]) & 0X01) << 3);
+                            DeviceInfo.serialInfo.parity.defaultVal =
+                                parityVal.ToString();
+                            IsConnected = true;
+                            break;
+
+                        default:
+                            // unknown data.
+                            retd = false;
+                            break;
+                    }
+                    sp = -1;
+                }
+            }
+            return retd;
+
+        }
+
+        /// <summary>
+        /// ステータス確認
+        /// </summary>
+        /// <returns>状態</returns>
+        private bool CheckPrinterReady()
+        {
+            if (wNNueatafd == 3 && IsXonXoff())
+            {
+                return true;
+            }
+            int ret = -1;
+            for (int TIMEOUT = 0; TIMEOUT < 5; TIMEOUT++)
+            {
+                ret = ApiGetStatus();
+                if (ret != 0)
+                {
+                    string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FAILED_GET_PRINTER_STATUS + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG, ret);
+                    showDialog(
+                        message,
+                        MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ClosePort();
+                    return false;
+                }
+
+                if (ReadLength == 0x80000000)
+                {
+                    if (TIMEOUT == 4)
+                    {
+                        string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_OFFLINE + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE, ReadLength.ToString(BelreNia.Properties.Resources.HEX_FORMAT));
+                        showDialog(
+                                message2,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        ClosePort();
+                        return false;
+                    }
+                    System.Threading.Thread.Sleep(300);
+                }
+                else
+                {
+                    return true;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// プリンタ設定書き込み処理
+        /// </summary>
+        private bool SendSettings()
+        {
+            try
+            {
+                System.Type t = typeof(FileStruct);
+                System.Reflection.FieldInfo[] f = t.GetFields();
+                var command = new List<byte>();
+                foreach (System.Reflection.FieldInfo item in f)
+                {
+                    command.AddRange((byte[])item.GetValue(ConfigFile));
+                }
+                Command.GET_PRINTER_ID[2] = 1;
+                command.AddRange(Command.GET_PRINTER_ID);
+                AppendCommand(command.ToArray(), CommandTarget.HostSerialNumber);
+                int pcbReadLen = -1;
+                if (SendCommandEx(out pcbReadLen))
+                {
+                    if (ParseResponse())
+                    {
+                        ApplyWriteResult();
+                        return true;
+                    }
+                    else
+                    {
+                        string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_INVALID_RESPCODE + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG + BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
+                        showDialog(
+                            message,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        return false;
+                    }
+                }
+                else
+                {
+                    string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_INVALID_RESPCODE + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG + BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
+                    showDialog(
+                        message,
+                        MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    return false;
+                }
+            }
+            catch
+            {
+                string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE);
+                showDialog(
+                    message,
+                    MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// タブ切り替え
+        /// </summary>
+        /// <param name="i">タブID</param>
+        private void SelectTabById(int i)
+        {
+            string str;
+            int tabIndex = -1;
+            SettingTable.Labels.TryGetValue(i, out str);
+            for (int n = 0; n < MainTabs.TabPages.Count; n++)
+            {
+                MainTabs.SelectedIndex = n;
+                if (MainTabs.SelectedTab.Text == str)
+                {
+                    tabIndex = n;
+                    break;
+                }
+            }
+            SelectedDevice = new pY5RcN8hPwP9cuIbWf.DeviceSetting(MainTabs);
+            SelectedDevice.Show(tabIndex, false);
+        }
+
+        /// <summary>
+        /// XON/XOFF格納チェック
+        /// </summary>
+        /// <returns>true:格納されている</returns>
+        public bool IsXonXoff()
+        {
+            try
+            {
+                COMMCONFIG cc = new COMMCONFIG();
+                uint size = (uint)System.Runtime.InteropServices.Marshal.SizeOf(cc);
+                KeyValuePair<string, int> portInfo = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+                string port = addHeader(portInfo.Key);
+                bool ret = GetDefaultCommConfig(port, ref cc, ref size);
+                if (!ret)
+                {
+                    return false;
+                }
+                System.Threading.Thread.Sleep(1000);
+                if (cc.dcb.DtrControl == DtrControl.Enable
+                    && cc.dcb.InX == true
+                    && cc.dcb.OutX == true
+                    && cc.dcb.OutxCtsFlow == false
+                    && cc.dcb.OutxDsrFlow == false
+                    && cc.dcb.RtsControl == RtsControl.Enable)
+                {
+                    return true;
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Components != null)
+            {
+                Components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

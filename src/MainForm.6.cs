@@ -1,0 +1,692 @@
+using System;
+using System.Windows.Forms;
+
+namespace BelreNia {
+
+    public partial class MainForm : System.Windows.Forms.Form {
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        public void InitializeComponent() {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
+            this.MainTabs = new System.Windows.Forms.TabControl();
+            this.BluetoothTab = new System.Windows.Forms.TabPage();
+            this.BluetoothPanel = new System.Windows.Forms.Panel();
+            this.AssociationModelComboBox = new System.Windows.Forms.ComboBox();
+            this.AssociationModelLabel = new System.Windows.Forms.Label();
+            this.SecurityModeComboBox = new System.Windows.Forms.ComboBox();
+            this.SecurityModeLabel = new System.Windows.Forms.Label();
+            this.PinCodeBox = new System.Windows.Forms.TextBox();
+            this.ProfileModeComboBox = new System.Windows.Forms.ComboBox();
+            this.PinCodeLabel = new System.Windows.Forms.Label();
+            this.DeviceNameBox = new System.Windows.Forms.TextBox();
+            this.PinCodeTextLabel = new System.Windows.Forms.Label();
+            this.IosAutoConnectComboBox = new System.Windows.Forms.ComboBox();
+            this.PinSettingButton = new System.Windows.Forms.Button();
+            this.DeviceNameLabel = new System.Windows.Forms.Label();
+            this.InquiryResponseComboBox = new System.Windows.Forms.ComboBox();
+            this.IosAutoConnectLabel = new System.Windows.Forms.Label();
+            this.InquiryResponseLabel = new System.Windows.Forms.Label();
+            this.ProfileModeLabel = new System.Windows.Forms.Label();
+            this.DeviceNameTextLabel = new System.Windows.Forms.Label();
+            this.LanTab = new System.Windows.Forms.TabPage();
+            this.LanPanel = new System.Windows.Forms.Panel();
+            this.UsbSettingsGroupBox = new System.Windows.Forms.GroupBox();
+            this.LanSettingButton = new System.Windows.Forms.Button();
+            this.ReceiveTimeoutUnitLabel = new System.Windows.Forms.Label();
+            this.DhcpTimeoutUnitLabel = new System.Windows.Forms.Label();
+            this.DhcpTimeoutBox = new System.Windows.Forms.TextBox();
+            this.DhcpTimeoutLabel = new System.Windows.Forms.Label();
+            this.ReceiveTimeoutBox = new System.Windows.Forms.TextBox();
+            this.SaveDhcpLabel = new System.Windows.Forms.Label();
+            this.ReceiveTimeoutLabel = new System.Windows.Forms.Label();
+            this.DhcpComboBox = new System.Windows.Forms.ComboBox();
+            this.SerialTab = new System.Windows.Forms.TabPage();
+            this.SerialPanel = new System.Windows.Forms.Panel();
+            this.UsbGroupBox = new System.Windows.Forms.GroupBox();
+            this.UsbMessageLabel = new System.Windows.Forms.Label();
+            this.UsbNoteLabel = new System.Windows.Forms.Label();
+            this.InputRadio = new System.Windows.Forms.RadioButton();
+            this.OutputRadio = new System.Windows.Forms.RadioButton();
+            this.UsbCurrentRadio = new System.Windows.Forms.RadioButton();
+            this.DefaultRadio = new System.Windows.Forms.RadioButton();
+            this.UsbPanel = new System.Windows.Forms.Panel();
+            this.ConnectionLabel = new System.Windows.Forms.Label();
+            this.ModeLabel = new System.Windows.Forms.Label();
+            this.SerialNumberBox = new System.Windows.Forms.TextBox();
+            this.ExtraTab = new System.Windows.Forms.TabPage();
+            this.ButtonPanel = new System.Windows.Forms.Panel();
+            this.StatusDetailLabel = new System.Windows.Forms.Label();
+            this.StatusTextLabel = new System.Windows.Forms.Label();
+            this.BusyThresholdComboBox = new System.Windows.Forms.ComboBox();
+            this.BusyThresholdLabel = new System.Windows.Forms.Label();
+            this.BusyConditionsComboBox = new System.Windows.Forms.ComboBox();
+            this.ParityComboBox = new System.Windows.Forms.ComboBox();
+            this.BaudRateLabel = new System.Windows.Forms.Label();
+            this.BaudRateComboBox = new System.Windows.Forms.ComboBox();
+            this.ParityLabel = new System.Windows.Forms.Label();
+            this.BreakComboBox = new System.Windows.Forms.ComboBox();
+            this.FlowControlLabel = new System.Windows.Forms.Label();
+            this.HostBusyComboBox = new System.Windows.Forms.ComboBox();
+            this.PrinterBusyLabel = new System.Windows.Forms.Label();
+            this.PrinterBusyComboBox = new System.Windows.Forms.ComboBox();
+            this.HostBusyLabel = new System.Windows.Forms.Label();
+            this.FlowControlComboBox = new System.Windows.Forms.ComboBox();
+            this.BreakLabel = new System.Windows.Forms.Label();
+            this.ParityNameLabel = new System.Windows.Forms.Label();
+            this.ResetButton = new System.Windows.Forms.Button();
+            this.SaveButton = new System.Windows.Forms.Button();
+            this.ConnectButton = new System.Windows.Forms.Button();
+            this.HelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.FileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.portComboBox = new System.Windows.Forms.ComboBox();
+            this.PrinterPortLabel = new System.Windows.Forms.Label();
+            this.ScanButton = new System.Windows.Forms.Button();
+            this.ExitButton = new System.Windows.Forms.Button();
+            this.RefreshButton = new System.Windows.Forms.Button();
+            this.MainTabs.SuspendLayout();
+            this.BluetoothTab.SuspendLayout();
+            this.BluetoothPanel.SuspendLayout();
+            this.LanTab.SuspendLayout();
+            this.LanPanel.SuspendLayout();
+            this.UsbSettingsGroupBox.SuspendLayout();
+            this.SerialTab.SuspendLayout();
+            this.SerialPanel.SuspendLayout();
+            this.UsbGroupBox.SuspendLayout();
+            this.UsbPanel.SuspendLayout();
+            this.ExtraTab.SuspendLayout();
+            this.ButtonPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // MainTabs
+            // 
+            this.MainTabs.Controls.Add(this.BluetoothTab);
+            this.MainTabs.Controls.Add(this.LanTab);
+            this.MainTabs.Controls.Add(this.SerialTab);
+            this.MainTabs.Controls.Add(this.ExtraTab);
+            resources.ApplyResources(this.MainTabs, "tabControlMain");
+            this.MainTabs.Name = "tabControlMain";
+            this.MainTabs.SelectedIndex = 0;
+            this.MainTabs.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+            // 
+            // BluetoothTab
+            // 
+            this.BluetoothTab.Controls.Add(this.BluetoothPanel);
+            resources.ApplyResources(this.BluetoothTab, "tabSerial");
+            this.BluetoothTab.Name = "tabSerial";
+            this.BluetoothTab.UseVisualStyleBackColor = true;
+            // 
+            // BluetoothPanel
+            // 
+            this.BluetoothPanel.Controls.Add(this.AssociationModelComboBox);
+            this.BluetoothPanel.Controls.Add(this.AssociationModelLabel);
+            this.BluetoothPanel.Controls.Add(this.SecurityModeComboBox);
+            this.BluetoothPanel.Controls.Add(this.SecurityModeLabel);
+            this.BluetoothPanel.Controls.Add(this.PinCodeBox);
+            this.BluetoothPanel.Controls.Add(this.ProfileModeComboBox);
+            this.BluetoothPanel.Controls.Add(this.PinCodeLabel);
+            this.BluetoothPanel.Controls.Add(this.DeviceNameBox);
+            this.BluetoothPanel.Controls.Add(this.PinCodeTextLabel);
+            this.BluetoothPanel.Controls.Add(this.IosAutoConnectComboBox);
+            this.BluetoothPanel.Controls.Add(this.PinSettingButton);
+            this.BluetoothPanel.Controls.Add(this.DeviceNameLabel);
+            this.BluetoothPanel.Controls.Add(this.InquiryResponseComboBox);
+            this.BluetoothPanel.Controls.Add(this.IosAutoConnectLabel);
+            this.BluetoothPanel.Controls.Add(this.InquiryResponseLabel);
+            this.BluetoothPanel.Controls.Add(this.ProfileModeLabel);
+            this.BluetoothPanel.Controls.Add(this.DeviceNameTextLabel);
+            resources.ApplyResources(this.BluetoothPanel, "panelSerial");
+            this.BluetoothPanel.Name = "panelSerial";
+            // 
+            // AssociationModelComboBox
+            // 
+            this.AssociationModelComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.AssociationModelComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.AssociationModelComboBox, "localeIdCombo");
+            this.AssociationModelComboBox.Name = "localeIdCombo";
+            this.AssociationModelComboBox.SelectedIndexChanged += new System.EventHandler(this.OnAssociationModelChanged);
+            // 
+            // AssociationModelLabel
+            // 
+            resources.ApplyResources(this.AssociationModelLabel, "labelLocaleId");
+            this.AssociationModelLabel.Name = "labelLocaleId";
+            // 
+            // SecurityModeComboBox
+            // 
+            this.SecurityModeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.SecurityModeComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.SecurityModeComboBox, "deviceIdCombo");
+            this.SecurityModeComboBox.Name = "deviceIdCombo";
+            this.SecurityModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSecurityModeChanged);
+            // 
+            // SecurityModeLabel
+            // 
+            resources.ApplyResources(this.SecurityModeLabel, "labelDevId");
+            this.SecurityModeLabel.Name = "labelDevId";
+            // 
+            // PinCodeBox
+            // 
+            resources.ApplyResources(this.PinCodeBox, "serialIpTxt");
+            this.PinCodeBox.Name = "serialIpTxt";
+            this.PinCodeBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnPinCodeKeyPress);
+            // 
+            // ProfileModeComboBox
+            // 
+            this.ProfileModeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.ProfileModeComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.ProfileModeComboBox, "serialWayCombo");
+            this.ProfileModeComboBox.Name = "serialWayCombo";
+            this.ProfileModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnProfileModeChanged);
+            // 
+            // PinCodeLabel
+            // 
+            resources.ApplyResources(this.PinCodeLabel, "label5");
+            this.PinCodeLabel.Name = "label5";
+            // 
+            // DeviceNameBox
+            // 
+            resources.ApplyResources(this.DeviceNameBox, "serialPortTxt");
+            this.DeviceNameBox.Name = "serialPortTxt";
+            this.DeviceNameBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDeviceNameKeyPress);
+            // 
+            // PinCodeTextLabel
+            // 
+            resources.ApplyResources(this.PinCodeTextLabel, "label3");
+            this.PinCodeTextLabel.Name = "label3";
+            // 
+            // IosAutoConnectComboBox
+            // 
+            this.IosAutoConnectComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.IosAutoConnectComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.IosAutoConnectComboBox, "connTypeCombo");
+            this.IosAutoConnectComboBox.Name = "connTypeCombo";
+            this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnIosAutoConnectChanged);
+            // 
+            // PinSettingButton
+            // 
+            resources.ApplyResources(this.PinSettingButton, "serialStart");
+            this.PinSettingButton.Name = "serialStart";
+            this.PinSettingButton.UseVisualStyleBackColor = true;
+            this.PinSettingButton.Click += new System.EventHandler(this.OnPinSettingClick);
+            // 
+            // DeviceNameLabel
+            // 
+            resources.ApplyResources(this.DeviceNameLabel, "label2");
+            this.DeviceNameLabel.Name = "label2";
+            // 
+            // InquiryResponseComboBox
+            // 
+            this.InquiryResponseComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.InquiryResponseComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.InquiryResponseComboBox, "serialBaudCombo");
+            this.InquiryResponseComboBox.Name = "serialBaudCombo";
+            this.InquiryResponseComboBox.SelectedIndexChanged += new System.EventHandler(this.OnInquiryResponseChanged);
+            // 
+            // IosAutoConnectLabel
+            // 
+            resources.ApplyResources(this.IosAutoConnectLabel, "label1");
+            this.IosAutoConnectLabel.Name = "label1";
+            // 
+            // InquiryResponseLabel
+            // 
+            resources.ApplyResources(this.InquiryResponseLabel, "label8");
+            this.InquiryResponseLabel.Name = "label8";
+            // 
+            // ProfileModeLabel
+            // 
+            resources.ApplyResources(this.ProfileModeLabel, "label11");
+            this.ProfileModeLabel.Name = "label11";
+            // 
+            // DeviceNameTextLabel
+            // 
+            resources.ApplyResources(this.DeviceNameTextLabel, "label13");
+            this.DeviceNameTextLabel.Name = "label13";
+            // 
+            // LanTab
+            // 
+            this.LanTab.Controls.Add(this.LanPanel);
+            resources.ApplyResources(this.LanTab, "tabParallel");
+            this.LanTab.Name = "tabParallel";
+            this.LanTab.UseVisualStyleBackColor = true;
+            // 
+            // LanPanel
+            // 
+            this.LanPanel.Controls.Add(this.UsbSettingsGroupBox);
+            this.LanPanel.Controls.Add(this.ReceiveTimeoutUnitLabel);
+            this.LanPanel.Controls.Add(this.DhcpTimeoutUnitLabel);
+            this.LanPanel.Controls.Add(this.DhcpTimeoutBox);
+            this.LanPanel.Controls.Add(this.DhcpTimeoutLabel);
+            this.LanPanel.Controls.Add(this.ReceiveTimeoutBox);
+            this.LanPanel.Controls.Add(this.SaveDhcpLabel);
+            this.LanPanel.Controls.Add(this.ReceiveTimeoutLabel);
+            this.LanPanel.Controls.Add(this.DhcpComboBox);
+            resources.ApplyResources(this.LanPanel, "panelParallel");
+            this.LanPanel.Name = "panelParallel";
+            // 
+            // UsbSettingsGroupBox
+            // 
+            this.UsbSettingsGroupBox.Controls.Add(this.LanSettingButton);
+            resources.ApplyResources(this.UsbSettingsGroupBox, "ParallelGroup");
+            this.UsbSettingsGroupBox.Name = "ParallelGroup";
+            this.UsbSettingsGroupBox.TabStop = false;
+            // 
+            // LanSettingButton
+            // 
+            resources.ApplyResources(this.LanSettingButton, "btnParallel");
+            this.LanSettingButton.Name = "btnParallel";
+            this.LanSettingButton.UseVisualStyleBackColor = true;
+            this.LanSettingButton.Click += new System.EventHandler(this.OnLanSettingClick);
+            // 
+            // ReceiveTimeoutUnitLabel
+            // 
+            resources.ApplyResources(this.ReceiveTimeoutUnitLabel, "label22");
+            this.ReceiveTimeoutUnitLabel.Name = "label22";
+            // 
+            // DhcpTimeoutUnitLabel
+            // 
+            resources.ApplyResources(this.DhcpTimeoutUnitLabel, "label21");
+            this.DhcpTimeoutUnitLabel.Name = "label21";
+            // 
+            // DhcpTimeoutBox
+            // 
+            resources.ApplyResources(this.DhcpTimeoutBox, "txtParallelPass");
+            this.DhcpTimeoutBox.Name = "txtParallelPass";
+            this.DhcpTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDhcpTimeoutKeyPress);
+            // 
+            // DhcpTimeoutLabel
+            // 
+            resources.ApplyResources(this.DhcpTimeoutLabel, "label19");
+            this.DhcpTimeoutLabel.Name = "label19";
+            // 
+            // ReceiveTimeoutBox
+            // 
+            resources.ApplyResources(this.ReceiveTimeoutBox, "txtParallelIpPort");
+            this.ReceiveTimeoutBox.Name = "txtParallelIpPort";
+            this.ReceiveTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDigitsOnlyKeyPress);
+            // 
+            // SaveDhcpLabel
+            // 
+            resources.ApplyResources(this.SaveDhcpLabel, "label18");
+            this.SaveDhcpLabel.Name = "label18";
+            // 
+            // ReceiveTimeoutLabel
+            // 
+            resources.ApplyResources(this.ReceiveTimeoutLabel, "label12");
+            this.ReceiveTimeoutLabel.Name = "label12";
+            // 
+            // DhcpComboBox
+            // 
+            this.DhcpComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.DhcpComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.DhcpComboBox, "comboParallelPort");
+            this.DhcpComboBox.Name = "comboParallelPort";
+            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnDhcpChanged);
+            // 
+            // SerialTab
+            // 
+            this.SerialTab.Controls.Add(this.SerialPanel);
+            resources.ApplyResources(this.SerialTab, "tabConfig");
+            this.SerialTab.Name = "tabConfig";
+            this.SerialTab.UseVisualStyleBackColor = true;
+            // 
+            // SerialPanel
+            // 
+            this.SerialPanel.Controls.Add(this.UsbGroupBox);
+            resources.ApplyResources(this.SerialPanel, "panelConfig");
+            this.SerialPanel.Name = "panelConfig";
+            // 
+            // UsbGroupBox
+            // 
+            this.UsbGroupBox.Controls.Add(this.UsbMessageLabel);
+            this.UsbGroupBox.Controls.Add(this.UsbNoteLabel);
+            this.UsbGroupBox.Controls.Add(this.InputRadio);
+            this.UsbGroupBox.Controls.Add(this.OutputRadio);
+            this.UsbGroupBox.Controls.Add(this.UsbCurrentRadio);
+            this.UsbGroupBox.Controls.Add(this.DefaultRadio);
+            this.UsbGroupBox.Controls.Add(this.UsbPanel);
+            resources.ApplyResources(this.UsbGroupBox, "groupBox1");
+            this.UsbGroupBox.Name = "groupBox1";
+            this.UsbGroupBox.TabStop = false;
+            // 
+            // UsbMessageLabel
+            // 
+            resources.ApplyResources(this.UsbMessageLabel, "lblVersion");
+            this.UsbMessageLabel.Name = "lblVersion";
+            // 
+            // UsbNoteLabel
+            // 
+            resources.ApplyResources(this.UsbNoteLabel, "label15");
+            this.UsbNoteLabel.Name = "label15";
+            // 
+            // InputRadio
+            // 
+            resources.ApplyResources(this.InputRadio, "RB_STN");
+            this.InputRadio.Name = "RB_STN";
+            this.InputRadio.TabStop = true;
+            this.InputRadio.Tag = "STN";
+            this.InputRadio.UseVisualStyleBackColor = true;
+            this.InputRadio.CheckedChanged += new System.EventHandler(this.OnInputRadioCheckedChanged);
+            // 
+            // OutputRadio
+            // 
+            resources.ApplyResources(this.OutputRadio, "RB_FTP");
+            this.OutputRadio.Name = "RB_FTP";
+            this.OutputRadio.TabStop = true;
+            this.OutputRadio.Tag = "FTP";
+            this.OutputRadio.UseVisualStyleBackColor = true;
+            this.OutputRadio.CheckedChanged += new System.EventHandler(this.OnOutputRadioCheckedChanged);
+            // 
+            // UsbCurrentRadio
+            // 
+            resources.ApplyResources(this.UsbCurrentRadio, "RB_USB");
+            this.UsbCurrentRadio.Name = "RB_USB";
+            this.UsbCurrentRadio.TabStop = true;
+            this.UsbCurrentRadio.Tag = "USB";
+            this.UsbCurrentRadio.UseVisualStyleBackColor = true;
+            this.UsbCurrentRadio.CheckedChanged += new System.EventHandler(this.OnUsbCurrentRadioCheckedChanged);
+            // 
+            // DefaultRadio
+            // 
+            resources.ApplyResources(this.DefaultRadio, "RB_SER");
+            this.DefaultRadio.Name = "RB_SER";
+            this.DefaultRadio.TabStop = true;
+            this.DefaultRadio.Tag = "SER";
+            this.DefaultRadio.UseVisualStyleBackColor = true;
+            this.DefaultRadio.CheckedChanged += new System.EventHandler(this.OnDefaultRadioCheckedChanged);
+            // 
+            // UsbPanel
+            // 
+            this.UsbPanel.Controls.Add(this.ConnectionLabel);
+            this.UsbPanel.Controls.Add(this.ModeLabel);
+            this.UsbPanel.Controls.Add(this.SerialNumberBox);
+            resources.ApplyResources(this.UsbPanel, "panel1");
+            this.UsbPanel.Name = "panel1";
+            // 
+            // ConnectionLabel
+            // 
+            resources.ApplyResources(this.ConnectionLabel, "label14");
+            this.ConnectionLabel.Name = "label14";
+            // 
+            // ModeLabel
+            // 
+            resources.ApplyResources(this.ModeLabel, "label6");
+            this.ModeLabel.Name = "label6";
+            // 
+            // SerialNumberBox
+            // 
+            resources.ApplyResources(this.SerialNumberBox, "text_folder");
+            this.SerialNumberBox.Name = "text_folder";
+            this.SerialNumberBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnSerialNumberKeyPress);
+            // 
+            // ExtraTab
+            // 
+            this.ExtraTab.Controls.Add(this.ButtonPanel);
+            resources.ApplyResources(this.ExtraTab, "tabGeneral");
+            this.ExtraTab.Name = "tabGeneral";
+            this.ExtraTab.UseVisualStyleBackColor = true;
+            // 
+            // ButtonPanel
+            // 
+            this.ButtonPanel.Controls.Add(this.StatusDetailLabel);
+            this.ButtonPanel.Controls.Add(this.StatusTextLabel);
+            this.ButtonPanel.Controls.Add(this.BusyThresholdComboBox);
+            this.ButtonPanel.Controls.Add(this.BusyThresholdLabel);
+            this.ButtonPanel.Controls.Add(this.BusyConditionsComboBox);
+            this.ButtonPanel.Controls.Add(this.ParityComboBox);
+            this.ButtonPanel.Controls.Add(this.BaudRateLabel);
+            this.ButtonPanel.Controls.Add(this.BaudRateComboBox);
+            this.ButtonPanel.Controls.Add(this.ParityLabel);
+            this.ButtonPanel.Controls.Add(this.BreakComboBox);
+            this.ButtonPanel.Controls.Add(this.FlowControlLabel);
+            this.ButtonPanel.Controls.Add(this.HostBusyComboBox);
+            this.ButtonPanel.Controls.Add(this.PrinterBusyLabel);
+            this.ButtonPanel.Controls.Add(this.PrinterBusyComboBox);
+            this.ButtonPanel.Controls.Add(this.HostBusyLabel);
+            this.ButtonPanel.Controls.Add(this.FlowControlComboBox);
+            this.ButtonPanel.Controls.Add(this.BreakLabel);
+            this.ButtonPanel.Controls.Add(this.ParityNameLabel);
+            resources.ApplyResources(this.ButtonPanel, "panel4");
+            this.ButtonPanel.Name = "panel4";
+            // 
+            // StatusDetailLabel
+            // 
+            resources.ApplyResources(this.StatusDetailLabel, "label58");
+            this.StatusDetailLabel.Name = "label58";
+            // 
+            // StatusTextLabel
+            // 
+            resources.ApplyResources(this.StatusTextLabel, "label39");
+            this.StatusTextLabel.Name = "label39";
+            // 
+            // BusyThresholdComboBox
+            // 
+            this.BusyThresholdComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.BusyThresholdComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.BusyThresholdComboBox, "comboLang");
+            this.BusyThresholdComboBox.Name = "comboLang";
+            this.BusyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyThresholdChanged);
+            // 
+            // BusyThresholdLabel
+            // 
+            resources.ApplyResources(this.BusyThresholdLabel, "label38");
+            this.BusyThresholdLabel.Name = "label38";
+            // 
+            // BusyConditionsComboBox
+            // 
+            this.BusyConditionsComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.BusyConditionsComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.BusyConditionsComboBox, "comboCRT");
+            this.BusyConditionsComboBox.Name = "comboCRT";
+            this.BusyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyConditionsChanged);
+            // 
+            // ParityComboBox
+            // 
+            this.ParityComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.ParityComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.ParityComboBox, "comboBackup");
+            this.ParityComboBox.Name = "comboBackup";
+            this.ParityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnParityChanged);
+            // 
+            // BaudRateLabel
+            // 
+            resources.ApplyResources(this.BaudRateLabel, "label36");
+            this.BaudRateLabel.Name = "label36";
+            // 
+            // BaudRateComboBox
+            // 
+            this.BaudRateComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.BaudRateComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.BaudRateComboBox, "comboCash");
+            this.BaudRateComboBox.Name = "comboCash";
+            this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBaudRateChanged);
+            // 
+            // ParityLabel
+            // 
+            resources.ApplyResources(this.ParityLabel, "label37");
+            this.ParityLabel.Name = "label37";
+            // 
+            // BreakComboBox
+            // 
+            this.BreakComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.BreakComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.BreakComboBox, "comboPrinter");
+            this.BreakComboBox.Name = "comboPrinter";
+            this.BreakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBreakChanged);
+            // 
+            // FlowControlLabel
+            // 
+            resources.ApplyResources(this.FlowControlLabel, "FlowControlLabel");
+            this.FlowControlLabel.Name = "FlowControlLabel";
+            // 
+            // HostBusyComboBox
+            // 
+            this.HostBusyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.HostBusyComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.HostBusyComboBox, "comboMonetizer");
+            this.HostBusyComboBox.Name = "comboMonetizer";
+            this.HostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnHostBusyChanged);
+            // 
+            // PrinterBusyLabel
+            // 
+            resources.ApplyResources(this.PrinterBusyLabel, "PrinterBusyLabel");
+            this.PrinterBusyLabel.Name = "PrinterBusyLabel";
+            // 
+            // PrinterBusyComboBox
+            // 
+            this.PrinterBusyComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.PrinterBusyComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.PrinterBusyComboBox, "PrinterBusyComboBox");
+            this.PrinterBusyComboBox.Name = "PrinterBusyComboBox";
+            this.PrinterBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPrinterBusyChanged);
+            // 
+            // HostBusyLabel
+            // 
+            resources.ApplyResources(this.HostBusyLabel, "label33");
+            this.HostBusyLabel.Name = "label33";
+            // 
+            // FlowControlComboBox
+            // 
+            this.FlowControlComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.FlowControlComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.FlowControlComboBox, "FlowControlComboBox");
+            this.FlowControlComboBox.Name = "FlowControlComboBox";
+            this.FlowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnFlowControlChanged);
+            // 
+            // BreakLabel
+            // 
+            resources.ApplyResources(this.BreakLabel, "label34");
+            this.BreakLabel.Name = "label34";
+            // 
+            // ParityNameLabel
+            // 
+            resources.ApplyResources(this.ParityNameLabel, "label35");
+            this.ParityNameLabel.Name = "label35";
+            // 
+            // ResetButton
+            // 
+            resources.ApplyResources(this.ResetButton, "btnReset");
+            this.ResetButton.Name = "btnReset";
+            this.ResetButton.UseVisualStyleBackColor = true;
+            this.ResetButton.Click += new System.EventHandler(this.OnResetClick);
+            // 
+            // SaveButton
+            // 
+            resources.ApplyResources(this.SaveButton, "btnConfig");
+            this.SaveButton.Name = "btnConfig";
+            this.SaveButton.UseVisualStyleBackColor = true;
+            this.SaveButton.Click += new System.EventHandler(this.OnSaveClick);
+            // 
+            // ConnectButton
+            // 
+            resources.ApplyResources(this.ConnectButton, "ConnectButton");
+            this.ConnectButton.Name = "ConnectButton";
+            this.ConnectButton.UseVisualStyleBackColor = true;
+            this.ConnectButton.Click += new System.EventHandler(this.OnConnectClick);
+            // 
+            // HelpMenuItem
+            // 
+            this.HelpMenuItem.Name = "startupToolStripMenuItem";
+            resources.ApplyResources(this.HelpMenuItem, "startupToolStripMenuItem");
+            // 
+            // ExitMenuItem
+            // 
+            this.ExitMenuItem.Name = "installAsWindowsServiceToolStripMenuItem";
+            resources.ApplyResources(this.ExitMenuItem, "installAsWindowsServiceToolStripMenuItem");
+            // 
+            // ToolsMenuItem
+            // 
+            this.ToolsMenuItem.Name = "removeAsWindowsServiceToolStripMenuItem";
+            resources.ApplyResources(this.ToolsMenuItem, "removeAsWindowsServiceToolStripMenuItem");
+            // 
+            // ViewMenuItem
+            // 
+            this.ViewMenuItem.Name = "startServiceToolStripMenuItem";
+            resources.ApplyResources(this.ViewMenuItem, "startServiceToolStripMenuItem");
+            // 
+            // FileMenuItem
+            // 
+            this.FileMenuItem.Name = "stopServiceToolStripMenuItem";
+            resources.ApplyResources(this.FileMenuItem, "stopServiceToolStripMenuItem");
+            // 
+            // portComboBox
+            // 
+            this.portComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.portComboBox.DropDownWidth = 400;
+            this.portComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.portComboBox, "ProcessListCombo");
+            this.portComboBox.Name = "ProcessListCombo";
+            this.portComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPortChanged);
+            // 
+            // PrinterPortLabel
+            // 
+            resources.ApplyResources(this.PrinterPortLabel, "label23");
+            this.PrinterPortLabel.Name = "label23";
+            // 
+            // ScanButton
+            // 
+            resources.ApplyResources(this.ScanButton, "killProcessBtn");
+            this.ScanButton.Name = "killProcessBtn";
+            this.ScanButton.UseVisualStyleBackColor = true;
+            this.ScanButton.Click += new System.EventHandler(this.OnScanClick);
+            // 
+            // ExitButton
+            // 
+            resources.ApplyResources(this.ExitButton, "setupComBtn");
+            this.ExitButton.Name = "setupComBtn";
+            this.ExitButton.UseVisualStyleBackColor = true;
+            this.ExitButton.Click += new System.EventHandler(this.OnExitClick);
+            // 
+            // RefreshButton
+            // 
+            resources.ApplyResources(this.RefreshButton, "startProcessBtn");
+            this.RefreshButton.Name = "startProcessBtn";
+            this.RefreshButton.UseVisualStyleBackColor = true;
+            this.RefreshButton.Click += new System.EventHandler(this.OnRefreshClick);
+            // 
+            // MainForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.Color.White;
+            this.Controls.Add(this.RefreshButton);
+            this.Controls.Add(this.ExitButton);
+            this.Controls.Add(this.ScanButton);
+            this.Controls.Add(this.ResetButton);
+            this.Controls.Add(this.MainTabs);
+            this.Controls.Add(this.SaveButton);
+            this.Controls.Add(this.PrinterPortLabel);
+            this.Controls.Add(this.ConnectButton);
+            this.Controls.Add(this.portComboBox);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.Name = "MainForm";
+            this.Load += new System.EventHandler(this.OnFormLoad);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
+            this.MainTabs.ResumeLayout(false);
+            this.BluetoothTab.ResumeLayout(false);
+            this.BluetoothPanel.ResumeLayout(false);
+            this.BluetoothPanel.PerformLayout();
+            this.LanTab.ResumeLayout(false);
+            this.LanPanel.ResumeLayout(false);
+            this.LanPanel.PerformLayout();
+            this.UsbSettingsGroupBox.ResumeLayout(false);
+            this.SerialTab.ResumeLayout(false);
+            this.SerialPanel.ResumeLayout(false);
+            this.UsbGroupBox.ResumeLayout(false);
+            this.UsbGroupBox.PerformLayout();
+            this.UsbPanel.ResumeLayout(false);
+            this.UsbPanel.PerformLayout();
+            this.ExtraTab.ResumeLayout(false);
+            this.ButtonPanel.ResumeLayout(false);
+            this.ButtonPanel.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+    }
+}

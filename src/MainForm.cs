@@ -1,0 +1,709 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+using Firmware.Settings;
+
+namespace BelreNia
+{
+	public partial class MainForm : Form
+	{
+		[DllImport("advapi32.dll", EntryPoint = "RegOpenKeyEx")]
+		internal static extern int RegOpenKeyEx(UIntPtr hKey, string subKey, uint ulOptions, RegistryValueType samDesired, out UIntPtr hkResult);
+
+		[DllImport("advapi32.dll", EntryPoint = "RegCloseKey", SetLastError = true)]
+		public static extern int RegCloseKey(UIntPtr hKey);
+
+		[DllImport("advapi32.dll", EntryPoint = "RegEnumValue", SetLastError = true)]
+		private static extern uint RegEnumValue(UIntPtr hKey, uint Index, StringBuilder sValueName, ref uint LenValueName, UIntPtr rezered1, UIntPtr rezered2, StringBuilder sValue, ref uint LenValue);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "OpenMonPrinterW", CharSet = CharSet.Unicode)]
+		public static extern int OpenMonPrinterW(int i_type, string pszName);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "CloseMonPrinter")]
+		public static extern int CloseMonPrinter(int dwSessionId);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "DirectIOEx")]
+		public static extern int DirectIOEx(int dwSessionId, uint cbCmd, IntPtr pCmd, ref uint cbData, IntPtr pData, uint dwTimeout, bool bReadFlag, byte bIncASBData);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "GetStatus")]
+		public static extern int GetStatus(int dwSessionId, ref uint pdwStatus);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "ControlFeature")]
+		public static extern int ControlFeature(int dwSessionId, int feature, int arg1, int arg2);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "Reset")]
+		public static extern int Reset(int dwSessionId);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "#31", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true)]
+		public static extern int DirectInput(int nHandle, ref uint pcbReadlen, IntPtr pReadData, byte byFilter);
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "#50", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true)]
+		public static extern IntPtr GetPortNameListEx();
+
+		[DllImport("SiiPosApi.dll", EntryPoint = "#51", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true)]
+		public static extern IntPtr FreeArray(IntPtr ptr);
+
+		[DllImport("KERNEL32.DLL", EntryPoint = "GetDefaultCommConfigW", CharSet = CharSet.Unicode, SetLastError = true)]
+		public static extern bool GetDefaultCommConfig(string lpszName, [In][Out] ref COMMCONFIG lpCC, ref uint lpdwSize);
+
+		private string ModelName;
+
+		private int SessionId;
+
+		private string SerialText;
+
+		private string FirmwareText;
+
+		private SettingTable.EntryKind ActiveSettings;
+
+		private string HostName;
+
+		private string PortName;
+
+		private int DefaultTimeout;
+
+		private SettingTable.EntryKind PendingSettings;
+
+		private uint StatusFlags;
+
+		private bool AutoSelectPending;
+
+		private bool IsConnected;
+
+		private string AppTitle;
+
+		private string ErrorPrefix;
+
+		private ToolTip HelpToolTip;
+
+		private List<int> TabKeys;
+
+		private byte[] ReadBuffer;
+
+		private uint ReadOffset;
+
+		private uint ReadLength;
+
+		private static UIntPtr RegistryKeyHandle;
+
+		private char[] SplitChars;
+
+		private Label BtDeviceLabel;
+
+		private Label LanInfoLabel;
+
+		private Label LanDhcpLabel;
+
+		private Label UsbSerialLabel;
+
+		private ReceivedData receivedData;
+
+		private DeviceSetting SelectedDevice;
+
+		private KeyValuePair<string, int> SelectedPortEntry;
+
+		private BaseInfo DeviceInfo;
+
+		private FileStruct ConfigFile;
+
+		private bool IsFirstRun;
+
+		private List<byte> OutgoingBytes;
+
+		private int RetryCount;
+
+		private IContainer Components;
+
+		private Button SaveButton;
+
+		private Button ConnectButton;
+
+		private Button ResetButton;
+
+		private Button ScanButton;
+
+		private Button ExitButton;
+
+		private ComboBox portComboBox;
+
+		private ComboBox DhcpComboBox;
+
+		private Label PrinterPortLabel;
+
+		private Label DhcpTimeoutLabel;
+
+		private Label DhcpTimeoutUnitLabel;
+
+		private Label ReceiveTimeoutLabel;
+
+		private Label ReceiveTimeoutUnitLabel;
+
+		private Label SaveDhcpLabel;
+
+		private RadioButton InputRadio;
+
+		private RadioButton PrinterSerialRadio;
+
+		private TabControl MainTabs;
+
+		private TabPage BluetoothTab;
+
+		private TabPage LanTab;
+
+		private TabPage SerialTab;
+
+		private TextBox SerialNumberBox;
+
+		private TextBox DhcpTimeoutBox;
+
+		private TextBox ReceiveTimeoutBox;
+
+		private ToolStripMenuItem FileMenuItem;
+
+		private ToolStripMenuItem ToolsMenuItem;
+
+		private ToolStripMenuItem HelpMenuItem;
+
+		private ToolStripMenuItem ViewMenuItem;
+
+		private ToolStripMenuItem ExitMenuItem;
+
+		private Label ModeLabel;
+
+		private Label ConnectionLabel;
+
+		private Button LanSettingButton;
+
+		private GroupBox UsbGroupBox;
+
+		private RadioButton UsbCurrentRadio;
+
+		private Panel UsbPanel;
+
+		private GroupBox UsbSettingsGroupBox;
+
+		private Label UsbMessageLabel;
+
+		private Label UsbNoteLabel;
+
+		private RadioButton ClearRadio;
+
+		private TabPage ExtraTab;
+
+		private Label BaudRateLabel;
+
+		private Label ParityLabel;
+
+		private ComboBox BreakComboBox;
+
+		private ComboBox HostBusyComboBox;
+
+		private ComboBox PrinterBusyComboBox;
+
+		private ComboBox FlowControlComboBox;
+
+		private ComboBox BusyConditionsComboBox;
+
+		private Label ParityNameLabel;
+
+		private Label BreakLabel;
+
+		private Label HostBusyLabel;
+
+		private Label PrinterBusyLabel;
+
+		private Label FlowControlLabel;
+
+		private ComboBox BaudRateComboBox;
+
+		private ComboBox ParityComboBox;
+
+		private ComboBox SecurityModeComboBox;
+
+		private Label SecurityModeLabel;
+
+		private TextBox PinCodeBox;
+
+		private ComboBox ProfileModeComboBox;
+
+		private Label PinCodeLabel;
+
+		private TextBox DeviceNameBox;
+
+		private Label PinCodeTextLabel;
+
+		private ComboBox IosAutoConnectComboBox;
+
+		private Button PinSettingButton;
+
+		private Label DeviceNameLabel;
+
+		private ComboBox InquiryResponseComboBox;
+
+		private Label IosAutoConnectLabel;
+
+		private Label InquiryResponseLabel;
+
+		private Label ProfileModeLabel;
+
+		private Label DeviceNameTextLabel;
+
+		private Panel BluetoothPanel;
+
+		private Panel LanPanel;
+
+		private Panel SerialPanel;
+
+		private Panel ButtonPanel;
+
+		private Button RefreshButton;
+
+		private ComboBox BusyThresholdComboBox;
+
+		private Label BusyThresholdLabel;
+
+		private ComboBox AssociationModelComboBox;
+
+		private Label AssociationModelLabel;
+
+		private Label StatusTextLabel;
+
+		private Label StatusDetailLabel;
+
+		public MainForm()
+		{
+			ModelName = "";
+			SerialText = "";
+			FirmwareText = "";
+			HostName = "";
+			PortName = "";
+			DefaultTimeout = 99;
+			AppTitle = "";
+			ErrorPrefix = "";
+			HelpToolTip = new ToolTip();
+			TabKeys = new List<int>();
+			SplitChars = new char[1] { '\t' };
+			IsFirstRun = true;
+			OutgoingBytes = new List<byte>();
+			try
+			{
+				InitializeComponent();
+				// Labels are copied onto tabs in the dictionary's enumeration order, one per tab;
+				// extra labels are ignored once the last tab has been named, and the loop only
+				// stops early when there are at least as many labels as tabs.
+				int index = 0;
+				foreach (KeyValuePair<int, string> item in SettingTable.Labels)
+				{
+					// Tabs are named by selecting each in turn, so this changes the selected tab;
+					// OnFormLoad later resets the selection to the first tab.
+					MainTabs.SelectedIndex = index;
+					MainTabs.SelectedTab.Text = item.Value;
+					if (index == MainTabs.TabPages.Count - 1)
+					{
+						break;
+					}
+					index++;
+				}
+				// TabKeys is rebuilt by matching each tab's caption back to a label key, so its
+				// order follows the tabs. If two labels share the same text, one tab adds several
+				// keys and the indexes no longer line up with the tabs.
+				for (int tabIndex = 0; tabIndex < MainTabs.TabCount; tabIndex++)
+				{
+					MainTabs.SelectedIndex = tabIndex;
+					foreach (KeyValuePair<int, string> item2 in SettingTable.Labels)
+					{
+						if (item2.Value == MainTabs.SelectedTab.Text)
+						{
+							TabKeys.Add(item2.Key);
+						}
+					}
+				}
+				AppTitle = GetAppTitle();
+				ShowStatus("");
+				CreateUnsupportedLabels();
+				// The icon is scaled to leave a 4-pixel margin on every side, e.g. a 32x28 button
+				// gets a 24x20 image. The check stops a non-positive size from reaching the Bitmap
+				// constructor, though only one dimension has to be positive to pass.
+				if (RefreshButton.Size.Width - 8 > 0 || RefreshButton.Size.Height - 8 > 0)
+				{
+					Bitmap image = new Bitmap((Image)BelreNia.Properties.Resources.refresh.ToBitmap(), RefreshButton.Size.Width - 8, RefreshButton.Size.Height - 8);
+					RefreshButton.Image = image;
+				}
+				// RefreshPortList is the first call into SiiPosApi.dll, so a missing, mismatched
+				// or incomplete native library shows up here as a load exception, and each kind
+				// ends the process with its own message.
+				try
+				{
+					// When no port list can be built, the constructor returns before the tooltip
+					// delays are set and before the controls are disabled.
+					if (!RefreshPortList())
+					{
+						return;
+					}
+				}
+				catch (DllNotFoundException)
+				{
+					string text = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(442), new object[0]);
+					ShowMessage(text, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					Environment.Exit(0);
+				}
+				catch (EntryPointNotFoundException)
+				{
+					string text2 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(486), new object[0]);
+					ShowMessage(text2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					Environment.Exit(0);
+				}
+				catch (BadImageFormatException)
+				{
+					string text3 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(530), new object[0]);
+					ShowMessage(text3, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					Environment.Exit(0);
+				}
+				catch (Exception)
+				{
+					string text4 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(574), new object[0]);
+					ShowMessage(text4, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+					Environment.Exit(0);
+				}
+				// Delays are in milliseconds: half a second before a tip shows, ten seconds before
+				// it hides.
+				HelpToolTip.InitialDelay = 500;
+				HelpToolTip.ReshowDelay = 500;
+				HelpToolTip.AutoPopDelay = 10000;
+				HelpToolTip.ShowAlways = false;
+				// Every setting control stays disabled until a printer is connected and its
+				// capabilities are known.
+				SetControlsEnabled(false);
+			}
+			catch (Exception)
+			{
+				string text5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(618), new object[0]);
+				MessageBox.Show(text5, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				Environment.Exit(0);
+			}
+		}
+
+		private void OnFormLoad(object o, EventArgs ae)
+		{
+			try
+			{
+				MainTabs.SelectedIndex = 0;
+				ProfileModeLabel.Visible = false;
+				ProfileModeComboBox.Visible = false;
+				SaveDhcpLabel.Visible = false;
+				DhcpComboBox.Visible = false;
+				StatusTextLabel.Visible = false;
+				StatusTextLabel.Text = "";
+				StatusDetailLabel.Visible = false;
+				StatusDetailLabel.Text = "";
+				// Element 0 is the executable path, so the first user argument is at index 1. It
+				// is compared with the key GetPortKey derives from each entry's display text, not
+				// with that text itself.
+				string[] commandLineArgs = Environment.GetCommandLineArgs();
+				if (commandLineArgs.Length > 1)
+				{
+					// Each candidate is selected while the loop searches, so without a match the
+					// combo box ends up on its last item.
+					for (int num2 = 0; num2 < portComboBox.Items.Count; num2++)
+					{
+						portComboBox.SelectedIndex = num2;
+						KeyValuePair<string, int> entry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+						string text2 = GetPortKey(entry.Key);
+						if (text2 == commandLineArgs[1])
+						{
+							// When the argument matches, the port is locked so the session stays
+							// on the port named on the command line.
+							portComboBox.SelectedIndex = portComboBox.FindStringExact(entry.Key.ToString());
+							portComboBox.Enabled = false;
+							ConnectPrinter();
+							AutoSelectPending = false;
+							return;
+						}
+					}
+				}
+				// With exactly one port available, it is connected without asking the user to
+				// choose.
+				if (portComboBox.Items.Count == 1)
+				{
+					ConnectPrinter();
+					AutoSelectPending = false;
+				}
+				ActiveControl = portComboBox;
+			}
+			catch (Exception)
+			{
+				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(662), new object[0]);
+				MessageBox.Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				Environment.Exit(0);
+			}
+		}
+
+		/// <summary>
+		/// The field lengths must be set before the lists are bound, because binding and
+		/// UpdateInterfaceState write default text into these boxes. This method always returns
+		/// true.
+		/// </summary>
+		private bool InitializeFieldLimits()
+		{
+			DeviceNameBox.MaxLength = DeviceInfo.BTDeviceNameChrMax;
+			PinCodeBox.MaxLength = DeviceInfo.pinCodeChrMax;
+			DhcpTimeoutBox.MaxLength = DeviceInfo.DHCPTimeChrMax;
+			ReceiveTimeoutBox.MaxLength = DeviceInfo.receiveTimeoutChrMax;
+			SerialNumberBox.MaxLength = DeviceInfo.iSerialNumChrMax;
+			UpdateInterfaceState();
+			BindBluetoothLists();
+			BindLanLists();
+			BindSerialOptions();
+			return true;
+		}
+
+		/// <summary>
+		/// Each option is enabled only as far as the firmware reports it. A disabled option also
+		/// has its value cleared, so a stale value from an earlier printer is not shown. The
+		/// Bluetooth, LAN and serial groups are left alone entirely when their interface is
+		/// unsupported.
+		/// </summary>
+		private void UpdateInterfaceState()
+		{
+			if (DeviceInfo.btInfo.IFSupported)
+			{
+				DeviceNameBox.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+				DeviceNameTextLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+				DeviceNameLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+				if (!DeviceInfo.btInfo.deviceName.itemEnabled)
+				{
+					DeviceNameBox.Text = "";
+				}
+				SecurityModeComboBox.Enabled = DeviceInfo.btInfo.securityMode.itemEnabled;
+				SecurityModeLabel.Enabled = DeviceInfo.btInfo.securityMode.itemEnabled;
+				if (!DeviceInfo.btInfo.securityMode.itemEnabled)
+				{
+					// Clearing the DataSource removes the items as well as the selection, so the
+					// list has to be bound again before it can be used.
+					SecurityModeComboBox.DataSource = null;
+				}
+				PinCodeBox.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				PinCodeLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				PinCodeTextLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				PinSettingButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				if (!DeviceInfo.btInfo.pinCode.itemEnabled)
+				{
+					PinCodeBox.Text = "";
+				}
+				InquiryResponseComboBox.Enabled = DeviceInfo.btInfo.inquiryResponse.itemEnabled;
+				InquiryResponseLabel.Enabled = DeviceInfo.btInfo.inquiryResponse.itemEnabled;
+				if (!DeviceInfo.btInfo.inquiryResponse.itemEnabled)
+				{
+					InquiryResponseComboBox.DataSource = null;
+				}
+				IosAutoConnectComboBox.Enabled = DeviceInfo.btInfo.iOSAutoConnection.itemEnabled;
+				IosAutoConnectLabel.Enabled = DeviceInfo.btInfo.iOSAutoConnection.itemEnabled;
+				if (!DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
+				{
+					IosAutoConnectComboBox.DataSource = null;
+				}
+				ProfileModeComboBox.Enabled = DeviceInfo.btInfo.profileMode.itemEnabled;
+				ProfileModeLabel.Enabled = DeviceInfo.btInfo.profileMode.itemEnabled;
+				if (!DeviceInfo.btInfo.profileMode.itemEnabled)
+				{
+					ProfileModeComboBox.DataSource = null;
+				}
+				AssociationModelComboBox.Enabled = DeviceInfo.btInfo.associationModel.itemEnabled;
+				AssociationModelLabel.Enabled = DeviceInfo.btInfo.associationModel.itemEnabled;
+				if (!DeviceInfo.btInfo.associationModel.itemEnabled)
+				{
+					AssociationModelComboBox.DataSource = null;
+				}
+			}
+			if (DeviceInfo.lanInfo.IFSupported)
+			{
+				DhcpComboBox.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
+				SaveDhcpLabel.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
+				if (!DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
+				{
+					DhcpComboBox.SelectedIndex = -1;
+				}
+				DhcpTimeoutBox.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
+				DhcpTimeoutLabel.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
+				DhcpTimeoutUnitLabel.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
+				if (!DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
+				{
+					DhcpTimeoutBox.Text = "";
+				}
+				ReceiveTimeoutBox.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
+				ReceiveTimeoutLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
+				ReceiveTimeoutUnitLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
+				if (!DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
+				{
+					ReceiveTimeoutBox.Text = "";
+				}
+				LanSettingButton.Enabled = DeviceInfo.lanInfo.settingButtonEnabled;
+			}
+			UsbGroupBox.Enabled = DeviceInfo.usbInfo.iSerialNumber.itemEnabled;
+			UsbCurrentRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
+			PrinterSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
+			InputRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
+			// The default written here is overwritten a few lines below, because the USB section
+			// always starts with no radio selected and an empty serial-number box.
+			if (DeviceInfo.usbInfo.settingInput.itemEnabled)
+			{
+				SerialNumberBox.Text = DeviceInfo.usbInfo.settingInput.defaultVal;
+			}
+			ClearRadio.Enabled = DeviceInfo.usbInfo.settingClear.itemEnabled;
+			ClearRadio.Checked = false;
+			UsbCurrentRadio.Checked = false;
+			InputRadio.Checked = false;
+			PrinterSerialRadio.Checked = false;
+			SerialNumberBox.Text = "";
+			UsbNoteLabel.Text = "";
+			UsbMessageLabel.Text = "";
+			if (!DeviceInfo.serialInfo.IFSupported)
+			{
+				return;
+			}
+			// For serial options, only the selection is reset to -1; the bound item lists are
+			// kept.
+			BaudRateComboBox.Enabled = DeviceInfo.serialInfo.baudRate.itemEnabled;
+			BaudRateLabel.Enabled = DeviceInfo.serialInfo.baudRate.itemEnabled;
+			// The second part of this condition already implies the first, so the result depends
+			// only on itemEnabled. The same holds for the parity check below.
+			if (!DeviceInfo.serialInfo.baudRate.itemEnabled || (!DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count == 0))
+			{
+				BaudRateComboBox.SelectedIndex = -1;
+			}
+			ParityComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+			ParityNameLabel.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+			if (!DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count == 0))
+			{
+				ParityComboBox.SelectedIndex = -1;
+			}
+			BusyConditionsComboBox.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
+			// ParityLabel is the caption paired with the busy-conditions list here; the parity
+			// list uses ParityNameLabel.
+			ParityLabel.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
+			if (!DeviceInfo.serialInfo.busyConditions.itemEnabled)
+			{
+				BusyConditionsComboBox.SelectedIndex = -1;
+			}
+			FlowControlComboBox.Enabled = DeviceInfo.serialInfo.flowControl.itemEnabled;
+			FlowControlLabel.Enabled = DeviceInfo.serialInfo.flowControl.itemEnabled;
+			if (!DeviceInfo.serialInfo.flowControl.itemEnabled)
+			{
+				FlowControlComboBox.SelectedIndex = -1;
+			}
+			PrinterBusyComboBox.Enabled = DeviceInfo.serialInfo.printerBusy.itemEnabled;
+			PrinterBusyLabel.Enabled = DeviceInfo.serialInfo.printerBusy.itemEnabled;
+			if (!DeviceInfo.serialInfo.printerBusy.itemEnabled)
+			{
+				PrinterBusyComboBox.SelectedIndex = -1;
+			}
+			HostBusyComboBox.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
+			HostBusyLabel.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
+			if (!DeviceInfo.serialInfo.hostBusy.itemEnabled)
+			{
+				HostBusyComboBox.SelectedIndex = -1;
+			}
+			BreakComboBox.Enabled = DeviceInfo.serialInfo.Break.itemEnabled;
+			BreakLabel.Enabled = DeviceInfo.serialInfo.Break.itemEnabled;
+			if (!DeviceInfo.serialInfo.Break.itemEnabled)
+			{
+				BreakComboBox.SelectedIndex = -1;
+			}
+			BusyThresholdComboBox.Enabled = DeviceInfo.serialInfo.busyThreshold.itemEnabled;
+			BusyThresholdLabel.Enabled = DeviceInfo.serialInfo.busyThreshold.itemEnabled;
+			if (!DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+			{
+				BusyThresholdComboBox.SelectedIndex = -1;
+			}
+		}
+
+		/// <summary>
+		/// Each enabled Bluetooth list is bound to the firmware's item collection and set to its
+		/// first entry. This assumes the collection is non-empty, because SelectedIndex = 0 throws
+		/// on an empty list.
+		/// </summary>
+		private void BindBluetoothLists()
+		{
+			if (!DeviceInfo.btInfo.IFSupported)
+			{
+				return;
+			}
+			if (!DeviceInfo.btInfo.securityMode.itemEnabled)
+			{
+				SecurityModeComboBox.DataSource = null;
+			}
+			else
+			{
+				SecurityModeComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.securityMode.items, null);
+				// All lists use the same display member, taken from the message table, so every
+				// item type must expose a property with that name.
+				SecurityModeComboBox.DisplayMember = Messages.Get(706);
+				SecurityModeComboBox.SelectedIndex = 0;
+			}
+			if (!DeviceInfo.btInfo.inquiryResponse.itemEnabled)
+			{
+				InquiryResponseComboBox.DataSource = null;
+			}
+			else
+			{
+				InquiryResponseComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.inquiryResponse.items, null);
+				InquiryResponseComboBox.DisplayMember = Messages.Get(706);
+				InquiryResponseComboBox.SelectedIndex = 0;
+			}
+			if (!DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
+			{
+				IosAutoConnectComboBox.DataSource = null;
+			}
+			else
+			{
+				IosAutoConnectComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.iOSAutoConnection.items, null);
+				IosAutoConnectComboBox.DisplayMember = Messages.Get(706);
+				IosAutoConnectComboBox.SelectedIndex = 0;
+			}
+			if (!DeviceInfo.btInfo.profileMode.itemEnabled)
+			{
+				ProfileModeComboBox.DataSource = null;
+			}
+			else
+			{
+				ProfileModeComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.profileMode.items, null);
+				ProfileModeComboBox.DisplayMember = Messages.Get(706);
+				ProfileModeComboBox.SelectedIndex = 0;
+			}
+			if (!DeviceInfo.btInfo.associationModel.itemEnabled)
+			{
+				AssociationModelComboBox.DataSource = null;
+			}
+			else
+			{
+				AssociationModelComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.associationModel.items, null);
+				AssociationModelComboBox.DisplayMember = Messages.Get(706);
+				AssociationModelComboBox.SelectedIndex = 0;
+			}
+		}
+
+		/// <summary>
+		/// The LAN tab has only one list to bind; when saving DHCP information is unsupported, the
+		/// list is unbound and nothing else is done.
+		/// </summary>
+		private void BindLanLists()
+		{
+			if (!DeviceInfo.lanInfo.IFSupported)
+			{
+				return;
+			}
+			if (!DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
+			{
+				DhcpComboBox.DataSource = null;
+				return;
+			}
+			DhcpComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.saveDHCPinfo.items, null);
+			DhcpComboBox.DisplayMember = Messages.Get(706);
+			DhcpComboBox.SelectedIndex = 0;
+		}
+	}
+}

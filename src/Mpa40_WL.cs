@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Resources;
+using BelreNia.Properties;
+using System.Runtime.CompilerServices;
+
+namespace BelreNia
+{
+	/// <summary>
+	/// Model description without Bluetooth or serial support. USB and the remaining LAN settings
+	/// keep the base defaults.
+	/// </summary>
+	public class Mpa40_WL : BaseInfo
+	{
+		public Mpa40_WL()
+		{
+			base.defDeviceName = Messages.GetString(420);
+			base.hasOtherConnection = true;
+			// Connection ids 2 and 1 are kept in this order.
+			List<int> list = new List<int>();
+			list.Add(2);
+			list.Add(1);
+			base.availableConnections = list;
+			this.btInfo.IFSupported = false;
+			this.lanInfo.IFSupported = true;
+			// Choices are keyed 0 and 1. The default is a message string, not a key.
+			this.lanInfo.saveDHCPinfo.defaultVal = Messages.GetString(436);
+			Dictionary<int, string> items = new Dictionary<int, string>();
+			items.Add(0, Resources.DISABLE);
+			items.Add(1, Resources.ENABLE);
+			this.lanInfo.saveDHCPinfo.items = items;
+			this.serialInfo.IFSupported = false;
+		}
+	}
+}

@@ -1,0 +1,862 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Management;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Firmware.Settings;
+
+namespace BelreNia
+{
+    public partial class MainForm : Form
+    {
+        /// <summary>
+        /// 機能：ボーレートやビット長などを一旦クリアし、送られてきたDeviceKindのデータsを
+        /// 　　　画面にバインドする
+        /// </summary>
+        /// <returns></returns>
+        private void BindSerialOptions()
+        {
+            // Interfaces without serial support leave the combo boxes untouched.
+            if (!DeviceInfo.serialInfo.IFSupported)
+            {
+                return;
+            }
+
+            // コムボックスにバインド。
+            if (DeviceInfo.serialInfo.baudRate.itemEnabled
+                || !DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count != 0)
+            {
+                BaudRateComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.baudRate.items, null);
+                BaudRateComboBox.DisplayMember = Messages.GetString(706);
+                // SelectedIndex 0 throws on an empty list, so an enabled item is expected to carry
+                // at least one entry.
+                BaudRateComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                BaudRateComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.parity.itemEnabled
+                || !DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0)
+            {
+                ParityComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
+                ParityComboBox.DisplayMember = Messages.GetString(706);
+                ParityComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                ParityComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
+            {
+                BusyConditionsComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.busyConditions.items, null);
+                BusyConditionsComboBox.DisplayMember = Messages.GetString(706);
+                BusyConditionsComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                BusyConditionsComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.flowControl.itemEnabled)
+            {
+                FlowControlComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.flowControl.items, null);
+                FlowControlComboBox.DisplayMember = Messages.GetString(706);
+                FlowControlComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                FlowControlComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
+            {
+                PrinterBusyComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.printerBusy.items, null);
+                PrinterBusyComboBox.DisplayMember = Messages.GetString(706);
+                PrinterBusyComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                PrinterBusyComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
+            {
+                HostBusyComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.hostBusy.items, null);
+                HostBusyComboBox.DisplayMember = Messages.GetString(706);
+                HostBusyComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                HostBusyComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.Break.itemEnabled)
+            {
+                BreakComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.Break.items, null);
+                BreakComboBox.DisplayMember = Messages.GetString(706);
+                BreakComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                BreakComboBox.DataSource = null;
+            }
+
+            if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+            {
+                BusyThresholdComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.busyThreshold.items, null);
+                BusyThresholdComboBox.DisplayMember = Messages.GetString(706);
+                BusyThresholdComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                BusyThresholdComboBox.DataSource = null;
+            }
+        }
+
+        /// <summary>
+        /// 機能：GetPortNameListEx API を使用して、ポートリストを取得。
+        /// 　　　コンボボックスにバインドして画面に表示させる
+        /// </summary>
+        /// <returns></returns>
+        private bool RefreshPortList()
+        {
+            // IsFirstRun stays false during the refresh and is set true only on success, so
+            // handlers fired by the combo box can tell a refresh is under way; on failure it stays
+            // false.
+            IsFirstRun = false;
+
+            // 選択されていたアイテムを退避
+            string currentPortValue = "";
+            if (portComboBox.DataSource != null)
+            {
+                // SelectedItem is a KeyValuePair of display string and connection kind, matching
+                // the Dictionary bound below.
+                KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+
+                string[] str = selectedItem.Key.ToString().Split(new Char[] { '(' });
+                currentPortValue = str[0];
+            }
+
+            // 処理前の値を保持しておく。処理の合間に、もう一度描画メソッドが叩かれてしまうので、これは退避しておかなければならない。
+            bool currentScrInitializedFlg = IsConnected;
+
+            int offset;
+            string strComm;
+            string propName;
+            string prop;
+            int value;
+            string[] props;
+            IntPtr mapBaseAddr = GetPortNameListEx();
+
+            // 値格納用の変数
+            Dictionary<string, int> mybind = new Dictionary<string, int>();
+
+            try
+            {
+                offset = 0;
+                strComm = "";
+                do
+                {
+                    // DLL.GetPortNameList の取得情報はbyte[]型だが、文字列が返ってきているので、自前で処理する必要がある。
+                    IntPtr ptr = new System.IntPtr(mapBaseAddr.ToInt32() + offset * 2);
+
+                    strComm = Marshal.PtrToStringUni(ptr);
+                    // A null pointer result ends the scan early instead of reading past the
+                    // buffer.
+                    if (strComm == null)
+                    {
+                        break;
+                    }
+
+                    // 取得文字列長分 + NUL文字を加算(short型なので+1で、次の文字列を取得できる)
+                    offset += strComm.Length + 1;
+                    if (strComm == "")
+                    {
+                        break;
+                    }
+
+                    value = -1;
+                    props = strComm.Split(SplitChars);
+                    propName = GetPortName(strComm);
+
+                    // TCP ports are recognised by the port name prefix, not the description part,
+                    // and their kind comes from TryGetTcpPortKind; failing that aborts the whole
+                    // refresh, and the finally block still frees the list.
+                    if (propName.StartsWith(Messages.GetString(720)))
+                    {
+                        SettingTable.PortKind prtKindOfConnTCP = 0;
+                        if (!TryGetTcpPortKind(propName, ref prtKindOfConnTCP))
+                        {
+                            return false;
+                        }
+
+                        value = (int)prtKindOfConnTCP;
+                    }
+                    else if (props.Length > 1)
+                    {
+                        prop = props[1];
+                        if (prop.StartsWith(Messages.GetString(730)))
+                        {
+                            // USB
+                            value = 2;
+                        }
+                        else if (prop.StartsWith(Messages.GetString(744)))
+                        {
+                            // シリアル
+                            value = 1;
+                        }
+                        else
+                        {
+                            // その他
+                            value = 99;
+                        }
+                    }
+                    else
+                    {
+                        // その他
+                        value = 99;
+                    }
+
+                    // Only kinds listed in TabKeys reach the combo box, so 99 ("other") ports are
+                    // dropped unless TabKeys holds 99. A duplicate strComm would make Add throw
+                    // and land in the catch below.
+                    if (TabKeys.Contains(value))
+                    {
+                        mybind.Add(strComm, value);
+                    }
+
+                } while (strComm != "");
+
+                // The old DataSource is detached before the empty check so a failed refresh leaves
+                // no stale ports selectable.
+                portComboBox.DataSource = null;
+
+                // DLL.GetPortNameList で取得する情報は事前にわからないので、判定ロジックを書く必要がある。
+                if (mybind.Count < 1)
+                {
+                    EnableCommWidgets(false);
+
+                    ConnectButton.Enabled = false;
+                    SaveButton.Enabled = false;
+                    ScanButton.Enabled = false;
+
+                    string msg = string.Format(BelreNia.Properties.Resources.ERR_MSG_NO_PORT);
+                    ShowMsg(msg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    return false;
+                }
+                else
+                {
+                    ConnectButton.Enabled = true;
+                    SaveButton.Enabled = true;
+                    ScanButton.Enabled = true;
+                }
+
+                portComboBox.DataSource = new BindingSource(mybind, null);
+                portComboBox.DisplayMember = Messages.GetString(758);
+                portComboBox.ValueMember = Messages.GetString(706);
+
+                // The earlier selection is matched by the text before the first '(', so a port
+                // keeps its selection even if its description changes; if it vanished, index 0 is
+                // picked and the saved connected state is cleared.
+                int selectIdx = portComboBox.FindString(currentPortValue);
+                if (selectIdx < 0)
+                {
+                    selectIdx = 0;
+                    currentScrInitializedFlg = false;
+                }
+                portComboBox.SelectedIndex = selectIdx;
+            }
+            catch
+            {
+                EnableCommWidgets(false);
+
+                ConnectButton.Enabled = false;
+                SaveButton.Enabled = false;
+                ScanButton.Enabled = false;
+
+                string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(768));
+                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                return false;
+            }
+            finally
+            {
+                // The native list from GetPortNameListEx is freed on every path, including the
+                // early return from the TCP branch and the catch.
+                FreeArray(mapBaseAddr);
+            }
+
+            portComboBox.Enabled = true;
+
+            // 一応処理した後に、処理前の値をセット
+            IsConnected = currentScrInitializedFlg;
+            IsFirstRun = true;
+            return true;
+        }
+
+        /// <summary>
+        /// 機能：ウィジェット類をすべて描画するメソッド
+        /// </summary>
+        private void CreateUnsupportedLabels()
+        {
+            // 「I/Fなし」ラベルを作成
+            BtDeviceLabel = new Label();
+            BtDeviceLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            BtDeviceLabel.AutoSize = true;
+            Size dispAreaSize = BluetoothTab.Size;
+            Size widgetSize = BtDeviceLabel.PreferredSize;
+            int x = (dispAreaSize.Width - widgetSize.Width) / 2;
+            int y = (dispAreaSize.Height - widgetSize.Height) / 2;
+            BtDeviceLabel.Location = new Point(x, y);
+            BtDeviceLabel.TextAlign = ContentAlignment.TopLeft;
+            BtDeviceLabel.Visible = false;
+            BluetoothTab.Controls.Add(BtDeviceLabel);
+
+            // 「I/Fなし」ラベルを作成
+            dmGul2Mlod = new Label();
+            dmGul2Mlod.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            dmGul2Mlod.AutoSize = true;
+            dispAreaSize = LanTab.Size;
+            widgetSize = dmGul2Mlod.PreferredSize;
+            x = (dispAreaSize.Width - widgetSize.Width) / 2;
+            y = (dispAreaSize.Height - widgetSize.Height) / 2;
+            dmGul2Mlod.Location = new Point(x, y);
+            dmGul2Mlod.TextAlign = ContentAlignment.TopLeft;
+            dmGul2Mlod.Visible = false;
+            LanTab.Controls.Add(dmGul2Mlod);
+
+            // 「I/Fなし」ラベルを作成
+            LanDhcpLabel = new Label();
+            LanDhcpLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            LanDhcpLabel.AutoSize = true;
+            dispAreaSize = SerialTab.Size;
+            widgetSize = LanDhcpLabel.PreferredSize;
+            x = (dispAreaSize.Width - widgetSize.Width) / 2;
+            y = (dispAreaSize.Height - widgetSize.Height) / 2;
+            LanDhcpLabel.Location = new Point(x, y);
+            LanDhcpLabel.TextAlign = ContentAlignment.TopLeft;
+            LanDhcpLabel.Visible = false;
+            SerialTab.Controls.Add(LanDhcpLabel);
+
+            // 「I/Fなし」ラベルを作成
+            UsbSerialLabel = new Label();
+            UsbSerialLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            UsbSerialLabel.AutoSize = true;
+            dispAreaSize = ExtraTab.Size;
+            widgetSize = UsbSerialLabel.PreferredSize;
+            x = (dispAreaSize.Width - widgetSize.Width) / 2;
+            y = (dispAreaSize.Height - widgetSize.Height) / 2;
+            UsbSerialLabel.Location = new Point(x, y);
+            UsbSerialLabel.TextAlign = ContentAlignment.TopLeft;
+            UsbSerialLabel.Visible = false;
+            ExtraTab.Controls.Add(UsbSerialLabel);
+        }
+
+        /// <summary>
+        /// 機能：接続種別に応じて API ApiControlFeature() を実行する。
+        /// 　　　結果は Bool 型の戻り値に調整している。
+        /// </summary>
+        /// <returns></returns>
+        private bool ApplyModelSetting()
+        {
+            int rtn;
+            string message;
+            string errMessage;
+            try
+            {
+                rtn = -1;
+                // The model feature call is made only for connection kind 3; every other kind
+                // succeeds without a call.
+                if (wNNueatafd == 3)
+                {
+                    rtn = ApiControlFeature(128, 0, 0);
+                    if (rtn != 0)
+                    {
+                        // -100 means the model ID was rejected and gets its own message; any other
+                        // non-zero code is shown as a port setting failure.
+                        if (rtn == -100)
+                        {
+                            string msgDetail = BelreNia.Properties.Resources.ERR_MSG_MODELID;
+                            message = string.Format(msgDetail + Messages.GetString(812), rtn);
+                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        }
+                        else
+                        {
+                            message = string.Format(BelreNia.Properties.Resources.ERR_MSG_PORT_SET_FAILED + Messages.GetString(812), rtn);
+                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        }
+
+                        return false;
+                    }
+                }
+
+                return true;
+            }
+            catch (System.Exception)
+            {
+                errMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(856));
+                ShowMsg(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 機能：ApiOpen を実行。ポートオープンと、必要なものを格納する
+        /// </summary>
+        /// <returns></returns>
+        private bool OpenSelectedPort()
+        {
+            int rtn = 0;
+            string message;
+
+            try
+            {
+                // Any port still open from an earlier attempt is closed first so ApiOpen never
+                // runs on top of an open handle.
+                if (StatusFlags != 0)
+                {
+                    ClosePort();
+                    StatusFlags = 0;
+                }
+
+                // 選択された接続方法を検知し、保持しておく
+                SelectedPortEntry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+                string Path = GetPortName(SelectedPortEntry.Key.ToString());
+                // The connection kind is stored before opening, so it reflects the chosen port
+                // even when ApiOpen fails.
+                wNNueatafd = SelectedPortEntry.Value;
+                rtn = ApiOpen(Path);
+                if (rtn != 0)
+                {
+                    message = string.Format(BelreNia.Properties.Resources.ERR_MSG_OPENPRINTER + Messages.GetString(812), rtn);
+                    ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ClosePort();
+                    return false;
+                }
+
+                return true;
+            }
+            catch
+            {
+                message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(900));
+                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 機能：ApiClose を実行する。ポートクローズ
+        /// </summary>
+        private void ClosePort()
+        {
+            try
+            {
+                int rtn = 0;
+                // StatusFlags is cleared only when ApiClose returns 0, so a failed close leaves
+                // the port marked open and a later close will retry.
+                if (StatusFlags != 0)
+                {
+                    rtn = ApiClose();
+                    if (rtn == 0)
+                    {
+                        StatusFlags = 0;
+                    }
+                }
+            }
+            catch
+            {
+                string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(944));
+                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+            }
+        }
+
+        /// <summary>
+        /// 機能：ポートオープン後、GET_PRINTER_ID を実行し、プリンタが認識できる状態になっているかを確認する。
+        /// </summary>
+        /// <returns></returns>
+        private bool DetectPrinter()
+        {
+            string message;
+            string resultPrinterId;
+            string resultTypeId;
+            string errMessage;
+            int rtn;
+            try
+            {
+                message = "";
+                resultPrinterId = "";
+                resultTypeId = "";
+                int cnt = 1;
+                // The loop runs at most twice: the first failure triggers a printer reset and one
+                // resend, the second failure is final.
+                for (int i = 0; i <= cnt; ++i)
+                {
+                    // Byte 2 of the shared GET_PRINTER_ID buffer picks the field: 1 asks for the
+                    // printer ID, 2 for the type ID. The buffer is modified in place, so it holds
+                    // 2 afterwards.
+                    Command.GET_PRINTER_ID[2] = 1;
+                    SentAndReceiveCommand(Command.GET_PRINTER_ID, CommandTarget.PrinterId);
+                    Command.GET_PRINTER_ID[2] = 2;
+                    SentAndReceiveCommand(Command.GET_PRINTER_ID, CommandTarget.TypeId);
+
+                    if (CheckStatus(out rtn))
+                    {
+                        break;
+                    }
+                    else if (rtn == -110)
+                    {
+                        message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_NORESPONSE, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
+                        ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        return false;
+                    }
+                    else if (i == 0)
+                    {
+                        rtn = ApiReset();
+                        if (rtn == -110)
+                        {
+                            message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_NORESPONSE, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
+                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            return false;
+                        }
+                        else if (rtn == 0)
+                        {
+                            // After a successful reset, up to 30000 (ms, as passed to WaitForIdle)
+                            // is allowed for the printer to become idle before resending.
+                            if (WaitForIdle(30000))
+                            {
+                                //送信リトライ
+                                continue;
+                            }
+                            else
+                            {
+                                message = string.Format(Messages.GetString(1052), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
+                                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                                return false;
+                            }
+                        }
+                        else
+                        {
+                            message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
+                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
+                        ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        return false;
+                    }
+                }
+
+                ParseResponse();
+                resultPrinterId = receivedData.printerID;
+                resultTypeId = receivedData.typeID;
+
+                //PrinterIdとTypeIdがDLLが用意した機種情報と一致しているか確認
+                if(!IsPrinterModel(Convert.ToInt32(resultPrinterId), Convert.ToInt32(resultTypeId)))
+                {
+                    message = string.Format(Messages.GetString(1072), BelreNia.Properties.Resources.ERR_MSG_MODELID, resultPrinterId, resultTypeId);
+                    ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    return false;
+                }
+
+                //GET_PRINTER_ID正常応答時のみIDを保持
+                SerialText = resultPrinterId;
+                FirmwareText = resultTypeId;
+
+                return true;
+            }
+            catch
+            {
+                errMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(1152));
+                ShowMsg(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 機能：指定した値で WMI を検索し、最初に見つかった項目の値を取得する。
+        /// </summary>
+        /// <param name="parentPath"></param>
+        /// <returns></returns>
+        private string QueryWmiValue(string parentPath)
+        {
+            string result = "";
+            string qry = "";
+            ManagementObjectSearcher searcher = null;
+            ManagementObjectCollection col = null;
+            try
+            {
+                qry = string.Format(Messages.GetString(1196), parentPath);
+                searcher = new ManagementObjectSearcher(qry);
+                col = searcher.Get();
+
+                // Only the first WMI result is used; with no match, or on any exception, an empty
+                // string is returned.
+                foreach (ManagementObject mo in col)
+                {
+                    result = mo[Messages.GetString(1310)].ToString();
+                    break;
+                }
+            }
+            catch
+            {
+                result = "";
+            }
+            finally
+            {
+                // The collection and searcher are disposed even when the query throws.
+                if (col != null)
+                {
+                    col.Dispose();
+                }
+
+                if (searcher != null)
+                {
+                    searcher.Dispose();
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// 機能：設定内容の確認を順に行う
+        /// </summary>
+        /// <returns></returns>
+        private bool ValidateSetup()
+        {
+            if (!CheckModelSetting())
+            {
+                return false;
+            }
+
+            if (!CheckPortSetting())
+            {
+                return false;
+            }
+
+            if (!CheckInterfaceSetting())
+            {
+                return false;
+            }
+
+            if (!CheckDeviceSetting())
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// 機能：ファイルインポート後に、画面を再描画するメソッド
+        /// </summary>
+        /// <param name="importKind"></param>
+        private void SwitchMode(SetupStep importKind)
+        {
+            // defDeviceNameを見て画面タイトルをセットする
+            setTitleName(DeviceInfo.defDeviceName);
+
+            // Switching interface keeps the user's roll checkbox, PIN and field limits; file or
+            // device imports reset them.
+            if (importKind != SetupStep.SwicthInterface)
+            {
+                setRollChkBoxChecked(true);
+
+                PinCodeBox.Text = "";
+
+                InitializeFieldLimits();
+            }
+
+            switch (importKind)
+            {
+                case SetupStep.FromIniFile:
+                    DrawBaseProp();
+                    DrawLogoInfo();
+                    DrawPrintRelatedItems();
+                    DrawAdvanced();
+                    break;
+
+                case SetupStep.FromBtnDev:
+                    DrawBaseProp_BT();
+                    DrawPrintRelatedItmes_BT();
+                    DrawDeviceSettingItmes_BT();
+                    DrawBaseDisplay_BT();
+                    break;
+
+                case SetupStep.SwicthInterface:
+                    if (DeviceInfo.btInfo.pinCode.itemEnabled)
+                    {
+                        PinCodeBox.Text = DeviceInfo.btInfo.pinCode.defaultVal;
+                    }
+                    break;
+
+                // An unknown step leaves the communication widgets disabled and skips enabling and
+                // tab selection.
+                default:
+                    // エラー時は画面を空表示としておく。
+                    EnableCommWidgets(false);
+                    return;
+            }
+
+            EnablingWidgets();
+
+            EnableCommWidgets(true);
+
+            // The tab follows the connection kind only on imports, so switching interface does not
+            // move the user to another tab.
+            if (importKind != SetupStep.SwicthInterface)
+            {
+                // 選択中の接続種別に対応するタブを選択する
+                string wk = "";
+                if (SettingTable.Labels.TryGetValue(wNNueatafd, out wk))
+                {
+                    MainTabs.SelectedIndex = GetContolIndex(wk);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 機能：プリンタ情報の保存開始を担うメソッド
+        /// 　　　保存するインスタンスを生成し、FileExport()を呼び出す。
+        /// </summary>
+        private void ShowSaveDialog()
+        {
+            try
+            {
+                SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
+
+                // 出力ファイルは、DocumentInfoのIFにより動的に変わる
+                string ifReplstr = DeviceInfo.defDeviceName;
+                // The default name is lower-cased before the removals, so the strings removed must
+                // be lower case to match.
+                ifReplstr = ifReplstr.ToLower();
+                ifReplstr = ifReplstr.Replace(Messages.GetString(1336), "");
+                ifReplstr = ifReplstr.Replace(Messages.GetString(1342), "");
+                string filename = string.Format(Messages.GetString(1348), Messages.GetString(1368), ifReplstr);
+
+                // hasOtherConnection の時はdocumentInfo内にある対応IFの説明を見て、Prefixをを整える。
+                if (DeviceInfo.hasOtherConnection)
+                {
+                    foreach (int itrConnKind in DeviceInfo.availableConnections)
+                    {
+                        filename += GetIfPrefix(itrConnKind);
+                    }
+                }
+                else
+                {
+                    filename += GetIfPrefix(DefaultTimeout);
+                }
+
+                saveFileDialog1.FileName = filename;
+                saveFileDialog1.Filter = Messages.GetString(1384);
+                saveFileDialog1.OverwritePrompt = true;
+
+                DialogResult result = saveFileDialog1.ShowDialog();
+                // Update repaints the form area under the closed dialog before the slower export
+                // starts.
+                this.Update();
+                if (result == DialogResult.OK)
+                {
+                    // export用のFileStructを生成しなおす
+                    ConfigFile = new FileStruct();
+
+                    // export用のデータをセットする
+                    FillFileStruct();
+
+                    // パスワードを初期化する
+                    Array.Clear(ConfigFile.pinCode, 0, ConfigFile.pinCode.Length);
+
+                    FileExport(saveFileDialog1.FileName);
+
+                    // 書き出した旨を知らせる
+                    DrawSuccessM_ExportWithSet();
+                }
+            }
+            catch (System.Exception)
+            {
+                string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(1422));
+                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+            }
+        }
+
+        /// <summary>
+        /// 機能：エクスポート用の構造体に、各設定値をセットする。
+        /// </summary>
+        private void FillFileStruct()
+        {
+            FillFileHeader();
+            ExportProp_Logo();
+            ExportProp_Printing();
+            ExportProp_Device();
+            ExportProp_Connection();
+        }
+
+        private void FillFileHeader()
+        {
+            // 16 and 390 are written as byte values; ExportWrapper_Byte must accept 390, which
+            // exceeds a byte, so its parameter type decides how it is stored.
+            ExportWrapper_Byte(16, ref ConfigFile.fileVer);
+            ExportWrapper_Byte(390, ref ConfigFile.fileSize);
+            // Convert.ToByte throws when an ID is not a number in 0 to 255; the caller's catch
+            // reports it as an unknown error.
+            ExportWrapper_Byte(Convert.ToByte(SerialText), ref ConfigFile.printerId);
+            ExportWrapper_Byte(Convert.ToByte(FirmwareText), ref ConfigFile.typeId);
+
+            // The connection kind is truncated to one byte and copied to the start of connectType,
+            // which must hold at least one byte.
+            List<byte> ct = new List<byte>() { (byte)wNNueatafd };
+
+            ct.CopyTo(ConfigFile.connectType);
+        }
+
+        /// <summary>
+        /// 機能：現在の設定と選択された接続種別が一致しているかを確認する処理
+        /// </summary>
+        /// <returns></returns>
+        private bool IsConnectionMatched()
+        {
+            bool result = false;
+            if (DeviceInfo == null)
+            {
+                return false;
+            }
+
+            // Pending changes that differ from the active settings count as a mismatch whatever
+            // the connection kind.
+            if (ActiveSettings != PendingSettings)
+            {
+                return false;
+            }
+
+            // A kind equal to DefaultTimeout always matches; any other kind matches only when it
+            // is listed among availableConnections.
+            if (wNNueatafd != DefaultTimeout)
+            {
+                if (DeviceInfo.hasOtherConnection)
+                {
+                    foreach (int itrConnKind in DeviceInfo.availableConnections)
+                    {
+                        if (itrConnKind == wNNueatafd)
+                        {
+                            result = true;
+                            break;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                result = true;
+            }
+
+            return result;
+        }
+    }
+}
