@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ResourceKeys;
 using System.Text;
 using System.Xml.Serialization;
 using Firmware.Settings;

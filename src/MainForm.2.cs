@@ -90,13 +90,13 @@ namespace BelreNia
                     return false;
                 }
                 HostName = SerialText;
-                Csru55Mrce = FirmwareText;
+                SavedFirmwareText = FirmwareText;
                 DefaultTimeout = connectType;
                 PendingSettings = ActiveSettings;
                 receivedData.connectType = connectType;
-                // IsConnectionAvailable compares against wNNueatafd, so it must be set before any
+                // IsConnectionAvailable compares against ConnectionType, so it must be set before any
                 // Show or Request method runs.
-                wNNueatafd = connectType;
+                ConnectionType = connectType;
                 // Variable-length fields keep their count at index 6, and that count is 2 more
                 // than the payload. The payload starts at index 12. For example, 7 at index 6
                 // gives 5 bytes taken from indices 12–16. A count of 2 or less skips the field. A
@@ -565,7 +565,7 @@ namespace BelreNia
                     return false;
             }
             bool result = false;
-            if (wNNueatafd != connectType)
+            if (ConnectionType != connectType)
             {
                 if (!DeviceInfo.hasOtherConnection)
                 {
@@ -573,7 +573,7 @@ namespace BelreNia
                 }
                 foreach (int connection in DeviceInfo.availableConnections)
                 {
-                    if (connection != wNNueatafd && connection == connectType)
+                    if (connection != ConnectionType && connection == connectType)
                     {
                         result = true;
                         break;
@@ -633,7 +633,7 @@ namespace BelreNia
                 {
                     List<byte> command = BuildBluetoothCommand(0, 32, empty);
                     byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtIosAutoConnection);
+                    QueueCommandFrame(frame, CommandTarget.BtIosAutoConnect);
                 }
                 return true;
             }
@@ -738,7 +738,7 @@ namespace BelreNia
                 {
                     List<byte> command = BuildLanCommand(0, 69, empty);
                     byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.LanSaveDhcp);
+                    QueueCommandFrame(frame, CommandTarget.LanSaveDhcpInfo);
                 }
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
@@ -757,6 +757,280 @@ namespace BelreNia
             catch
             {
                 string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(1852)");
+                ShowMessage(message, MessageBoxButtons.OK);
+                return false;
+            }
+        }
+        private void DrawPrintRelatedItems()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(2))
+                {
+                    return;
+                }
+                if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
+                {
+                    // The positions are those ApplyFileData decodes: 0 current, 1 printer serial
+                    // number, 2 input, 3 clear.
+                    switch (receivedData.usb_radioButtonPos)
+                    {
+                        case 0:
+                            UsbCurrentRadio.Checked = true;
+                            break;
+                        case 1:
+                            PrinterSerialRadio.Checked = true;
+                            break;
+                        case 2:
+                            InputRadio.Checked = true;
+                            SerialNumberBox.Text = receivedData.inputiSerialNumber;
+                            break;
+                        case 3:
+                            ClearRadio.Checked = true;
+                            break;
+                    }
+                    UsbMessageLabel.Text = receivedData.currentiSerialNumber;
+                    UsbNoteLabel.Text = receivedData.printerSerialNumber;
+                }
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(1896)");
+                ShowMessage(message, MessageBoxButtons.OK);
+            }
+        }
+        private void DrawAdvanced()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(3))
+                {
+                    return;
+                }
+                // Baud rate and parity are shown whenever they have items, as BindSerialOptions
+                // binds them.
+                if (DeviceInfo.serialInfo.baudRate.itemEnabled || DeviceInfo.serialInfo.baudRate.items.Count != 0)
+                {
+                    SelectItemByKey(BaudRateComboBox, receivedData.baudrate);
+                }
+                if (DeviceInfo.serialInfo.parity.itemEnabled || DeviceInfo.serialInfo.parity.items.Count != 0)
+                {
+                    SelectItemByKey(ParityComboBox, receivedData.parity);
+                }
+                if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
+                {
+                    SelectItemByKey(BusyConditionsComboBox, receivedData.busyConditions);
+                }
+                if (DeviceInfo.serialInfo.flowControl.itemEnabled)
+                {
+                    SelectItemByKey(FlowControlComboBox, receivedData.flowControl);
+                }
+                if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
+                {
+                    SelectItemByKey(PrinterBusyComboBox, receivedData.printerBusy);
+                }
+                if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
+                {
+                    SelectItemByKey(HostBusyComboBox, receivedData.hostBusy);
+                }
+                if (DeviceInfo.serialInfo.Break.itemEnabled)
+                {
+                    SelectItemByKey(BreakComboBox, receivedData.Break);
+                }
+                if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+                {
+                    SelectItemByKey(BusyThresholdComboBox, receivedData.busyThreshold);
+                }
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(1940)");
+                ShowMessage(message, MessageBoxButtons.OK);
+            }
+        }
+        /// <summary>
+        /// Selects the item whose key, as decimal text, is the given value, as ShowLanSettings
+        /// does. No match leaves the selection alone.
+        /// </summary>
+        private void SelectItemByKey(ComboBox comboBox, string key)
+        {
+            foreach (object obj in comboBox.Items)
+            {
+                KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
+                if (item.Key.ToString() == key)
+                {
+                    comboBox.SelectedIndex = comboBox.FindStringExact(item.Value);
+                }
+            }
+        }
+        private void ExportProp_Device()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(2) || !DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
+                {
+                    return;
+                }
+                // The inverse of ApplyFileData's decoding. Current keeps the zeros already in the
+                // field; clear is the input command with no text.
+                List<byte> command = new List<byte>(Command.ISERIAL_NUM);
+                if (PrinterSerialRadio.Checked)
+                {
+                    command.Add((byte)Command.PARAM_ISERIAL_SET_PRNSERIAL);
+                }
+                else if (InputRadio.Checked || ClearRadio.Checked)
+                {
+                    command.Add((byte)Command.PARAM_ISERIAL_SET_INPUTDATA);
+                    if (InputRadio.Checked)
+                    {
+                        command.AddRange(Encoding.ASCII.GetBytes(SerialNumberBox.Text));
+                    }
+                }
+                else
+                {
+                    return;
+                }
+                command.CopyTo(ConfigFile.iSerialNumber);
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(1984)");
+                ShowMessage(message, MessageBoxButtons.OK);
+            }
+        }
+        private void ExportProp_Connection()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(3))
+                {
+                    return;
+                }
+                if (DeviceInfo.serialInfo.baudRate.itemEnabled || DeviceInfo.serialInfo.baudRate.items.Count != 0)
+                {
+                    ExportSerialItem(BaudRateComboBox, Command.FW_SETTING_NUM_SC_BAUDRATE, ConfigFile.baudRate);
+                }
+                if (DeviceInfo.serialInfo.parity.itemEnabled || DeviceInfo.serialInfo.parity.items.Count != 0)
+                {
+                    ExportSerialItem(ParityComboBox, Command.FW_SETTING_NUM_SC_PARITY, ConfigFile.parity);
+                }
+                if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
+                {
+                    ExportSerialItem(BusyConditionsComboBox, Command.FW_SETTING_NUM_SC_BUSYCONDITIONS, ConfigFile.busyControl);
+                }
+                if (DeviceInfo.serialInfo.flowControl.itemEnabled)
+                {
+                    ExportSerialItem(FlowControlComboBox, Command.FW_SETTING_NUM_SC_FLOWCONTROL, ConfigFile.flowControl);
+                }
+                if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
+                {
+                    ExportSerialItem(PrinterBusyComboBox, Command.FW_SETTING_NUM_SC_PRINTERBUSY, ConfigFile.printerBusy);
+                }
+                if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
+                {
+                    ExportSerialItem(HostBusyComboBox, Command.FW_SETTING_NUM_SC_HOSTBUSY, ConfigFile.hostBusy);
+                }
+                if (DeviceInfo.serialInfo.Break.itemEnabled)
+                {
+                    ExportSerialItem(BreakComboBox, Command.FW_SETTING_NUM_SC_BREAK, ConfigFile.Break);
+                }
+                if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+                {
+                    ExportSerialItem(BusyThresholdComboBox, Command.FW_SETTING_NUM_SC_BUSYTHRESHOLD, ConfigFile.busyThreshold);
+                }
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(2028)");
+                ShowMessage(message, MessageBoxButtons.OK);
+            }
+        }
+        /// <summary>
+        /// Writes the selected key of a serial list into its file field as a set command.
+        /// </summary>
+        private void ExportSerialItem(ComboBox comboBox, int settingNumber, byte[] field)
+        {
+            KeyValuePair<int, string> item = (KeyValuePair<int, string>)comboBox.SelectedItem;
+            byte[] data = new byte[]
+            {
+                (byte)item.Key
+            };
+            List<byte> command = BuildSerialCommand(Command.PARAM_SET, settingNumber, data);
+            command.CopyTo(field);
+        }
+        private bool CheckInterfaceSetting()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(2))
+                {
+                    return true;
+                }
+                if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
+                {
+                    List<byte> command = new List<byte>(Command.ISERIAL_NUM);
+                    command.Add((byte)Command.PARAM_ISERIAL_GET);
+                    QueueCommandFrame(command.ToArray(), CommandTarget.CurrentSerialNumber);
+                }
+                if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
+                {
+                    QueueCommandFrame(Command.GET_PRINTER_SERIALNUM, CommandTarget.PrinterSerialNumber);
+                }
+                return true;
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(2072)");
+                ShowMessage(message, MessageBoxButtons.OK);
+                return false;
+            }
+        }
+        private bool CheckDeviceSetting()
+        {
+            try
+            {
+                if (!IsConnectionAvailable(3))
+                {
+                    return true;
+                }
+                byte[] empty = new byte[0];
+                if (DeviceInfo.serialInfo.baudRate.itemEnabled || DeviceInfo.serialInfo.baudRate.items.Count != 0)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BAUDRATE, empty).ToArray(), CommandTarget.SerialBaudrate);
+                }
+                if (DeviceInfo.serialInfo.parity.itemEnabled || DeviceInfo.serialInfo.parity.items.Count != 0)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_PARITY, empty).ToArray(), CommandTarget.SerialParity);
+                }
+                if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BUSYCONDITIONS, empty).ToArray(), CommandTarget.SerialBusyConditions);
+                }
+                if (DeviceInfo.serialInfo.flowControl.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_FLOWCONTROL, empty).ToArray(), CommandTarget.SerialFlowControl);
+                }
+                if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_PRINTERBUSY, empty).ToArray(), CommandTarget.SerialPrinterBusy);
+                }
+                if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_HOSTBUSY, empty).ToArray(), CommandTarget.SerialHostBusy);
+                }
+                if (DeviceInfo.serialInfo.Break.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BREAK, empty).ToArray(), CommandTarget.SerialBreak);
+                }
+                if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
+                {
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BUSYTHRESHOLD, empty).ToArray(), CommandTarget.SerialBusyThreshold);
+                }
+                return true;
+            }
+            catch
+            {
+                string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(2116)");
                 ShowMessage(message, MessageBoxButtons.OK);
                 return false;
             }

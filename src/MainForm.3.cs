@@ -47,16 +47,16 @@ namespace BelreNia
             // number. The first failure wins, and its box and label text go out with false. On
             // success txt is null and strLabelName is empty. Sections for unsupported interfaces
             // are skipped entirely.
-            if (DeviceSettings.btInfo.IFSupported)    //IF is supported?
+            if (DeviceInfo.btInfo.IFSupported)    //IF is supported?
             {
-                if (DeviceSettings.btInfo.deviceName.itemEnabled) //參數開關
+                if (DeviceInfo.btInfo.deviceName.itemEnabled) //參數開關
                 {
                     //BT Name
                     if (DeviceNameBox.Text.Length > 0)
                     {
                         // An empty name is accepted. A non-empty one must reach BTDeviceNameChrMin
                         // characters and use only characters found in OKchar_BTName_PIN.
-                        if (DeviceNameBox.Text.Length < DeviceSettings.BTDeviceNameChrMin || IsValidInput(0, DeviceNameBox.Text) == false) //最小字數 & 空白
+                        if (DeviceNameBox.Text.Length < DeviceInfo.BTDeviceNameChrMin || IsValidInput(0, DeviceNameBox.Text) == false) //最小字數 & 空白
                         {
                             txt = DeviceNameBox;
                             strLabelName = DeviceNameTextLabel.Text;
@@ -65,7 +65,7 @@ namespace BelreNia
                     }
                 }
 
-                if (DeviceSettings.btInfo.pinCode.itemEnabled)
+                if (DeviceInfo.btInfo.pinCode.itemEnabled)
                 {
                     // The PIN is checked only when bIsOK is true, so a call with false accepts any
                     // PIN text.
@@ -74,7 +74,7 @@ namespace BelreNia
                         //PIN
                         if (PinCodeBox.Text.Length > 0)
                         {
-                            if (PinCodeBox.Text.Length < DeviceSettings.pinCodeChrMin || IsValidInput(0, PinCodeBox.Text) == false) //最小字數 & 空白
+                            if (PinCodeBox.Text.Length < DeviceInfo.pinCodeChrMin || IsValidInput(0, PinCodeBox.Text) == false) //最小字數 & 空白
                             {
                                 txt = PinCodeBox;
                                 strLabelName = PinCodeLabel.Text;
@@ -84,11 +84,11 @@ namespace BelreNia
                     }
                 }
             }
-            if (DeviceSettings.lanInfo.IFSupported)
+            if (DeviceInfo.lanInfo.IFSupported)
             {
                 int nTimeValue = 0;
                 //DHCP Timeout
-                if (DeviceSettings.lanInfo.DHCPTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
                     // The key filter only stops typed characters, so the text is rechecked here
                     // for ASCII digits. An empty box passes this check.
@@ -106,7 +106,7 @@ namespace BelreNia
                         // text has already passed the digit check, so the parse sees no sign or
                         // spaces. Both DHCPTimeValMin and DHCPTimeValMax themselves pass.
                         nTimeValue = int.Parse(DhcpTimeoutBox.Text.ToString());
-                        if (nTimeValue < DeviceSettings.DHCPTimeValMin || nTimeValue > DeviceSettings.DHCPTimeValMax)
+                        if (nTimeValue < DeviceInfo.DHCPTimeValMin || nTimeValue > DeviceInfo.DHCPTimeValMax)
                         {
                             txt = DhcpTimeoutBox;
                             strLabelName = DhcpTimeoutLabel.Text;
@@ -115,7 +115,7 @@ namespace BelreNia
                     }
                 }
                 //recieve data timeout
-                if (DeviceSettings.lanInfo.receiveTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
                     if (IsValidInput(1, ReceiveTimeoutBox.Text) == false)
                     {
@@ -130,7 +130,7 @@ namespace BelreNia
                         // Same rule as the DHCP timeout: blank passes, otherwise the inclusive
                         // ReceiveTimeoutValMin..ReceiveTimeoutValMax range applies.
                         nTimeValue = int.Parse(ReceiveTimeoutBox.Text.ToString());
-                        if (nTimeValue < DeviceSettings.ReceiveTimeoutValMin || nTimeValue > DeviceSettings.ReceiveTimeoutValMax)
+                        if (nTimeValue < DeviceInfo.ReceiveTimeoutValMin || nTimeValue > DeviceInfo.ReceiveTimeoutValMax)
                         {
                             txt = ReceiveTimeoutBox;
                             strLabelName = ReceiveTimeoutLabel.Text;
@@ -142,10 +142,10 @@ namespace BelreNia
             }
 
 
-            if (DeviceSettings.usbInfo.IFSupported)
+            if (DeviceInfo.usbInfo.IFSupported)
             {
                 //iSerial number
-                if (DeviceSettings.usbInfo.iSerialNumber.itemEnabled)
+                if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
                     bool bRadCustIsChk = InputRadio.Checked;
                     // Empty text is an error only when the input radio is checked. Non-empty text
@@ -229,7 +229,7 @@ namespace BelreNia
                     for (int i = 0; i < strPara.Length; i++)
                     {
                         String tempStr = strPara.Substring(i, 1);
-                        if (!DeviceSettings.OKchar_BTName_PIN.Contains(tempStr))
+                        if (!DeviceInfo.OKchar_BTName_PIN.Contains(tempStr))
                         { return false; }
                     }
                     return true;
@@ -248,7 +248,7 @@ namespace BelreNia
                     for (int i = 0; i < strPara.Length; i++)
                     {
                         String tempStr = strPara.Substring(i, 1);
-                        if (!DeviceSettings.OKchar_ISERIAL.Contains(tempStr))
+                        if (!DeviceInfo.OKchar_ISERIAL.Contains(tempStr))
                         { return false; }
                     }
                     return true;
@@ -265,7 +265,7 @@ namespace BelreNia
         /// </summary>
         /// <param name="content"></param>
         /// <returns></returns>
-        private DialogResult ShowMessage(String content, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        private DialogResult ShowMessage(String content, MessageBoxButtons buttons, MessageBoxIcon icon = MessageBoxIcon.None, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
         {
             // The caption is always the form's own title.
             return MessageBox.Show(content, this.Text, buttons,
@@ -430,24 +430,24 @@ namespace BelreNia
                 }
                 // Queued whenever the serial interface is available, ahead of the hardware-DIP
                 // reads and regardless of their itemEnabled flags.
-                QueueCommandFrame(Command.GET_DEFAULT_SWDIP, CommandTarget.SerialDefaultSwdip);
+                QueueCommandFrame(Command.GET_DEFAULT_SWDIP, CommandTarget.SerialDefaults);
 
                 // Empty payload, so every frame built below carries length byte 2.
                 tempPara1 = new byte[] { };
 
-                if (DeviceSettings.serialInfo.HwdipBaudrate.itemEnabled)
+                if (DeviceInfo.serialInfo.HwdipBaudrate.itemEnabled)
                 {
                     //hwdip baudrate
                     b1 = BuildSerialCommand(0x00, 0x08, tempPara1);
                     data1 = b1.ToArray();
-                    QueueCommandFrame(data1, CommandTarget.SerialHwdipBaudrate);
+                    QueueCommandFrame(data1, CommandTarget.SerialBaudrate);
                 }
-                if (DeviceSettings.serialInfo.HwdipParity.itemEnabled)
+                if (DeviceInfo.serialInfo.HwdipParity.itemEnabled)
                 {
                     //hwdip parity
                     b3 = BuildSerialCommand(0x00, 0x09, tempPara1);
                     data3 = b3.ToArray();
-                    QueueCommandFrame(data3, CommandTarget.SerialHwdipParity);
+                    QueueCommandFrame(data3, CommandTarget.SerialParity);
                 }
                 return true;
 
@@ -469,7 +469,7 @@ namespace BelreNia
                     return true;
                 }
                 // No frame is built here; a prebuilt command is queued as is.
-                QueueCommandFrame(Command.GET_DEFAULT_ISERIALNUM, CommandTarget.USBiSerialNumber);
+                QueueCommandFrame(Command.GET_DEFAULT_ISERIALNUM, CommandTarget.UsbSettingInputDefault);
                 return true;
             }
             catch
@@ -505,26 +505,26 @@ namespace BelreNia
 
                 tempPara1 = new byte[] { };
                 //lan info
-                if (DeviceSettings.lanInfo.saveDHCPinfo.itemEnabled)
+                if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     //save DHCP Info/ disable "set ip default"
                     b1 = BuildLanCommand(0xff, 0x45, tempPara1);
                     data1 = b1.ToArray();
-                    QueueCommandFrame(data1, CommandTarget.LANSPPSaveDHCPInfo);
+                    QueueCommandFrame(data1, CommandTarget.LanSaveDhcpInfoDefault);
                 }
-                if (DeviceSettings.lanInfo.DHCPTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
                     //DHCP Timeout
                     b2 = BuildLanCommand(0xff, 0x44, tempPara1);
                     data2 = b2.ToArray();
-                    QueueCommandFrame(data2, CommandTarget.LANSPPdhcpTimeOut);
+                    QueueCommandFrame(data2, CommandTarget.LanDhcpTimeoutDefault);
                 }
-                if (DeviceSettings.lanInfo.receiveTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
                     //set receive timeout
                     b5 = BuildLanCommand(0xff, 0x46, tempPara1);
                     data5 = b5.ToArray();
-                    QueueCommandFrame(data5, CommandTarget.LANSPPreceiveTimeout);
+                    QueueCommandFrame(data5, CommandTarget.LanReceiveTimeoutDefault);
                 }
                 return true;
             }
@@ -575,55 +575,55 @@ namespace BelreNia
                     tempPara1 = new byte[] { };
                     //
 
-                    if (DeviceSettings.btInfo.deviceName.itemEnabled)
+                    if (DeviceInfo.btInfo.deviceName.itemEnabled)
                     {
                         //BT name 
                         b1 = BuildBluetoothCommand(0xff, 0x23, tempPara1);
                         data1 = b1.ToArray();
-                        QueueCommandFrame(data1, CommandTarget.BTSPPName);
+                        QueueCommandFrame(data1, CommandTarget.BtDeviceNameDefault);
                     }
 
-                    if (DeviceSettings.btInfo.securityMode.itemEnabled)
+                    if (DeviceInfo.btInfo.securityMode.itemEnabled)
                     {
                         //BT security
                         b2 = BuildBluetoothCommand(0xff, 0x21, tempPara1);
                         data2 = b2.ToArray();
-                        QueueCommandFrame(data2, CommandTarget.BTSPPSecurity);
+                        QueueCommandFrame(data2, CommandTarget.BtSecurityModeDefault);
                     }
-                    if (DeviceSettings.btInfo.associationModel.itemEnabled)
+                    if (DeviceInfo.btInfo.associationModel.itemEnabled)
                     {
                         //BT Association
                         b3 = BuildBluetoothCommand(0xff, 0x25, tempPara1);
                         data3 = b3.ToArray();
-                        QueueCommandFrame(data3, CommandTarget.BTSPPAssociation);
+                        QueueCommandFrame(data3, CommandTarget.BtAssociationModelDefault);
                     }
-                    if (DeviceSettings.btInfo.profileMode.itemEnabled)
+                    if (DeviceInfo.btInfo.profileMode.itemEnabled)
                     {
                         //BT Profile
                         b4 = BuildBluetoothCommand(0xff, 0x24, tempPara1);
                         data4 = b4.ToArray();
-                        QueueCommandFrame(data4, CommandTarget.BTSPPProfile);
+                        QueueCommandFrame(data4, CommandTarget.BtProfileModeDefault);
                     }
-                    if (DeviceSettings.btInfo.deviceName.itemEnabled)
+                    if (DeviceInfo.btInfo.deviceName.itemEnabled)
                     {
                         //2015.03.08  client mode iOS use. when client need read BT server name. 
                         b5 = BuildBluetoothCommand(0xff, 0x80, tempPara1);
                         data5 = b5.ToArray();
-                        QueueCommandFrame(data5, CommandTarget.BTSPPiOSReadWriteName);
+                        QueueCommandFrame(data5, CommandTarget.BtPinCodeDefault);
                     }
-                    if (DeviceSettings.btInfo.inquiryResponse.itemEnabled)
+                    if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                     {
                         //BT Response //Not in client mode
                         b6 = BuildBluetoothCommand(0xff, 0x22, tempPara1);
                         data6 = b6.ToArray();
-                        QueueCommandFrame(data6, CommandTarget.BTSPPResponse);
+                        QueueCommandFrame(data6, CommandTarget.BtInquiryResponseDefault);
                     }
-                    if (DeviceSettings.btInfo.iOSAutoConnection.itemEnabled)
+                    if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                     {
                         //BT iOS auto connection
                         b7 = BuildBluetoothCommand(0xff, 0x20, tempPara1);
                         data7 = b7.ToArray();
-                        QueueCommandFrame(data7, CommandTarget.BTSPPiOSAutoConnection);
+                        QueueCommandFrame(data7, CommandTarget.BtIosAutoConnectDefault);
                     }
                 }
                 return true;
@@ -654,12 +654,12 @@ namespace BelreNia
                     return true;
                 }
 
-                if (DeviceSettings.btInfo.deviceName.itemEnabled)
+                if (DeviceInfo.btInfo.deviceName.itemEnabled)
                 {
-                    DeviceNameBox.Text = DeviceSettings.btInfo.deviceName.defaultVal;
+                    DeviceNameBox.Text = DeviceInfo.btInfo.deviceName.defaultVal;
                 }
 
-                if (DeviceSettings.btInfo.securityMode.itemEnabled)
+                if (DeviceInfo.btInfo.securityMode.itemEnabled)
                 {
 
                     string tmpSecurity = "";
@@ -667,26 +667,26 @@ namespace BelreNia
                     // throws, which lands in the catch and leaves the remaining fields unset. A
                     // missing key leaves the combo as it was. FindStringExact returns -1 for text
                     // not in the list, which clears the selection.
-                    if (DeviceSettings.btInfo.securityMode.items.TryGetValue(Convert.ToInt32(DeviceSettings.btInfo.securityMode.defaultVal), out tmpSecurity))
+                    if (DeviceInfo.btInfo.securityMode.items.TryGetValue(Convert.ToInt32(DeviceInfo.btInfo.securityMode.defaultVal), out tmpSecurity))
                     {
                         SecurityModeComboBox.SelectedIndex = SecurityModeComboBox.FindStringExact(tmpSecurity);
                     }
                 }
 
-                if (DeviceSettings.btInfo.associationModel.itemEnabled)
+                if (DeviceInfo.btInfo.associationModel.itemEnabled)
                 {
 
                     string tmpPairing = "";
-                    if (DeviceSettings.btInfo.associationModel.items.TryGetValue(Convert.ToInt32(DeviceSettings.btInfo.associationModel.defaultVal), out tmpPairing))
+                    if (DeviceInfo.btInfo.associationModel.items.TryGetValue(Convert.ToInt32(DeviceInfo.btInfo.associationModel.defaultVal), out tmpPairing))
                     {
                         AssociationModelComboBox.SelectedIndex = AssociationModelComboBox.FindStringExact(tmpPairing);
                     }
                 }
-                if (DeviceSettings.btInfo.profileMode.itemEnabled)
+                if (DeviceInfo.btInfo.profileMode.itemEnabled)
                 {
 
                     string tmpProfile = "";
-                    if (DeviceSettings.btInfo.profileMode.items.TryGetValue(Convert.ToInt32(DeviceSettings.btInfo.profileMode.defaultVal), out tmpProfile))
+                    if (DeviceInfo.btInfo.profileMode.items.TryGetValue(Convert.ToInt32(DeviceInfo.btInfo.profileMode.defaultVal), out tmpProfile))
                     {
                         ProfileModeComboBox.SelectedIndex = ProfileModeComboBox.FindStringExact(tmpProfile);
                     }
@@ -694,20 +694,20 @@ namespace BelreNia
 
                 // The PIN box is always cleared, never filled from a default.
                 PinCodeBox.Text = "";
-                if (DeviceSettings.btInfo.inquiryResponse.itemEnabled)
+                if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
 
                     string tmpRes = "";
-                    if (DeviceSettings.btInfo.inquiryResponse.items.TryGetValue(Convert.ToInt32(DeviceSettings.btInfo.inquiryResponse.defaultVal), out tmpRes))
+                    if (DeviceInfo.btInfo.inquiryResponse.items.TryGetValue(Convert.ToInt32(DeviceInfo.btInfo.inquiryResponse.defaultVal), out tmpRes))
                     {
                         InquiryResponseComboBox.SelectedIndex = InquiryResponseComboBox.FindStringExact(tmpRes);
                     }
                 }
-                if (DeviceSettings.btInfo.iOSAutoConnection.itemEnabled)
+                if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
 
                     string tmpiOS = "";
-                    if (DeviceSettings.btInfo.iOSAutoConnection.items.TryGetValue(Convert.ToInt32(DeviceSettings.btInfo.iOSAutoConnection.defaultVal), out tmpiOS))
+                    if (DeviceInfo.btInfo.iOSAutoConnection.items.TryGetValue(Convert.ToInt32(DeviceInfo.btInfo.iOSAutoConnection.defaultVal), out tmpiOS))
                     {
                         IosAutoConnectComboBox.SelectedIndex = IosAutoConnectComboBox.FindStringExact(tmpiOS);
                     }
@@ -737,21 +737,21 @@ namespace BelreNia
                 {
                     return true;
                 }
-                if (DeviceSettings.lanInfo.saveDHCPinfo.itemEnabled)
+                if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     string tmpSaveDHCP = "";
-                    if (DeviceSettings.lanInfo.saveDHCPinfo.items.TryGetValue(Convert.ToInt32(DeviceSettings.lanInfo.saveDHCPinfo.defaultVal), out tmpSaveDHCP))
+                    if (DeviceInfo.lanInfo.saveDHCPinfo.items.TryGetValue(Convert.ToInt32(DeviceInfo.lanInfo.saveDHCPinfo.defaultVal), out tmpSaveDHCP))
                     {
                         DhcpComboBox.SelectedIndex = DhcpComboBox.FindStringExact(tmpSaveDHCP);
                     }
                 }
-                if (DeviceSettings.lanInfo.DHCPTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    DhcpTimeoutBox.Text = DeviceSettings.lanInfo.DHCPTimeout.defaultVal;
+                    DhcpTimeoutBox.Text = DeviceInfo.lanInfo.DHCPTimeout.defaultVal;
                 }
-                if (DeviceSettings.lanInfo.receiveTimeout.itemEnabled)
+                if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    ReceiveTimeoutBox.Text = DeviceSettings.lanInfo.receiveTimeout.defaultVal;
+                    ReceiveTimeoutBox.Text = DeviceInfo.lanInfo.receiveTimeout.defaultVal;
                 }
                 return true;
             }
@@ -773,23 +773,23 @@ namespace BelreNia
                 {
                     return true;
                 }
-                if (DeviceSettings.usbInfo.iSerialNumber.itemEnabled)
+                if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
                     //Current ISerialNumber
-                    if (DeviceSettings.usbInfo.settingInput.defaultVal == "")
+                    if (DeviceInfo.usbInfo.settingInput.defaultVal == "")
                     {
                         // This overwrites the shared iSerialNumber default on every load. An empty
                         // input default selects clear-all, and anything else selects input.
-                        DeviceSettings.usbInfo.iSerialNumber.defaultVal = DeviceSettings.USBPropertyValue.ISerialNumber.useClearAll;
+                        DeviceInfo.usbInfo.iSerialNumber.defaultVal = (int)BaseInfo.iSerialSettingType.CLEAR;
                     }
                     else
                     {
-                        DeviceSettings.usbInfo.iSerialNumber.defaultVal = DeviceSettings.USBPropertyValue.ISerialNumber.useInput;
+                        DeviceInfo.usbInfo.iSerialNumber.defaultVal = (int)BaseInfo.iSerialSettingType.INPUT;
                     }
-                    switch (DeviceSettings.usbInfo.iSerialNumber.defaultVal)
+                    switch (DeviceInfo.usbInfo.iSerialNumber.defaultVal)
                     {
-                        case DeviceSettings.USBPropertyValue.ISerialNumber.useCurPrinterBoot:
-                            if (DeviceSettings.usbInfo.settingCurrent.itemEnabled)
+                        case (int)BaseInfo.iSerialSettingType.CURRENT:
+                            if (DeviceInfo.usbInfo.settingCurrent.itemEnabled)
                             {
                                 UsbCurrentRadio.Checked = true;
                                 break;
@@ -801,31 +801,31 @@ namespace BelreNia
                                 // itself is disabled.
                                 goto default;
                             }
-                        case DeviceSettings.USBPropertyValue.ISerialNumber.usePenf:
-                            if (DeviceSettings.usbInfo.settingUsePrinterSerialNum.itemEnabled)
+                        case (int)BaseInfo.iSerialSettingType.PRN_SERIAL:
+                            if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                             {
-                                PrinterSerialNumberRadio.Checked = true;
+                                PrinterSerialRadio.Checked = true;
                                 break;
                             }
                             else
                             {
                                 goto default;
                             }
-                        case DeviceSettings.USBPropertyValue.ISerialNumber.useInput:
-                            if (DeviceSettings.usbInfo.settingInput.itemEnabled)
+                        case (int)BaseInfo.iSerialSettingType.INPUT:
+                            if (DeviceInfo.usbInfo.settingInput.itemEnabled)
                             {
                                 InputRadio.Checked = true;
-                                SerialNumberBox.Text = DeviceSettings.usbInfo.settingInput.defaultVal;
+                                SerialNumberBox.Text = DeviceInfo.usbInfo.settingInput.defaultVal;
                                 break;
                             }
                             else
                             {
                                 goto default;
                             }
-                        case DeviceSettings.USBPropertyValue.ISerialNumber.useClearAll:
-                            if (DeviceSettings.usbInfo.settingClear.itemEnabled)
+                        case (int)BaseInfo.iSerialSettingType.CLEAR:
+                            if (DeviceInfo.usbInfo.settingClear.itemEnabled)
                             {
-                                ClearSerialRadio.Checked = true;
+                                ClearRadio.Checked = true;
                                 break;
                             }
                             else
@@ -858,69 +858,69 @@ namespace BelreNia
                 // Baud rate and parity are filled when enabled, and also when disabled but items
                 // has entries, so a disabled combo can still show its default. The other serial
                 // fields below need itemEnabled.
-                if (DeviceSettings.serialInfo.baudRate.itemEnabled ||
-                    (!DeviceSettings.serialInfo.baudRate.itemEnabled && DeviceSettings.serialInfo.baudRate.items.Count != 0))
+                if (DeviceInfo.serialInfo.baudRate.itemEnabled ||
+                    (!DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count != 0))
                 {
                     string tmpBaudRate = "";
-                    if (DeviceSettings.serialInfo.baudRate.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.baudRate.defaultVal), out tmpBaudRate))
+                    if (DeviceInfo.serialInfo.baudRate.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.baudRate.defaultVal), out tmpBaudRate))
                     {
                         BaudRateComboBox.SelectedIndex = BaudRateComboBox.FindStringExact(tmpBaudRate);
                     }
                 }
-                if (DeviceSettings.serialInfo.parity.itemEnabled ||
-                   (!DeviceSettings.serialInfo.parity.itemEnabled && DeviceSettings.serialInfo.parity.items.Count != 0))
+                if (DeviceInfo.serialInfo.parity.itemEnabled ||
+                   (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0))
                 {
                     string tmpParity = "";
-                    if (DeviceSettings.serialInfo.parity.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.parity.defaultVal), out tmpParity))
+                    if (DeviceInfo.serialInfo.parity.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.parity.defaultVal), out tmpParity))
                     {
                         ParityComboBox.SelectedIndex = ParityComboBox.FindStringExact(tmpParity);
                     }
                 }
-                if (DeviceSettings.serialInfo.busyConditions.itemEnabled)
+                if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
                 {
                     string tmpBusyConditions = "";
-                    if (DeviceSettings.serialInfo.busyConditions.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.busyConditions.defaultVal), out tmpBusyConditions))
+                    if (DeviceInfo.serialInfo.busyConditions.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.busyConditions.defaultVal), out tmpBusyConditions))
                     {
                         BusyConditionsComboBox.SelectedIndex = BusyConditionsComboBox.FindStringExact(tmpBusyConditions);
                     }
                 }
-                if (DeviceSettings.serialInfo.flowControl.itemEnabled)
+                if (DeviceInfo.serialInfo.flowControl.itemEnabled)
                 {
                     string tmpFlowControl = "";
-                    if (DeviceSettings.serialInfo.flowControl.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.flowControl.defaultVal), out tmpFlowControl))
+                    if (DeviceInfo.serialInfo.flowControl.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.flowControl.defaultVal), out tmpFlowControl))
                     {
                         FlowControlComboBox.SelectedIndex = FlowControlComboBox.FindStringExact(tmpFlowControl);
                     }
                 }
-                if (DeviceSettings.serialInfo.printerBusy.itemEnabled)
+                if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
                 {
                     string tmpSerialPrinterBusy = "";
-                    if (DeviceSettings.serialInfo.printerBusy.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.printerBusy.defaultVal), out tmpSerialPrinterBusy))
+                    if (DeviceInfo.serialInfo.printerBusy.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.printerBusy.defaultVal), out tmpSerialPrinterBusy))
                     {
                         PrinterBusyComboBox.SelectedIndex = PrinterBusyComboBox.FindStringExact(tmpSerialPrinterBusy);
                     }
                 }
 
-                if (DeviceSettings.serialInfo.hostBusy.itemEnabled)
+                if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
                 {
                     string tmpSerialHostBusy = "";
-                    if (DeviceSettings.serialInfo.hostBusy.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.hostBusy.defaultVal), out tmpSerialHostBusy))
+                    if (DeviceInfo.serialInfo.hostBusy.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.hostBusy.defaultVal), out tmpSerialHostBusy))
                     {
                         HostBusyComboBox.SelectedIndex = HostBusyComboBox.FindStringExact(tmpSerialHostBusy);
                     }
                 }
-                if (DeviceSettings.serialInfo.Break.itemEnabled)
+                if (DeviceInfo.serialInfo.Break.itemEnabled)
                 {
                     string tmpSerialBreak = "";
-                    if (DeviceSettings.serialInfo.Break.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.Break.defaultVal), out tmpSerialBreak))
+                    if (DeviceInfo.serialInfo.Break.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.Break.defaultVal), out tmpSerialBreak))
                     {
                         BreakComboBox.SelectedIndex = BreakComboBox.FindStringExact(tmpSerialBreak);
                     }
                 }
-                if (DeviceSettings.serialInfo.busyThreshold.itemEnabled)
+                if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
                 {
                     string tmpSerialThr = "";
-                    if (DeviceSettings.serialInfo.busyThreshold.items.TryGetValue(Convert.ToInt32(DeviceSettings.serialInfo.busyThreshold.defaultVal), out tmpSerialThr))
+                    if (DeviceInfo.serialInfo.busyThreshold.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.busyThreshold.defaultVal), out tmpSerialThr))
                     {
                         BusyThresholdComboBox.SelectedIndex = BusyThresholdComboBox.FindStringExact(tmpSerialThr);
                     }

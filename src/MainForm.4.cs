@@ -38,7 +38,7 @@ namespace BelreNia
 			else
 			{
 			    LanPanel.Visible = false;
-			    LanNoteLabel.Visible = true;
+			    LanInfoLabel.Visible = true;
 			}
 			if (DeviceInfo.usbInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 2)))
 			{
@@ -374,13 +374,43 @@ namespace BelreNia
 			n = "";
 			return true;
 		}
+		/// <summary>
+		/// Checks the text boxes, then the lists. The first control that fails is shown on its
+		/// tab, focused and named in a message.
+		/// </summary>
+		private bool ValidateInputs(bool bIsOK)
+		{
+			TextBox textBox;
+			ComboBox comboBox;
+			string labelName;
+			if (!ValidateSettingsInput(bIsOK, out textBox, out labelName))
+			{
+				MainTabs.SelectedIndex = FindTabIndexForTextBox(textBox);
+				textBox.Focus();
+			}
+			else if (!ValidateComboSelections(out comboBox, out labelName))
+			{
+				MainTabs.SelectedIndex = FindTabIndexForComboBox(comboBox);
+				comboBox.Focus();
+			}
+			else
+			{
+				return true;
+			}
+			ShowMessage(string.Format(Resources.ERR_MSG_INVALID_INPUT, labelName), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			return false;
+		}
+		private void DrawSuccessM_ExportWithSet()
+		{
+			ShowMessage(Resources.MSG_FILE_SAVED, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+		}
 		private void UpdateTitle(string sTempPathAdd)
 		{
 			string path = "";
 			// With an empty suffix, the title is the bare AppTitle.
 			if (sTempPathAdd != "")
 			{
-				path = ResourceKeys.Messages.GetText(2868) + sTempPathAdd;
+				path = ResourceKeys.Messages.GetString(2868) + sTempPathAdd;
 			}
 			Text = AppTitle + path;
 		}
@@ -390,13 +420,13 @@ namespace BelreNia
 		    switch (case_c)
 		    {
                 case 0:
-                    return ResourceKeys.Messages.GetText(2890);
+                    return ResourceKeys.Messages.GetString(2890);
                 case 1:
-                    return ResourceKeys.Messages.GetText(2896);
+                    return ResourceKeys.Messages.GetString(2896);
                 case 2:
-                    return ResourceKeys.Messages.GetText(2902);
+                    return ResourceKeys.Messages.GetString(2902);
                 case 3:
-                    return ResourceKeys.Messages.GetText(2908);
+                    return ResourceKeys.Messages.GetString(2908);
 			    default:
 			        return "";
 			}
@@ -416,7 +446,7 @@ namespace BelreNia
 					{
 						if (j > 0)
 						{
-							modelNames = modelNames + ResourceKeys.Messages.GetText(2914);
+							modelNames = modelNames + ResourceKeys.Messages.GetString(2914);
 						}
 						modelNames = modelNames + oneModelName;
 						j++;
@@ -459,7 +489,7 @@ namespace BelreNia
             // is removed, whatever the suffix's length.
             string[] strArv = o.Split(SplitChars);
             string pn = strArv[0];
-            if (pn.StartsWith(ResourceKeys.Messages.GetText(720)) && pn.EndsWith(ResourceKeys.Messages.GetText(2194)))
+            if (pn.StartsWith(ResourceKeys.Messages.GetString(720)) && pn.EndsWith(ResourceKeys.Messages.GetString(2194)))
             {
                 pn = pn.Substring(0, pn.Length - 1);
             }
@@ -482,7 +512,7 @@ namespace BelreNia
 			// the same format text.
 			foreach (SettingTable.SettingEntry one in SettingTable.Entries)
 			{
-				if (one.Group == port.ToString(ResourceKeys.Messages.GetText(1532)) && one.Model == model.ToString(ResourceKeys.Messages.GetText(1532)))
+				if (one.Group == port.ToString(ResourceKeys.Messages.GetString(1532)) && one.Name == model.ToString(ResourceKeys.Messages.GetString(1532)))
 				{
 					ActiveSettings = one.Kind;
 					ret = true;
@@ -514,10 +544,10 @@ namespace BelreNia
 			switch (mode)
 			{
 			    case 2:
-			        ret = Encoding.GetEncoding(ResourceKeys.Messages.GetText(2922)).GetString(data);
+			        ret = Encoding.GetEncoding(ResourceKeys.Messages.GetString(2922)).GetString(data);
 					break;
 				case 14:
-					ret = UnpackNibbles(data).ToString(ResourceKeys.Messages.GetText(1532));
+					ret = UnpackNibbles(data).ToString(ResourceKeys.Messages.GetString(1532));
 					break;
 				default:
 					ret = "";
@@ -545,14 +575,14 @@ namespace BelreNia
 				}
 				Cursor.Current = Cursors.WaitCursor;
 				receivedData = new ReceivedData();
-				EnableControls(false);
+				SetControlsEnabled(false);
 				// On failure, all read state is cleared and DeviceInfo set to null, so the form
 				// shows no device until the next successful read.
 				if (!ExecuteConnectAction(ConnectAction.Read))
 				{
 					receivedData.InitSettings();
 					ResetModifiedState();
-					EnableControls(false);
+					SetControlsEnabled(false);
 					UpdateTitle("");
 					DeviceInfo = null;
 					return;
@@ -572,10 +602,10 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetText(2944), new object[0]);
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2944), new object[0]);
 				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None,
 				MessageBoxDefaultButton.Button1);
-				EnableControls(false);
+				SetControlsEnabled(false);
 			}
 		}
 		private void SynchronizeSettings(SetupStep o)
@@ -586,10 +616,10 @@ namespace BelreNia
 				// receivedData is reused as it is.
 				if (!IsConnected)
 				{
-					string empty = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
+					string empty = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
 					if (HasUnsavedChanges())
 					{
-						empty += string.Format(ResourceKeys.Messages.GetText(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
+						empty += string.Format(ResourceKeys.Messages.GetString(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
 					}
 					DialogResult result = ShowMessage(empty,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
@@ -600,12 +630,12 @@ namespace BelreNia
 					}
 					Cursor.Current = Cursors.WaitCursor;
 					receivedData = new ReceivedData();
-					EnableControls(false);
+					SetControlsEnabled(false);
 					if (!ExecuteConnectAction(ConnectAction.Synchronize))
 					{
 						receivedData.InitSettings();
 						ResetModifiedState();
-						EnableControls(false);
+						SetControlsEnabled(false);
 						UpdateTitle("");
 						DeviceInfo = null;
 						return;
@@ -629,10 +659,10 @@ namespace BelreNia
 			catch (Exception)
 			{
 				string message = string.Format(Resources.ERR_MSG_UNKNOWN +
-				ResourceKeys.Messages.GetText(3002), new object[0]);
+				ResourceKeys.Messages.GetString(3002), new object[0]);
 				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None,
 				MessageBoxDefaultButton.Button1);
-				EnableControls(false);
+				SetControlsEnabled(false);
 			}
 		}
 		private void ApplySettings()
@@ -682,9 +712,9 @@ namespace BelreNia
 			catch (Exception)
 			{
 				string s = string.Format(Resources.ERR_MSG_UNKNOWN +
-				ResourceKeys.Messages.GetText(3046), new object[0]);
+				ResourceKeys.Messages.GetString(3046), new object[0]);
 				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-				EnableControls(false);
+				SetControlsEnabled(false);
 			}
 		}
 		
@@ -739,7 +769,7 @@ namespace BelreNia
 					if (DeviceInfo == null)
 					{
 						string s2 = string.Format(Resources.ERR_MSG_UNKNOWN +
-						ResourceKeys.Messages.GetText(3090), new object[0]);
+						ResourceKeys.Messages.GetString(3090), new object[0]);
 						ShowMessage(s2, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 						return false;
 					}
@@ -783,26 +813,26 @@ namespace BelreNia
 				        Command.GET_PRINTER_ID[2] = 1;
 				        atm1.AddRange(Command.GET_PRINTER_ID);
 				        
-				        QueueCommandFrame(atm1.ToArray(), CommandTarget.Printer);
+				        QueueCommandFrame(atm1.ToArray(), CommandTarget.HostSerialNumber);
 				        break;
 				    default:
 				        string s1 = string.Format(Resources.ERR_MSG_UNKNOWN +
-				        ResourceKeys.Messages.GetText(3134), new object[0]);
+				        ResourceKeys.Messages.GetString(3134), new object[0]);
 				        ShowMessage(s1, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				        return false;
 				}
-				if (!WaitForResponse(out result))
+				if (!SendCommandEx(out result))
 				{
 					string s3 = string.Format(Resources.ERR_MSG_INVALID_RESPCODE +
-					ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE +
-					ResourceKeys.Messages.GetText(812), result);
+					ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE +
+					ResourceKeys.Messages.GetString(812), result);
 					ShowMessage(s3, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 					MessageBoxDefaultButton.Button1);
 					return false;
 				}
 				if (!ParseResponse())
 				{
-					string s4 = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetText(2988) + Resources.ERR_MSG_OFFLINE,
+					string s4 = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE,
 						new object[0]);
 					ShowMessage(s4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					return false;
@@ -815,14 +845,14 @@ namespace BelreNia
 					result = ApiReset();
 					if (result != 0)
 					{
-						string s5 = string.Format(Resources.ERR_MSG_RESET_FAILED + ResourceKeys.Messages.GetText(812), result);
+						string s5 = string.Format(Resources.ERR_MSG_RESET_FAILED + ResourceKeys.Messages.GetString(812), result);
 						ShowMessage(s5, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 						MessageBoxDefaultButton.Button1);
 						return false;
 					}
 					if (!WaitForIdle(30000))
 					{
-						string s6 = string.Format(ResourceKeys.Messages.GetText(1052), Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
+						string s6 = string.Format(ResourceKeys.Messages.GetString(1052), Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
 						ShowMessage(s6, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 						return false;
 					}
@@ -836,7 +866,7 @@ namespace BelreNia
 			}
 			catch
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetText(3178), new object[0]);
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(3178), new object[0]);
 				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				return false;
 			}

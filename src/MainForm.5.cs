@@ -7,6 +7,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Management;
 using Firmware.Settings;
+using BelreNia.TabVisibility;
 
 
 namespace BelreNia
@@ -163,7 +164,7 @@ namespace BelreNia
                     Array.Resize(ref pointer, (int)(length - dataStart));
                     Array.Copy(datas, (long)dataStart, pointer, 0L, (long)(int)(length - dataStart));
 
-                    string str = StringTrim(pointer, type);
+                    string str = DecodeReceivedText(pointer, type);
                     switch ((CommandTarget)sp)
                     {
                         case CommandTarget.HostSerialNumber:
@@ -411,7 +412,7 @@ namespace BelreNia
         /// <returns>状態</returns>
         private bool CheckPrinterReady()
         {
-            if (wNNueatafd == 3 && IsXonXoff())
+            if (ConnectionType == 3 && IsXonXoff())
             {
                 return true;
             }
@@ -422,7 +423,7 @@ namespace BelreNia
                 if (ret != 0)
                 {
                     string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_FAILED_GET_PRINTER_STATUS + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG, ret);
-                    showDialog(
+                    ShowMessage(
                         message,
                         MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     ClosePort();
@@ -434,7 +435,7 @@ namespace BelreNia
                     if (TIMEOUT == 4)
                     {
                         string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_OFFLINE + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE, ReadLength.ToString(BelreNia.Properties.Resources.HEX_FORMAT));
-                        showDialog(
+                        ShowMessage(
                                 message2,
                             MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         ClosePort();
@@ -466,19 +467,19 @@ namespace BelreNia
                 }
                 Command.GET_PRINTER_ID[2] = 1;
                 command.AddRange(Command.GET_PRINTER_ID);
-                AppendCommand(command.ToArray(), CommandTarget.HostSerialNumber);
+                QueueCommandFrame(command.ToArray(), CommandTarget.HostSerialNumber);
                 int pcbReadLen = -1;
                 if (SendCommandEx(out pcbReadLen))
                 {
                     if (ParseResponse())
                     {
-                        ApplyWriteResult();
+                        ResetModifiedState();
                         return true;
                     }
                     else
                     {
                         string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_INVALID_RESPCODE + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG + BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
-                        showDialog(
+                        ShowMessage(
                             message,
                             MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;
@@ -487,7 +488,7 @@ namespace BelreNia
                 else
                 {
                     string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_INVALID_RESPCODE + BelreNia.Properties.Resources.ERR_MSG_CODE_MSG + BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
-                    showDialog(
+                    ShowMessage(
                         message,
                         MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
@@ -496,7 +497,7 @@ namespace BelreNia
             catch
             {
                 string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE);
-                showDialog(
+                ShowMessage(
                     message,
                     MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
@@ -521,8 +522,8 @@ namespace BelreNia
                     break;
                 }
             }
-            SelectedDevice = new pY5RcN8hPwP9cuIbWf.DeviceSetting(MainTabs);
-            SelectedDevice.Show(tabIndex, false);
+            SelectedDevice = new DeviceSetting(MainTabs);
+            SelectedDevice.SetTabVisible(tabIndex, false);
         }
 
         /// <summary>
@@ -536,7 +537,7 @@ namespace BelreNia
                 COMMCONFIG cc = new COMMCONFIG();
                 uint size = (uint)System.Runtime.InteropServices.Marshal.SizeOf(cc);
                 KeyValuePair<string, int> portInfo = (KeyValuePair<string, int>)portComboBox.SelectedItem;
-                string port = addHeader(portInfo.Key);
+                string port = ExtractPortName(portInfo.Key);
                 bool ret = GetDefaultCommConfig(port, ref cc, ref size);
                 if (!ret)
                 {

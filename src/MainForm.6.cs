@@ -49,9 +49,9 @@ namespace BelreNia {
             this.UsbMessageLabel = new System.Windows.Forms.Label();
             this.UsbNoteLabel = new System.Windows.Forms.Label();
             this.InputRadio = new System.Windows.Forms.RadioButton();
-            this.OutputRadio = new System.Windows.Forms.RadioButton();
+            this.PrinterSerialRadio = new System.Windows.Forms.RadioButton();
             this.UsbCurrentRadio = new System.Windows.Forms.RadioButton();
-            this.DefaultRadio = new System.Windows.Forms.RadioButton();
+            this.ClearRadio = new System.Windows.Forms.RadioButton();
             this.UsbPanel = new System.Windows.Forms.Panel();
             this.ConnectionLabel = new System.Windows.Forms.Label();
             this.ModeLabel = new System.Windows.Forms.Label();
@@ -78,6 +78,7 @@ namespace BelreNia {
             this.ParityNameLabel = new System.Windows.Forms.Label();
             this.ResetButton = new System.Windows.Forms.Button();
             this.SaveButton = new System.Windows.Forms.Button();
+            this.OpenButton = new System.Windows.Forms.Button();
             this.ConnectButton = new System.Windows.Forms.Button();
             this.HelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -149,7 +150,7 @@ namespace BelreNia {
             this.AssociationModelComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.AssociationModelComboBox, "localeIdCombo");
             this.AssociationModelComboBox.Name = "localeIdCombo";
-            this.AssociationModelComboBox.SelectedIndexChanged += new System.EventHandler(this.OnAssociationModelChanged);
+            this.AssociationModelComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // AssociationModelLabel
             // 
@@ -162,7 +163,7 @@ namespace BelreNia {
             this.SecurityModeComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.SecurityModeComboBox, "deviceIdCombo");
             this.SecurityModeComboBox.Name = "deviceIdCombo";
-            this.SecurityModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSecurityModeChanged);
+            this.SecurityModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // SecurityModeLabel
             // 
@@ -173,7 +174,7 @@ namespace BelreNia {
             // 
             resources.ApplyResources(this.PinCodeBox, "serialIpTxt");
             this.PinCodeBox.Name = "serialIpTxt";
-            this.PinCodeBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnPinCodeKeyPress);
+            this.PinCodeBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnNameOrPinKeyPress);
             // 
             // ProfileModeComboBox
             // 
@@ -181,7 +182,7 @@ namespace BelreNia {
             this.ProfileModeComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.ProfileModeComboBox, "serialWayCombo");
             this.ProfileModeComboBox.Name = "serialWayCombo";
-            this.ProfileModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnProfileModeChanged);
+            this.ProfileModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // PinCodeLabel
             // 
@@ -192,7 +193,7 @@ namespace BelreNia {
             // 
             resources.ApplyResources(this.DeviceNameBox, "serialPortTxt");
             this.DeviceNameBox.Name = "serialPortTxt";
-            this.DeviceNameBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDeviceNameKeyPress);
+            this.DeviceNameBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnNameOrPinKeyPress);
             // 
             // PinCodeTextLabel
             // 
@@ -205,7 +206,7 @@ namespace BelreNia {
             this.IosAutoConnectComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.IosAutoConnectComboBox, "connTypeCombo");
             this.IosAutoConnectComboBox.Name = "connTypeCombo";
-            this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnIosAutoConnectChanged);
+            this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // PinSettingButton
             // 
@@ -225,7 +226,7 @@ namespace BelreNia {
             this.InquiryResponseComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.InquiryResponseComboBox, "serialBaudCombo");
             this.InquiryResponseComboBox.Name = "serialBaudCombo";
-            this.InquiryResponseComboBox.SelectedIndexChanged += new System.EventHandler(this.OnInquiryResponseChanged);
+            this.InquiryResponseComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // IosAutoConnectLabel
             // 
@@ -296,7 +297,7 @@ namespace BelreNia {
             // 
             resources.ApplyResources(this.DhcpTimeoutBox, "txtParallelPass");
             this.DhcpTimeoutBox.Name = "txtParallelPass";
-            this.DhcpTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDhcpTimeoutKeyPress);
+            this.DhcpTimeoutBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnDigitsOnlyKeyPress);
             // 
             // DhcpTimeoutLabel
             // 
@@ -325,7 +326,7 @@ namespace BelreNia {
             this.DhcpComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.DhcpComboBox, "comboParallelPort");
             this.DhcpComboBox.Name = "comboParallelPort";
-            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnDhcpChanged);
+            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // SerialTab
             // 
@@ -345,9 +346,9 @@ namespace BelreNia {
             this.UsbGroupBox.Controls.Add(this.UsbMessageLabel);
             this.UsbGroupBox.Controls.Add(this.UsbNoteLabel);
             this.UsbGroupBox.Controls.Add(this.InputRadio);
-            this.UsbGroupBox.Controls.Add(this.OutputRadio);
+            this.UsbGroupBox.Controls.Add(this.PrinterSerialRadio);
             this.UsbGroupBox.Controls.Add(this.UsbCurrentRadio);
-            this.UsbGroupBox.Controls.Add(this.DefaultRadio);
+            this.UsbGroupBox.Controls.Add(this.ClearRadio);
             this.UsbGroupBox.Controls.Add(this.UsbPanel);
             resources.ApplyResources(this.UsbGroupBox, "groupBox1");
             this.UsbGroupBox.Name = "groupBox1";
@@ -370,16 +371,16 @@ namespace BelreNia {
             this.InputRadio.TabStop = true;
             this.InputRadio.Tag = "STN";
             this.InputRadio.UseVisualStyleBackColor = true;
-            this.InputRadio.CheckedChanged += new System.EventHandler(this.OnInputRadioCheckedChanged);
+            this.InputRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
-            // OutputRadio
+            // PrinterSerialRadio
             // 
-            resources.ApplyResources(this.OutputRadio, "RB_FTP");
-            this.OutputRadio.Name = "RB_FTP";
-            this.OutputRadio.TabStop = true;
-            this.OutputRadio.Tag = "FTP";
-            this.OutputRadio.UseVisualStyleBackColor = true;
-            this.OutputRadio.CheckedChanged += new System.EventHandler(this.OnOutputRadioCheckedChanged);
+            resources.ApplyResources(this.PrinterSerialRadio, "RB_FTP");
+            this.PrinterSerialRadio.Name = "RB_FTP";
+            this.PrinterSerialRadio.TabStop = true;
+            this.PrinterSerialRadio.Tag = "FTP";
+            this.PrinterSerialRadio.UseVisualStyleBackColor = true;
+            this.PrinterSerialRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
             // UsbCurrentRadio
             // 
@@ -388,16 +389,16 @@ namespace BelreNia {
             this.UsbCurrentRadio.TabStop = true;
             this.UsbCurrentRadio.Tag = "USB";
             this.UsbCurrentRadio.UseVisualStyleBackColor = true;
-            this.UsbCurrentRadio.CheckedChanged += new System.EventHandler(this.OnUsbCurrentRadioCheckedChanged);
+            this.UsbCurrentRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
-            // DefaultRadio
+            // ClearRadio
             // 
-            resources.ApplyResources(this.DefaultRadio, "RB_SER");
-            this.DefaultRadio.Name = "RB_SER";
-            this.DefaultRadio.TabStop = true;
-            this.DefaultRadio.Tag = "SER";
-            this.DefaultRadio.UseVisualStyleBackColor = true;
-            this.DefaultRadio.CheckedChanged += new System.EventHandler(this.OnDefaultRadioCheckedChanged);
+            resources.ApplyResources(this.ClearRadio, "RB_SER");
+            this.ClearRadio.Name = "RB_SER";
+            this.ClearRadio.TabStop = true;
+            this.ClearRadio.Tag = "SER";
+            this.ClearRadio.UseVisualStyleBackColor = true;
+            this.ClearRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
             // UsbPanel
             // 
@@ -469,7 +470,7 @@ namespace BelreNia {
             this.BusyThresholdComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BusyThresholdComboBox, "comboLang");
             this.BusyThresholdComboBox.Name = "comboLang";
-            this.BusyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyThresholdChanged);
+            this.BusyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // BusyThresholdLabel
             // 
@@ -482,7 +483,7 @@ namespace BelreNia {
             this.BusyConditionsComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BusyConditionsComboBox, "comboCRT");
             this.BusyConditionsComboBox.Name = "comboCRT";
-            this.BusyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBusyConditionsChanged);
+            this.BusyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // ParityComboBox
             // 
@@ -490,7 +491,7 @@ namespace BelreNia {
             this.ParityComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.ParityComboBox, "comboBackup");
             this.ParityComboBox.Name = "comboBackup";
-            this.ParityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnParityChanged);
+            this.ParityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // BaudRateLabel
             // 
@@ -503,7 +504,7 @@ namespace BelreNia {
             this.BaudRateComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BaudRateComboBox, "comboCash");
             this.BaudRateComboBox.Name = "comboCash";
-            this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBaudRateChanged);
+            this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // ParityLabel
             // 
@@ -516,7 +517,7 @@ namespace BelreNia {
             this.BreakComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BreakComboBox, "comboPrinter");
             this.BreakComboBox.Name = "comboPrinter";
-            this.BreakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnBreakChanged);
+            this.BreakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // FlowControlLabel
             // 
@@ -529,7 +530,7 @@ namespace BelreNia {
             this.HostBusyComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.HostBusyComboBox, "comboMonetizer");
             this.HostBusyComboBox.Name = "comboMonetizer";
-            this.HostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnHostBusyChanged);
+            this.HostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // PrinterBusyLabel
             // 
@@ -542,7 +543,7 @@ namespace BelreNia {
             this.PrinterBusyComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.PrinterBusyComboBox, "PrinterBusyComboBox");
             this.PrinterBusyComboBox.Name = "PrinterBusyComboBox";
-            this.PrinterBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPrinterBusyChanged);
+            this.PrinterBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // HostBusyLabel
             // 
@@ -555,7 +556,7 @@ namespace BelreNia {
             this.FlowControlComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.FlowControlComboBox, "FlowControlComboBox");
             this.FlowControlComboBox.Name = "FlowControlComboBox";
-            this.FlowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnFlowControlChanged);
+            this.FlowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
             // 
             // BreakLabel
             // 
@@ -580,6 +581,13 @@ namespace BelreNia {
             this.SaveButton.Name = "btnConfig";
             this.SaveButton.UseVisualStyleBackColor = true;
             this.SaveButton.Click += new System.EventHandler(this.OnSaveClick);
+            // 
+            // OpenButton
+            // 
+            resources.ApplyResources(this.OpenButton, "btnOpen");
+            this.OpenButton.Name = "btnOpen";
+            this.OpenButton.UseVisualStyleBackColor = true;
+            this.OpenButton.Click += new System.EventHandler(this.OnOpenClick);
             // 
             // ConnectButton
             // 
@@ -659,6 +667,7 @@ namespace BelreNia {
             this.Controls.Add(this.ResetButton);
             this.Controls.Add(this.MainTabs);
             this.Controls.Add(this.SaveButton);
+            this.Controls.Add(this.OpenButton);
             this.Controls.Add(this.PrinterPortLabel);
             this.Controls.Add(this.ConnectButton);
             this.Controls.Add(this.portComboBox);

@@ -6,6 +6,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using Firmware.Settings;
+using ResourceKeys;
+using BelreNia.TabVisibility;
 
 namespace BelreNia
 {
@@ -52,7 +54,7 @@ namespace BelreNia
 
 		private string ModelName;
 
-		private int SessionId;
+		private int ConnectionType;
 
 		private string SerialText;
 
@@ -62,7 +64,7 @@ namespace BelreNia
 
 		private string HostName;
 
-		private string PortName;
+		private string SavedFirmwareText;
 
 		private int DefaultTimeout;
 
@@ -88,7 +90,7 @@ namespace BelreNia
 
 		private uint ReadLength;
 
-		private static UIntPtr RegistryKeyHandle;
+		private static UIntPtr RegistryKeyHandle = new UIntPtr(0x80000002u);
 
 		private char[] SplitChars;
 
@@ -119,6 +121,8 @@ namespace BelreNia
 		private IContainer Components;
 
 		private Button SaveButton;
+
+		private Button OpenButton;
 
 		private Button ConnectButton;
 
@@ -280,7 +284,7 @@ namespace BelreNia
 			SerialText = "";
 			FirmwareText = "";
 			HostName = "";
-			PortName = "";
+			SavedFirmwareText = "";
 			DefaultTimeout = 99;
 			AppTitle = "";
 			ErrorPrefix = "";
@@ -323,7 +327,7 @@ namespace BelreNia
 					}
 				}
 				AppTitle = GetAppTitle();
-				ShowStatus("");
+				UpdateTitle("");
 				CreateUnsupportedLabels();
 				// The icon is scaled to leave a 4-pixel margin on every side, e.g. a 32x28 button
 				// gets a 24x20 image. The check stops a non-positive size from reaching the Bitmap
@@ -347,25 +351,25 @@ namespace BelreNia
 				}
 				catch (DllNotFoundException)
 				{
-					string text = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(442), new object[0]);
+					string text = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
 					ShowMessage(text, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (EntryPointNotFoundException)
 				{
-					string text2 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(486), new object[0]);
+					string text2 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
 					ShowMessage(text2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (BadImageFormatException)
 				{
-					string text3 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.Get(530), new object[0]);
+					string text3 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
 					ShowMessage(text3, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (Exception)
 				{
-					string text4 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(574), new object[0]);
+					string text4 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(574), new object[0]);
 					ShowMessage(text4, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
@@ -381,7 +385,7 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string text5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(618), new object[0]);
+				string text5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(618), new object[0]);
 				MessageBox.Show(text5, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				Environment.Exit(0);
 			}
@@ -401,7 +405,7 @@ namespace BelreNia
 				StatusDetailLabel.Visible = false;
 				StatusDetailLabel.Text = "";
 				// Element 0 is the executable path, so the first user argument is at index 1. It
-				// is compared with the key GetPortKey derives from each entry's display text, not
+				// is compared with the key ExtractPortName derives from each entry's display text, not
 				// with that text itself.
 				string[] commandLineArgs = Environment.GetCommandLineArgs();
 				if (commandLineArgs.Length > 1)
@@ -412,14 +416,14 @@ namespace BelreNia
 					{
 						portComboBox.SelectedIndex = num2;
 						KeyValuePair<string, int> entry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
-						string text2 = GetPortKey(entry.Key);
+						string text2 = ExtractPortName(entry.Key);
 						if (text2 == commandLineArgs[1])
 						{
 							// When the argument matches, the port is locked so the session stays
 							// on the port named on the command line.
 							portComboBox.SelectedIndex = portComboBox.FindStringExact(entry.Key.ToString());
 							portComboBox.Enabled = false;
-							ConnectPrinter();
+							ReadSettings();
 							AutoSelectPending = false;
 							return;
 						}
@@ -429,14 +433,14 @@ namespace BelreNia
 				// choose.
 				if (portComboBox.Items.Count == 1)
 				{
-					ConnectPrinter();
+					ReadSettings();
 					AutoSelectPending = false;
 				}
 				ActiveControl = portComboBox;
 			}
 			catch (Exception)
 			{
-				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.Get(662), new object[0]);
+				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(662), new object[0]);
 				MessageBox.Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				Environment.Exit(0);
 			}
@@ -641,7 +645,7 @@ namespace BelreNia
 				SecurityModeComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.securityMode.items, null);
 				// All lists use the same display member, taken from the message table, so every
 				// item type must expose a property with that name.
-				SecurityModeComboBox.DisplayMember = Messages.Get(706);
+				SecurityModeComboBox.DisplayMember = Messages.GetString(706);
 				SecurityModeComboBox.SelectedIndex = 0;
 			}
 			if (!DeviceInfo.btInfo.inquiryResponse.itemEnabled)
@@ -651,7 +655,7 @@ namespace BelreNia
 			else
 			{
 				InquiryResponseComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.inquiryResponse.items, null);
-				InquiryResponseComboBox.DisplayMember = Messages.Get(706);
+				InquiryResponseComboBox.DisplayMember = Messages.GetString(706);
 				InquiryResponseComboBox.SelectedIndex = 0;
 			}
 			if (!DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
@@ -661,7 +665,7 @@ namespace BelreNia
 			else
 			{
 				IosAutoConnectComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.iOSAutoConnection.items, null);
-				IosAutoConnectComboBox.DisplayMember = Messages.Get(706);
+				IosAutoConnectComboBox.DisplayMember = Messages.GetString(706);
 				IosAutoConnectComboBox.SelectedIndex = 0;
 			}
 			if (!DeviceInfo.btInfo.profileMode.itemEnabled)
@@ -671,7 +675,7 @@ namespace BelreNia
 			else
 			{
 				ProfileModeComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.profileMode.items, null);
-				ProfileModeComboBox.DisplayMember = Messages.Get(706);
+				ProfileModeComboBox.DisplayMember = Messages.GetString(706);
 				ProfileModeComboBox.SelectedIndex = 0;
 			}
 			if (!DeviceInfo.btInfo.associationModel.itemEnabled)
@@ -681,7 +685,7 @@ namespace BelreNia
 			else
 			{
 				AssociationModelComboBox.DataSource = new BindingSource(DeviceInfo.btInfo.associationModel.items, null);
-				AssociationModelComboBox.DisplayMember = Messages.Get(706);
+				AssociationModelComboBox.DisplayMember = Messages.GetString(706);
 				AssociationModelComboBox.SelectedIndex = 0;
 			}
 		}
@@ -702,8 +706,132 @@ namespace BelreNia
 				return;
 			}
 			DhcpComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.saveDHCPinfo.items, null);
-			DhcpComboBox.DisplayMember = Messages.Get(706);
+			DhcpComboBox.DisplayMember = Messages.GetString(706);
 			DhcpComboBox.SelectedIndex = 0;
+		}
+
+		/// <summary>
+		/// The four tab panels and the buttons that need a printer's settings.
+		/// </summary>
+		private void SetControlsEnabled(bool enabled)
+		{
+			BluetoothPanel.Enabled = enabled;
+			LanPanel.Enabled = enabled;
+			SerialPanel.Enabled = enabled;
+			ButtonPanel.Enabled = enabled;
+			SaveButton.Enabled = enabled;
+			ScanButton.Enabled = enabled;
+		}
+
+		private void OnConnectClick(object sender, EventArgs e)
+		{
+			ReadSettings();
+		}
+
+		private void OnResetClick(object sender, EventArgs e)
+		{
+			SynchronizeSettings(SetupStep.FromBtnDev);
+		}
+
+		private void OnPinSettingClick(object sender, EventArgs e)
+		{
+			SynchronizeSettings(SetupStep.SwicthInterface);
+		}
+
+		private void OnSaveClick(object sender, EventArgs e)
+		{
+			if (ValidateInputs(false))
+			{
+				ShowSaveDialog();
+			}
+		}
+
+		private void OnOpenClick(object sender, EventArgs e)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				if (dialog.ShowDialog() == DialogResult.OK)
+				{
+					OpenConfigFile(dialog.FileName);
+				}
+			}
+		}
+
+		private void OnScanClick(object sender, EventArgs e)
+		{
+			ApplySettings();
+		}
+
+		private void OnExitClick(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		private void OnRefreshClick(object sender, EventArgs e)
+		{
+			RefreshPortList();
+		}
+
+		/// <summary>
+		/// Opens the printer's own page at the address read for a LAN port.
+		/// </summary>
+		private void OnLanSettingClick(object sender, EventArgs e)
+		{
+			try
+			{
+				System.Diagnostics.Process.Start("http://" + ModelName);
+			}
+			catch (Exception)
+			{
+				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + "(2160)");
+				ShowMessage(text, MessageBoxButtons.OK);
+			}
+		}
+
+		/// <summary>
+		/// Another port needs its settings read again; a refresh of the list is not a change.
+		/// </summary>
+		private void OnPortChanged(object sender, EventArgs e)
+		{
+			if (IsFirstRun)
+			{
+				IsConnected = false;
+			}
+		}
+
+		private void OnFormClosing(object sender, FormClosingEventArgs e)
+		{
+			ClosePort();
+		}
+
+		/// <summary>
+		/// A list the user changed; a list changed by the program does not have the focus.
+		/// </summary>
+		private void OnListSelectionChanged(object sender, EventArgs e)
+		{
+			if (((Control)sender).Focused)
+			{
+				AutoSelectPending = true;
+			}
+		}
+
+		private void OnUsbRadioCheckedChanged(object sender, EventArgs e)
+		{
+			SerialNumberBox.Enabled = InputRadio.Checked;
+			if (((Control)sender).Focused)
+			{
+				AutoSelectPending = true;
+			}
+		}
+
+		private void OnNameOrPinKeyPress(object sender, KeyPressEventArgs e)
+		{
+			e.Handled = !IsValidPinChar(e.KeyChar);
+		}
+
+		private void OnSerialNumberKeyPress(object sender, KeyPressEventArgs e)
+		{
+			e.Handled = !DeviceInfo.OKchar_ISERIAL.Contains(e.KeyChar.ToString()) && e.KeyChar != '\b';
 		}
 	}
 }

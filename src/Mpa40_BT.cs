@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ResourceKeys;
 using System.Resources;
 using BelreNia.Properties;
 using System.Runtime.CompilerServices;

@@ -5,6 +5,7 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Firmware.Settings;
+using ResourceKeys;
 
 namespace BelreNia
 {
@@ -162,7 +163,7 @@ namespace BelreNia
                 do
                 {
                     // DLL.GetPortNameList の取得情報はbyte[]型だが、文字列が返ってきているので、自前で処理する必要がある。
-                    IntPtr ptr = new System.IntPtr(mapBaseAddr.ToInt32() + offset * 2);
+                    IntPtr ptr = new System.IntPtr(mapBaseAddr.ToInt64() + offset * 2);
 
                     strComm = Marshal.PtrToStringUni(ptr);
                     // A null pointer result ends the scan early instead of reading past the
@@ -181,15 +182,15 @@ namespace BelreNia
 
                     value = -1;
                     props = strComm.Split(SplitChars);
-                    propName = GetPortName(strComm);
+                    propName = ExtractPortName(strComm);
 
                     // TCP ports are recognised by the port name prefix, not the description part,
-                    // and their kind comes from TryGetTcpPortKind; failing that aborts the whole
+                    // and their kind comes from DetectPortKind; failing that aborts the whole
                     // refresh, and the finally block still frees the list.
                     if (propName.StartsWith(Messages.GetString(720)))
                     {
                         SettingTable.PortKind prtKindOfConnTCP = 0;
-                        if (!TryGetTcpPortKind(propName, ref prtKindOfConnTCP))
+                        if (!DetectPortKind(propName, ref prtKindOfConnTCP))
                         {
                             return false;
                         }
@@ -238,14 +239,14 @@ namespace BelreNia
                 // DLL.GetPortNameList で取得する情報は事前にわからないので、判定ロジックを書く必要がある。
                 if (mybind.Count < 1)
                 {
-                    EnableCommWidgets(false);
+                    SetControlsEnabled(false);
 
                     ConnectButton.Enabled = false;
                     SaveButton.Enabled = false;
                     ScanButton.Enabled = false;
 
                     string msg = string.Format(BelreNia.Properties.Resources.ERR_MSG_NO_PORT);
-                    ShowMsg(msg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(msg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
                 else
@@ -272,14 +273,14 @@ namespace BelreNia
             }
             catch
             {
-                EnableCommWidgets(false);
+                SetControlsEnabled(false);
 
                 ConnectButton.Enabled = false;
                 SaveButton.Enabled = false;
                 ScanButton.Enabled = false;
 
                 string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(768));
-                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
             finally
@@ -316,17 +317,17 @@ namespace BelreNia
             BluetoothTab.Controls.Add(BtDeviceLabel);
 
             // 「I/Fなし」ラベルを作成
-            dmGul2Mlod = new Label();
-            dmGul2Mlod.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
-            dmGul2Mlod.AutoSize = true;
+            LanInfoLabel = new Label();
+            LanInfoLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            LanInfoLabel.AutoSize = true;
             dispAreaSize = LanTab.Size;
-            widgetSize = dmGul2Mlod.PreferredSize;
+            widgetSize = LanInfoLabel.PreferredSize;
             x = (dispAreaSize.Width - widgetSize.Width) / 2;
             y = (dispAreaSize.Height - widgetSize.Height) / 2;
-            dmGul2Mlod.Location = new Point(x, y);
-            dmGul2Mlod.TextAlign = ContentAlignment.TopLeft;
-            dmGul2Mlod.Visible = false;
-            LanTab.Controls.Add(dmGul2Mlod);
+            LanInfoLabel.Location = new Point(x, y);
+            LanInfoLabel.TextAlign = ContentAlignment.TopLeft;
+            LanInfoLabel.Visible = false;
+            LanTab.Controls.Add(LanInfoLabel);
 
             // 「I/Fなし」ラベルを作成
             LanDhcpLabel = new Label();
@@ -370,7 +371,7 @@ namespace BelreNia
                 rtn = -1;
                 // The model feature call is made only for connection kind 3; every other kind
                 // succeeds without a call.
-                if (wNNueatafd == 3)
+                if (ConnectionType == 3)
                 {
                     rtn = ApiControlFeature(128, 0, 0);
                     if (rtn != 0)
@@ -381,12 +382,12 @@ namespace BelreNia
                         {
                             string msgDetail = BelreNia.Properties.Resources.ERR_MSG_MODELID;
                             message = string.Format(msgDetail + Messages.GetString(812), rtn);
-                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         }
                         else
                         {
                             message = string.Format(BelreNia.Properties.Resources.ERR_MSG_PORT_SET_FAILED + Messages.GetString(812), rtn);
-                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         }
 
                         return false;
@@ -398,7 +399,7 @@ namespace BelreNia
             catch (System.Exception)
             {
                 errMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(856));
-                ShowMsg(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -424,15 +425,15 @@ namespace BelreNia
 
                 // 選択された接続方法を検知し、保持しておく
                 SelectedPortEntry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
-                string Path = GetPortName(SelectedPortEntry.Key.ToString());
+                string Path = ExtractPortName(SelectedPortEntry.Key.ToString());
                 // The connection kind is stored before opening, so it reflects the chosen port
                 // even when ApiOpen fails.
-                wNNueatafd = SelectedPortEntry.Value;
+                ConnectionType = SelectedPortEntry.Value;
                 rtn = ApiOpen(Path);
                 if (rtn != 0)
                 {
                     message = string.Format(BelreNia.Properties.Resources.ERR_MSG_OPENPRINTER + Messages.GetString(812), rtn);
-                    ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     ClosePort();
                     return false;
                 }
@@ -442,7 +443,7 @@ namespace BelreNia
             catch
             {
                 message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(900));
-                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
         }
@@ -469,7 +470,7 @@ namespace BelreNia
             catch
             {
                 string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(944));
-                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -498,18 +499,18 @@ namespace BelreNia
                     // printer ID, 2 for the type ID. The buffer is modified in place, so it holds
                     // 2 afterwards.
                     Command.GET_PRINTER_ID[2] = 1;
-                    SentAndReceiveCommand(Command.GET_PRINTER_ID, CommandTarget.PrinterId);
+                    QueueCommandFrame(Command.GET_PRINTER_ID, CommandTarget.PrinterId);
                     Command.GET_PRINTER_ID[2] = 2;
-                    SentAndReceiveCommand(Command.GET_PRINTER_ID, CommandTarget.TypeId);
+                    QueueCommandFrame(Command.GET_PRINTER_ID, CommandTarget.TypeId);
 
-                    if (CheckStatus(out rtn))
+                    if (SendCommandEx(out rtn))
                     {
                         break;
                     }
                     else if (rtn == -110)
                     {
                         message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_NORESPONSE, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
-                        ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;
                     }
                     else if (i == 0)
@@ -518,7 +519,7 @@ namespace BelreNia
                         if (rtn == -110)
                         {
                             message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_NORESPONSE, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
-                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                             return false;
                         }
                         else if (rtn == 0)
@@ -533,21 +534,21 @@ namespace BelreNia
                             else
                             {
                                 message = string.Format(Messages.GetString(1052), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE);
-                                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                                 return false;
                             }
                         }
                         else
                         {
                             message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
-                            ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                             return false;
                         }
                     }
                     else
                     {
                         message = string.Format(Messages.GetString(988), BelreNia.Properties.Resources.ERR_MSG_FAILED_SEND, BelreNia.Properties.Resources.ERR_MSG_OFFLINE, rtn);
-                        ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;
                     }
                 }
@@ -557,10 +558,10 @@ namespace BelreNia
                 resultTypeId = receivedData.typeID;
 
                 //PrinterIdとTypeIdがDLLが用意した機種情報と一致しているか確認
-                if(!IsPrinterModel(Convert.ToInt32(resultPrinterId), Convert.ToInt32(resultTypeId)))
+                if(!TryLookupMapping(Convert.ToInt32(resultPrinterId), Convert.ToInt32(resultTypeId)))
                 {
                     message = string.Format(Messages.GetString(1072), BelreNia.Properties.Resources.ERR_MSG_MODELID, resultPrinterId, resultTypeId);
-                    ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
 
@@ -573,7 +574,7 @@ namespace BelreNia
             catch
             {
                 errMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(1152));
-                ShowMsg(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(errMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
                 return false;
             }
@@ -631,12 +632,12 @@ namespace BelreNia
         /// <returns></returns>
         private bool ValidateSetup()
         {
-            if (!CheckModelSetting())
+            if (!RequestBtSettings())
             {
                 return false;
             }
 
-            if (!CheckPortSetting())
+            if (!RequestLanSettings())
             {
                 return false;
             }
@@ -661,13 +662,13 @@ namespace BelreNia
         private void SwitchMode(SetupStep importKind)
         {
             // defDeviceNameを見て画面タイトルをセットする
-            setTitleName(DeviceInfo.defDeviceName);
+            UpdateTitle(DeviceInfo.defDeviceName);
 
             // Switching interface keeps the user's roll checkbox, PIN and field limits; file or
             // device imports reset them.
             if (importKind != SetupStep.SwicthInterface)
             {
-                setRollChkBoxChecked(true);
+                ClearEditBoxes(true);
 
                 PinCodeBox.Text = "";
 
@@ -677,17 +678,17 @@ namespace BelreNia
             switch (importKind)
             {
                 case SetupStep.FromIniFile:
-                    DrawBaseProp();
-                    DrawLogoInfo();
+                    ShowReceivedData();
+                    ShowLanSettings();
                     DrawPrintRelatedItems();
                     DrawAdvanced();
                     break;
 
                 case SetupStep.FromBtnDev:
-                    DrawBaseProp_BT();
-                    DrawPrintRelatedItmes_BT();
-                    DrawDeviceSettingItmes_BT();
-                    DrawBaseDisplay_BT();
+                    LoadBluetoothSettings();
+                    LoadLanSettings();
+                    LoadUsbSettings();
+                    LoadSerialSettings();
                     break;
 
                 case SetupStep.SwicthInterface:
@@ -701,13 +702,13 @@ namespace BelreNia
                 // tab selection.
                 default:
                     // エラー時は画面を空表示としておく。
-                    EnableCommWidgets(false);
+                    SetControlsEnabled(false);
                     return;
             }
 
-            EnablingWidgets();
+            UpdateInterfaceVisibility();
 
-            EnableCommWidgets(true);
+            SetControlsEnabled(true);
 
             // The tab follows the connection kind only on imports, so switching interface does not
             // move the user to another tab.
@@ -715,16 +716,16 @@ namespace BelreNia
             {
                 // 選択中の接続種別に対応するタブを選択する
                 string wk = "";
-                if (SettingTable.Labels.TryGetValue(wNNueatafd, out wk))
+                if (SettingTable.Labels.TryGetValue(ConnectionType, out wk))
                 {
-                    MainTabs.SelectedIndex = GetContolIndex(wk);
+                    MainTabs.SelectedIndex = FindTabIndexByTitle(wk);
                 }
             }
         }
 
         /// <summary>
         /// 機能：プリンタ情報の保存開始を担うメソッド
-        /// 　　　保存するインスタンスを生成し、FileExport()を呼び出す。
+        /// 　　　保存するインスタンスを生成し、SaveConfigFile()を呼び出す。
         /// </summary>
         private void ShowSaveDialog()
         {
@@ -746,12 +747,12 @@ namespace BelreNia
                 {
                     foreach (int itrConnKind in DeviceInfo.availableConnections)
                     {
-                        filename += GetIfPrefix(itrConnKind);
+                        filename += GetInterfaceName(itrConnKind);
                     }
                 }
                 else
                 {
-                    filename += GetIfPrefix(DefaultTimeout);
+                    filename += GetInterfaceName(DefaultTimeout);
                 }
 
                 saveFileDialog1.FileName = filename;
@@ -773,7 +774,7 @@ namespace BelreNia
                     // パスワードを初期化する
                     Array.Clear(ConfigFile.pinCode, 0, ConfigFile.pinCode.Length);
 
-                    FileExport(saveFileDialog1.FileName);
+                    SaveConfigFile(saveFileDialog1.FileName);
 
                     // 書き出した旨を知らせる
                     DrawSuccessM_ExportWithSet();
@@ -782,7 +783,7 @@ namespace BelreNia
             catch (System.Exception)
             {
                 string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(1422));
-                ShowMsg(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+                ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -792,26 +793,26 @@ namespace BelreNia
         private void FillFileStruct()
         {
             FillFileHeader();
-            ExportProp_Logo();
-            ExportProp_Printing();
+            ApplyFormToFileData();
+            ApplyLanFormToFileData();
             ExportProp_Device();
             ExportProp_Connection();
         }
 
         private void FillFileHeader()
         {
-            // 16 and 390 are written as byte values; ExportWrapper_Byte must accept 390, which
+            // 16 and 390 are written as byte values; EncodeNibbles must accept 390, which
             // exceeds a byte, so its parameter type decides how it is stored.
-            ExportWrapper_Byte(16, ref ConfigFile.fileVer);
-            ExportWrapper_Byte(390, ref ConfigFile.fileSize);
+            EncodeNibbles(16, ref ConfigFile.fileVer);
+            EncodeNibbles(390, ref ConfigFile.fileSize);
             // Convert.ToByte throws when an ID is not a number in 0 to 255; the caller's catch
             // reports it as an unknown error.
-            ExportWrapper_Byte(Convert.ToByte(SerialText), ref ConfigFile.printerId);
-            ExportWrapper_Byte(Convert.ToByte(FirmwareText), ref ConfigFile.typeId);
+            EncodeNibbles(Convert.ToByte(SerialText), ref ConfigFile.printerId);
+            EncodeNibbles(Convert.ToByte(FirmwareText), ref ConfigFile.typeId);
 
             // The connection kind is truncated to one byte and copied to the start of connectType,
             // which must hold at least one byte.
-            List<byte> ct = new List<byte>() { (byte)wNNueatafd };
+            List<byte> ct = new List<byte>() { (byte)ConnectionType };
 
             ct.CopyTo(ConfigFile.connectType);
         }
@@ -837,13 +838,13 @@ namespace BelreNia
 
             // A kind equal to DefaultTimeout always matches; any other kind matches only when it
             // is listed among availableConnections.
-            if (wNNueatafd != DefaultTimeout)
+            if (ConnectionType != DefaultTimeout)
             {
                 if (DeviceInfo.hasOtherConnection)
                 {
                     foreach (int itrConnKind in DeviceInfo.availableConnections)
                     {
-                        if (itrConnKind == wNNueatafd)
+                        if (itrConnKind == ConnectionType)
                         {
                             result = true;
                             break;

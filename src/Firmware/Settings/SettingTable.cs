@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ResourceKeys;
 
 namespace Firmware.Settings
 {
@@ -30,26 +31,26 @@ namespace Firmware.Settings
 			SettingTable.TimeoutMs = 3000U;
 			// Each entry is a Group/Name/Kind triple. The same Name text is reused under several
 			// Groups, so only the pair together with Kind identifies an entry.
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(8), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(16), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(0), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(24), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(30), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(38), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(46), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(54), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(8), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(16), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(0), SettingTable.EntryKind.TypeA));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(24), SettingTable.EntryKind.TypeA));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(8), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(16), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(0), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(24), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(30), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(38), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(46), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(54), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(8), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(16), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(0), SettingTable.EntryKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(24), SettingTable.EntryKind.SerialOnly));
 			// From here each Group's entries carry their own Kinds. Kind, not Group, is what
 			// LoadEntriesOfKind filters on.
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(8), SettingTable.EntryKind.TypeB));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(68), SettingTable.EntryKind.TypeC));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(8), SettingTable.EntryKind.TypeD));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(30), SettingTable.EntryKind.TypeD));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(8), SettingTable.EntryKind.TypeE));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(68), SettingTable.EntryKind.TypeF));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(8), SettingTable.EntryKind.Mpb30Bluetooth));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(68), SettingTable.EntryKind.Mpb30WirelessLan));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(8), SettingTable.EntryKind.FullFeature));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(30), SettingTable.EntryKind.FullFeature));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(8), SettingTable.EntryKind.Mpb30LiteBluetooth));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(68), SettingTable.EntryKind.Mpb30LiteWirelessLan));
 			// Keys 0 to 3. Because this is a SortedDictionary, enumeration always runs in
 			// ascending key order.
 			SortedDictionary<int, string> labels = new SortedDictionary<int, string>();
@@ -70,6 +71,30 @@ namespace Firmware.Settings
 			SettingTable.scratch.Name = name;
 			SettingTable.scratch.Kind = kind;
 			return SettingTable.scratch;
+		}
+
+		/// <summary>
+		/// The model kinds, in the order CreateInfoForModel builds them.
+		/// </summary>
+		public enum EntryKind
+		{
+			SerialOnly,
+			Mpb30Bluetooth,
+			Mpb30WirelessLan,
+			FullFeature,
+			Mpb30LiteBluetooth,
+			Mpb30LiteWirelessLan
+		}
+
+		/// <summary>
+		/// A port's kind, used as its connection kind (1 is LAN).
+		/// </summary>
+		public enum PortKind
+		{
+			Bluetooth = 0,
+			Usb = 2,
+			Serial = 3,
+			Unknown = 99
 		}
 
 		public struct SettingEntry

@@ -1,0 +1,12 @@
+namespace BelreNia
+{
+    /// <summary>
+    /// What ExecuteConnectAction does once the printer is found.
+    /// </summary>
+    public enum ConnectAction
+    {
+        Read,
+        Synchronize,
+        Apply,
+    }
+}

@@ -1,0 +1,49 @@
+namespace BelreNia
+{
+    /// <summary>
+    /// Settings read from a printer or a settings file, as text, before they are shown.
+    /// </summary>
+    public class ReceivedData
+    {
+        public string printerID;
+        public string typeID;
+        public int connectType;
+        public string deviceName;
+        public string securityMode;
+        public string associationModel;
+        public string profileMode;
+        public string pinCode;
+        public string inquiryReponse;
+        public string iOSAutoConnect;
+        public string saveDHCPInfo;
+        public string DHCPTimeout;
+        public string receiveTimeout;
+        public int usb_radioButtonPos;
+        public string inputiSerialNumber;
+        public string currentiSerialNumber;
+        public string printerSerialNumber;
+        public string baudrate;
+        public string parity;
+        public string busyConditions;
+        public string flowControl;
+        public string printerBusy;
+        public string hostBusy;
+        public string Break;
+        public string busyThreshold;
+
+        public ReceivedData()
+        {
+            InitSettings();
+        }
+
+        public void InitSettings()
+        {
+            printerID = typeID = deviceName = securityMode = associationModel = profileMode = "";
+            pinCode = inquiryReponse = iOSAutoConnect = saveDHCPInfo = DHCPTimeout = receiveTimeout = "";
+            inputiSerialNumber = currentiSerialNumber = printerSerialNumber = "";
+            baudrate = parity = busyConditions = flowControl = printerBusy = hostBusy = Break = busyThreshold = "";
+            connectType = 0;
+            usb_radioButtonPos = 0;
+        }
+    }
+}
