@@ -387,8 +387,8 @@ namespace BelreNia
                             DeviceInfo.serialInfo.baudRate.defaultVal =
                                 (Convert.ToInt32(pointer[82]) & 0X07)
                             .ToString();
-                            int parityVal = ((Convert.ToInt32(pointer[82]) & 0X80) >> 3)
-                                    + ((Convert.ToInt32(pointer[83]) & 0X01) << 3);
+                            int parityVal = ((Convert.ToInt32(pointer[82]) & 0X80) >> 7)
+                                    + ((Convert.ToInt32(pointer[83]) & 0X01) << 1);
                             DeviceInfo.serialInfo.parity.defaultVal =
                                 parityVal.ToString();
                             IsConnected = true;
