@@ -1,7 +1,8 @@
 namespace BelreNia
 {
     /// <summary>
-    /// Settings read from a printer or a settings file, as text, before they are shown.
+    /// Settings read from a printer or a settings file, as text, before they are shown. A new or
+    /// cleared one holds nothing.
     /// </summary>
     public class ReceivedData
     {
@@ -31,17 +32,12 @@ namespace BelreNia
         public string Break;
         public string busyThreshold;
 
-        public ReceivedData()
-        {
-            InitSettings();
-        }
-
         public void InitSettings()
         {
-            printerID = typeID = deviceName = securityMode = associationModel = profileMode = "";
-            pinCode = inquiryReponse = iOSAutoConnect = saveDHCPInfo = DHCPTimeout = receiveTimeout = "";
-            inputiSerialNumber = currentiSerialNumber = printerSerialNumber = "";
-            baudrate = parity = busyConditions = flowControl = printerBusy = hostBusy = Break = busyThreshold = "";
+            printerID = typeID = deviceName = securityMode = associationModel = profileMode = null;
+            pinCode = inquiryReponse = iOSAutoConnect = saveDHCPInfo = DHCPTimeout = receiveTimeout = null;
+            inputiSerialNumber = currentiSerialNumber = printerSerialNumber = null;
+            baudrate = parity = busyConditions = flowControl = printerBusy = hostBusy = Break = busyThreshold = null;
             connectType = 0;
             usb_radioButtonPos = 0;
         }
