@@ -150,7 +150,7 @@ namespace BelreNia {
             this.AssociationModelComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.AssociationModelComboBox, "localeIdCombo");
             this.AssociationModelComboBox.Name = "localeIdCombo";
-            this.AssociationModelComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.AssociationModelComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // AssociationModelLabel
             // 
@@ -163,7 +163,7 @@ namespace BelreNia {
             this.SecurityModeComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.SecurityModeComboBox, "deviceIdCombo");
             this.SecurityModeComboBox.Name = "deviceIdCombo";
-            this.SecurityModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.SecurityModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // SecurityModeLabel
             // 
@@ -182,7 +182,7 @@ namespace BelreNia {
             this.ProfileModeComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.ProfileModeComboBox, "serialWayCombo");
             this.ProfileModeComboBox.Name = "serialWayCombo";
-            this.ProfileModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.ProfileModeComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // PinCodeLabel
             // 
@@ -206,7 +206,7 @@ namespace BelreNia {
             this.IosAutoConnectComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.IosAutoConnectComboBox, "connTypeCombo");
             this.IosAutoConnectComboBox.Name = "connTypeCombo";
-            this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // PinSettingButton
             // 
@@ -226,7 +226,7 @@ namespace BelreNia {
             this.InquiryResponseComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.InquiryResponseComboBox, "serialBaudCombo");
             this.InquiryResponseComboBox.Name = "serialBaudCombo";
-            this.InquiryResponseComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.InquiryResponseComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // IosAutoConnectLabel
             // 
@@ -326,7 +326,7 @@ namespace BelreNia {
             this.DhcpComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.DhcpComboBox, "comboParallelPort");
             this.DhcpComboBox.Name = "comboParallelPort";
-            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // SerialTab
             // 
@@ -470,7 +470,7 @@ namespace BelreNia {
             this.BusyThresholdComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BusyThresholdComboBox, "comboLang");
             this.BusyThresholdComboBox.Name = "comboLang";
-            this.BusyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.BusyThresholdComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // BusyThresholdLabel
             // 
@@ -483,7 +483,7 @@ namespace BelreNia {
             this.BusyConditionsComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BusyConditionsComboBox, "comboCRT");
             this.BusyConditionsComboBox.Name = "comboCRT";
-            this.BusyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.BusyConditionsComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // ParityComboBox
             // 
@@ -491,7 +491,7 @@ namespace BelreNia {
             this.ParityComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.ParityComboBox, "comboBackup");
             this.ParityComboBox.Name = "comboBackup";
-            this.ParityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.ParityComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // BaudRateLabel
             // 
@@ -504,7 +504,7 @@ namespace BelreNia {
             this.BaudRateComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BaudRateComboBox, "comboCash");
             this.BaudRateComboBox.Name = "comboCash";
-            this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // ParityLabel
             // 
@@ -517,7 +517,7 @@ namespace BelreNia {
             this.BreakComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.BreakComboBox, "comboPrinter");
             this.BreakComboBox.Name = "comboPrinter";
-            this.BreakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.BreakComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // FlowControlLabel
             // 
@@ -530,7 +530,7 @@ namespace BelreNia {
             this.HostBusyComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.HostBusyComboBox, "comboMonetizer");
             this.HostBusyComboBox.Name = "comboMonetizer";
-            this.HostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.HostBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // PrinterBusyLabel
             // 
@@ -543,7 +543,7 @@ namespace BelreNia {
             this.PrinterBusyComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.PrinterBusyComboBox, "PrinterBusyComboBox");
             this.PrinterBusyComboBox.Name = "PrinterBusyComboBox";
-            this.PrinterBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.PrinterBusyComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // HostBusyLabel
             // 
@@ -556,7 +556,7 @@ namespace BelreNia {
             this.FlowControlComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.FlowControlComboBox, "FlowControlComboBox");
             this.FlowControlComboBox.Name = "FlowControlComboBox";
-            this.FlowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnListSelectionChanged);
+            this.FlowControlComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
             // BreakLabel
             // 

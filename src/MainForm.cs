@@ -805,9 +805,9 @@ namespace BelreNia
 		}
 
 		/// <summary>
-		/// A list the user changed; a list changed by the program does not have the focus.
+		/// A setting the user changed; a control changed by the program does not have the focus.
 		/// </summary>
-		private void OnListSelectionChanged(object sender, EventArgs e)
+		private void OnSettingChanged(object sender, EventArgs e)
 		{
 			if (((Control)sender).Focused)
 			{
@@ -818,10 +818,7 @@ namespace BelreNia
 		private void OnUsbRadioCheckedChanged(object sender, EventArgs e)
 		{
 			SerialNumberBox.Enabled = InputRadio.Checked;
-			if (((Control)sender).Focused)
-			{
-				AutoSelectPending = true;
-			}
+			OnSettingChanged(sender, e);
 		}
 
 		private void OnNameOrPinKeyPress(object sender, KeyPressEventArgs e)
