@@ -211,8 +211,9 @@ namespace BelreNia
             internal ushort XonLimit;
             internal ushort XoffLimit;
             internal byte ByteSize;
-            internal System.IO.Ports.Parity ParityMode;
-            internal System.IO.Ports.StopBits StopBitsMode;
+            // The DCB's one-byte Parity and StopBits codes (stop bits: 0 one, 1 one and a half, 2 two).
+            internal byte ParityMode;
+            internal byte StopBitsMode;
             internal sbyte XonChar;
             internal sbyte XoffChar;
             internal sbyte ErrorChar;

@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
 using Firmware.Settings;
 using Xunit;
 
@@ -38,6 +40,32 @@ namespace BelreNia.Tests
             form.Set("PendingSettings", (SettingTable.EntryKind)pending);
             form.Set("DefaultTimeout", saved);
             Assert.Equal(expected, form.Call("IsConnectionMatched"));
+        }
+
+        [Fact]
+        public void ANativeCommConfigMarshalsWithTheDcbsOneByteParityAndStopBits()
+        {
+            // The COMMCONFIG that IsXonXoff reads: a 28-byte DCB at offset 8 with 8 data bits,
+            // even parity (2), two stop bits (2) and XON 0x11, then the provider subtype 1.
+            var native = new byte[52];
+            native[8] = 28;
+            native[26] = 8;
+            native[27] = 2;
+            native[28] = 2;
+            native[29] = 0x11;
+            native[36] = 1;
+            IntPtr buffer = Marshal.AllocHGlobal(native.Length);
+            try
+            {
+                Marshal.Copy(native, 0, buffer, native.Length);
+                var config = (MainForm.COMMCONFIG)Marshal.PtrToStructure(buffer, typeof(MainForm.COMMCONFIG));
+                Assert.Equal(new[] { 28, 8, 2, 2, 0x11, 1 }, new[] { (int)config.dcb.DcbLength, config.dcb.ByteSize,
+                    config.dcb.ParityMode, config.dcb.StopBitsMode, config.dcb.XonChar, config.dwProviderSubType });
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
         }
     }
 }
