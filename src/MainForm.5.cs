@@ -46,8 +46,10 @@ namespace BelreNia
             GCHandle pinnedResp = GCHandle.Alloc(response, GCHandleType.Pinned);
             resp_length = 0;
             dwRet = DirectIOEx((int)StatusFlags, (uint)OutgoingBytes.Count, pinnedText.AddrOfPinnedObject(), ref resp_length, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
+            pinnedText.Free();
             if (dwRet != 0)
             {
+                pinnedResp.Free();
                 pcbReadLen = dwRet;
                 return false;
             }
@@ -95,6 +97,7 @@ namespace BelreNia
                     }
                 }
             } while (!isFinish);
+            pinnedResp.Free();
             ReadBuffer = ms.ToArray();
             ReadOffset = (uint)ms.Length;
             ms.Dispose();
