@@ -69,8 +69,8 @@ namespace BelreNia.SerialDevices
             serialInfo.HwdipBaudrate.items = new Dictionary<int, string>()
             {
                 { 129, Resources.BAUDRATE_115200},
-                { 131, Resources.BAUDRATE_19200},
-                { 132, Resources.BAUDRATE_38400},
+                { 131, Resources.BAUDRATE_38400},
+                { 132, Resources.BAUDRATE_19200},
                 { 133, Resources.BAUDRATE_9600},
             };
 
