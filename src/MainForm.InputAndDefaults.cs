@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Security.Cryptography;
+using System.Security.AccessControl;
 using System.Threading;
 
 //20150811 Added for Serial port ,USB Port to auto detect.
@@ -293,7 +294,7 @@ namespace BelreNia
             {
                 // If the key cannot be opened the method still reports success with Unknown, so a
                 // caller cannot tell "not found" from "could not look".
-                if (RegOpenKeyEx(RegistryKeyHandle, ResourceKeys.Messages.GetString(2256), 0u, RegistryValueType.QueryValue, out deviceRegHandle) == 0)
+                if (RegOpenKeyEx(RegistryKeyHandle, ResourceKeys.Messages.GetString(2256), 0u, RegistryRights.QueryValues, out deviceRegHandle) == 0)
                 {
                     uint retCode = 999;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Security.AccessControl;
 using System.Text;
 using System.Windows.Forms;
 using Firmware.Settings;
@@ -14,7 +15,7 @@ namespace BelreNia
 	public partial class MainForm : Form
 	{
 		[DllImport("advapi32.dll", EntryPoint = "RegOpenKeyEx")]
-		internal static extern int RegOpenKeyEx(UIntPtr hKey, string subKey, uint ulOptions, RegistryValueType samDesired, out UIntPtr hkResult);
+		internal static extern int RegOpenKeyEx(UIntPtr hKey, string subKey, uint ulOptions, RegistryRights samDesired, out UIntPtr hkResult);
 
 		[DllImport("advapi32.dll", EntryPoint = "RegCloseKey", SetLastError = true)]
 		public static extern int RegCloseKey(UIntPtr hKey);
