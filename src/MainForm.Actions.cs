@@ -20,7 +20,7 @@ namespace BelreNia
 		{
 			// A panel is shown when the model supports that interface and either other connections
 			// exist or ConnectionType matches. The ConnectionType values are 0 for Bluetooth, 1
-			// for LAN, 2 for SerialPanel with usbInfo and 3 for ButtonPanel with serialInfo. The
+			// for LAN, 2 for UsbPanel with usbInfo and 3 for SerialPanel with serialInfo. The
 			// labels in the else branches are only ever made visible here.
 			if (DeviceInfo.btInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 0)))
 			{
@@ -29,7 +29,7 @@ namespace BelreNia
 			else
 			{
 			    BluetoothPanel.Visible = false;
-				BtDeviceLabel.Visible = true;
+				BluetoothUnsupportedLabel.Visible = true;
 			}
 			if (DeviceInfo.lanInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 1)))
 			{
@@ -38,25 +38,25 @@ namespace BelreNia
 			else
 			{
 			    LanPanel.Visible = false;
-			    LanInfoLabel.Visible = true;
+			    LanUnsupportedLabel.Visible = true;
 			}
 			if (DeviceInfo.usbInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 2)))
 			{
-				SerialPanel.Visible = true;
+				UsbPanel.Visible = true;
+			}
+			else
+			{
+			    UsbPanel.Visible = false;
+				UsbUnsupportedLabel.Visible = true;
+			}
+			if (DeviceInfo.serialInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 3)))
+			{
+			    SerialPanel.Visible = true;
 			}
 			else
 			{
 			    SerialPanel.Visible = false;
-				LanDhcpLabel.Visible = true;
-			}
-			if (DeviceInfo.serialInfo.IFSupported && (DeviceInfo.hasOtherConnection || (DeviceInfo.hasOtherConnection == false && ConnectionType == 3)))
-			{
-			    ButtonPanel.Visible = true;
-			}
-			else
-			{
-			    ButtonPanel.Visible = false;
-				UsbSerialLabel.Visible = true;
+				SerialUnsupportedLabel.Visible = true;
 			}
 		}
 		/// <summary>
@@ -286,9 +286,9 @@ namespace BelreNia
 			}
 			if (DeviceInfo.lanInfo.IFSupported && DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
 			{
-				if (DhcpComboBox.DataSource == null || DhcpComboBox.SelectedIndex < 0)
+				if (SaveDhcpComboBox.DataSource == null || SaveDhcpComboBox.SelectedIndex < 0)
 				{
-					o = DhcpComboBox;
+					o = SaveDhcpComboBox;
 					n = SaveDhcpLabel.Text;
 					return false;
 				}
@@ -311,7 +311,7 @@ namespace BelreNia
 					if (ParityComboBox.DataSource == null || ParityComboBox.SelectedIndex < 0)
 					{
 						o = ParityComboBox;
-						n = ParityNameLabel.Text;
+						n = ParityLabel.Text;
 						return false;
 					}
 				}
@@ -320,7 +320,7 @@ namespace BelreNia
 					if (BusyConditionsComboBox.DataSource == null || BusyConditionsComboBox.SelectedIndex < 0)
 					{
 						o = BusyConditionsComboBox;
-						n = ParityLabel.Text;
+						n = BusyConditionsLabel.Text;
 						return false;
 					}
 				}
@@ -525,8 +525,8 @@ namespace BelreNia
 		{
 			if (b)
 			{
-				UsbNoteLabel.Text = "";
-				UsbMessageLabel.Text = "";
+				PrinterSerialNumberLabel.Text = "";
+				CurrentSerialNumberLabel.Text = "";
 			}
 		}
 		
@@ -592,7 +592,7 @@ namespace BelreNia
 				// other types, ModelName is left as it was.
 				if (ConnectionType == 1)
 				{
-					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
 				}
 				SwitchMode(SetupStep.Initial);
@@ -644,7 +644,7 @@ namespace BelreNia
 				}
 				if (ConnectionType == 1)
 				{
-					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
 				}
 				else
@@ -678,11 +678,11 @@ namespace BelreNia
 				message += Resources.WARN_MSG_APPLYCONTINUE_RESET;
 				// The confirmation adds extra warnings for each serial-related panel currently
 				// visible.
-				if (ButtonPanel.Visible)
+				if (SerialPanel.Visible)
 				{
 					message += Resources.WARN_MSG_APPLYCONTINUE_SERIAL;
 				}
-				if (SerialPanel.Visible && !UsbCurrentRadio.Checked)
+				if (UsbPanel.Visible && !CurrentRadio.Checked)
 				{
 					message += Resources.WARN_MSG_APPLYCONTINUE_ISERIAL;
 				}
@@ -703,8 +703,8 @@ namespace BelreNia
 				// After writing, the form is marked disconnected, so settings must be read again
 				// before further edits.
 				IsConnected = false;
-				StatusTextLabel.Text = "";
-				StatusDetailLabel.Text = "";
+				BaudRateDipSwitchLabel.Text = "";
+				ParityDipSwitchLabel.Text = "";
 				message = Resources.ERR_MSG_WRITESUCCESS;
 				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 				Cursor.Current = Cursors.Default;

@@ -290,7 +290,7 @@ namespace BelreNia
                                 int resNum = Convert.ToInt32(receivedData.baudrate);
                                 if (resNum > 128)
                                 {
-                                    StatusTextLabel.Visible = true;
+                                    BaudRateDipSwitchLabel.Visible = true;
                                     foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.baudRate.items)
                                     {
                                         if (vp.Value == BelreNia.Properties.Resources.BAUDRATE_HWDIP)
@@ -302,14 +302,14 @@ namespace BelreNia
                                     {
                                         if (vp.Key == resNum)
                                         {
-                                            StatusTextLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
+                                            BaudRateDipSwitchLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    StatusTextLabel.Visible = false;
-                                    StatusTextLabel.Text = "";
+                                    BaudRateDipSwitchLabel.Visible = false;
+                                    BaudRateDipSwitchLabel.Text = "";
                                 }
                             }
                             break;
@@ -320,7 +320,7 @@ namespace BelreNia
                                 int resNum = Convert.ToInt32(receivedData.parity);
                                 if (resNum > 127)
                                 {
-                                    StatusDetailLabel.Visible = true;
+                                    ParityDipSwitchLabel.Visible = true;
                                     foreach (KeyValuePair<int, string> vp in DeviceInfo.serialInfo.parity.items)
                                     {
                                         if (vp.Value == BelreNia.Properties.Resources.BAUDRATE_HWDIP)
@@ -332,14 +332,14 @@ namespace BelreNia
                                     {
                                         if (vp.Key == resNum)
                                         {
-                                            StatusDetailLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
+                                            ParityDipSwitchLabel.Text = BelreNia.Properties.Resources.DIP_SWITCH + vp.Value;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    StatusDetailLabel.Visible = false;
-                                    StatusDetailLabel.Text = "";
+                                    ParityDipSwitchLabel.Visible = false;
+                                    ParityDipSwitchLabel.Text = "";
                                 }
                             }
                             break;
@@ -539,7 +539,7 @@ namespace BelreNia
             {
                 COMMCONFIG cc = new COMMCONFIG();
                 uint size = (uint)System.Runtime.InteropServices.Marshal.SizeOf(cc);
-                KeyValuePair<string, int> portInfo = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+                KeyValuePair<string, int> portInfo = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
                 string port = ExtractPortName(portInfo.Key);
                 bool ret = GetDefaultCommConfig(port, ref cc, ref size);
                 if (!ret)

@@ -22,19 +22,19 @@ namespace BelreNia {
             this.ProfileModeComboBox = new System.Windows.Forms.ComboBox();
             this.PinCodeLabel = new System.Windows.Forms.Label();
             this.DeviceNameBox = new System.Windows.Forms.TextBox();
-            this.PinCodeTextLabel = new System.Windows.Forms.Label();
+            this.PinCodeHintLabel = new System.Windows.Forms.Label();
             this.IosAutoConnectComboBox = new System.Windows.Forms.ComboBox();
-            this.PinSettingButton = new System.Windows.Forms.Button();
-            this.DeviceNameLabel = new System.Windows.Forms.Label();
+            this.DefaultPinButton = new System.Windows.Forms.Button();
+            this.DeviceNameHintLabel = new System.Windows.Forms.Label();
             this.InquiryResponseComboBox = new System.Windows.Forms.ComboBox();
             this.IosAutoConnectLabel = new System.Windows.Forms.Label();
             this.InquiryResponseLabel = new System.Windows.Forms.Label();
             this.ProfileModeLabel = new System.Windows.Forms.Label();
-            this.DeviceNameTextLabel = new System.Windows.Forms.Label();
+            this.DeviceNameLabel = new System.Windows.Forms.Label();
             this.LanTab = new System.Windows.Forms.TabPage();
             this.LanPanel = new System.Windows.Forms.Panel();
-            this.UsbSettingsGroupBox = new System.Windows.Forms.GroupBox();
-            this.LanSettingButton = new System.Windows.Forms.Button();
+            this.WebPageGroupBox = new System.Windows.Forms.GroupBox();
+            this.WebPageButton = new System.Windows.Forms.Button();
             this.ReceiveTimeoutUnitLabel = new System.Windows.Forms.Label();
             this.DhcpTimeoutUnitLabel = new System.Windows.Forms.Label();
             this.DhcpTimeoutBox = new System.Windows.Forms.TextBox();
@@ -42,31 +42,31 @@ namespace BelreNia {
             this.ReceiveTimeoutBox = new System.Windows.Forms.TextBox();
             this.SaveDhcpLabel = new System.Windows.Forms.Label();
             this.ReceiveTimeoutLabel = new System.Windows.Forms.Label();
-            this.DhcpComboBox = new System.Windows.Forms.ComboBox();
-            this.SerialTab = new System.Windows.Forms.TabPage();
-            this.SerialPanel = new System.Windows.Forms.Panel();
+            this.SaveDhcpComboBox = new System.Windows.Forms.ComboBox();
+            this.UsbTab = new System.Windows.Forms.TabPage();
+            this.UsbPanel = new System.Windows.Forms.Panel();
             this.UsbGroupBox = new System.Windows.Forms.GroupBox();
-            this.UsbMessageLabel = new System.Windows.Forms.Label();
-            this.UsbNoteLabel = new System.Windows.Forms.Label();
+            this.CurrentSerialNumberLabel = new System.Windows.Forms.Label();
+            this.PrinterSerialNumberLabel = new System.Windows.Forms.Label();
             this.InputRadio = new System.Windows.Forms.RadioButton();
             this.PrinterSerialRadio = new System.Windows.Forms.RadioButton();
-            this.UsbCurrentRadio = new System.Windows.Forms.RadioButton();
+            this.CurrentRadio = new System.Windows.Forms.RadioButton();
             this.ClearRadio = new System.Windows.Forms.RadioButton();
-            this.UsbPanel = new System.Windows.Forms.Panel();
-            this.ConnectionLabel = new System.Windows.Forms.Label();
-            this.ModeLabel = new System.Windows.Forms.Label();
+            this.SerialNumberPanel = new System.Windows.Forms.Panel();
+            this.SerialNumberHintLabel = new System.Windows.Forms.Label();
+            this.SerialNumberLabel = new System.Windows.Forms.Label();
             this.SerialNumberBox = new System.Windows.Forms.TextBox();
-            this.ExtraTab = new System.Windows.Forms.TabPage();
-            this.ButtonPanel = new System.Windows.Forms.Panel();
-            this.StatusDetailLabel = new System.Windows.Forms.Label();
-            this.StatusTextLabel = new System.Windows.Forms.Label();
+            this.SerialTab = new System.Windows.Forms.TabPage();
+            this.SerialPanel = new System.Windows.Forms.Panel();
+            this.ParityDipSwitchLabel = new System.Windows.Forms.Label();
+            this.BaudRateDipSwitchLabel = new System.Windows.Forms.Label();
             this.BusyThresholdComboBox = new System.Windows.Forms.ComboBox();
             this.BusyThresholdLabel = new System.Windows.Forms.Label();
             this.BusyConditionsComboBox = new System.Windows.Forms.ComboBox();
             this.ParityComboBox = new System.Windows.Forms.ComboBox();
             this.BaudRateLabel = new System.Windows.Forms.Label();
             this.BaudRateComboBox = new System.Windows.Forms.ComboBox();
-            this.ParityLabel = new System.Windows.Forms.Label();
+            this.BusyConditionsLabel = new System.Windows.Forms.Label();
             this.BreakComboBox = new System.Windows.Forms.ComboBox();
             this.FlowControlLabel = new System.Windows.Forms.Label();
             this.HostBusyComboBox = new System.Windows.Forms.ComboBox();
@@ -75,19 +75,19 @@ namespace BelreNia {
             this.HostBusyLabel = new System.Windows.Forms.Label();
             this.FlowControlComboBox = new System.Windows.Forms.ComboBox();
             this.BreakLabel = new System.Windows.Forms.Label();
-            this.ParityNameLabel = new System.Windows.Forms.Label();
-            this.ResetButton = new System.Windows.Forms.Button();
+            this.ParityLabel = new System.Windows.Forms.Label();
+            this.DefaultsButton = new System.Windows.Forms.Button();
             this.SaveButton = new System.Windows.Forms.Button();
             this.OpenButton = new System.Windows.Forms.Button();
-            this.ConnectButton = new System.Windows.Forms.Button();
+            this.ReadButton = new System.Windows.Forms.Button();
             this.HelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.FileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.portComboBox = new System.Windows.Forms.ComboBox();
+            this.PortComboBox = new System.Windows.Forms.ComboBox();
             this.PrinterPortLabel = new System.Windows.Forms.Label();
-            this.ScanButton = new System.Windows.Forms.Button();
+            this.WriteButton = new System.Windows.Forms.Button();
             this.ExitButton = new System.Windows.Forms.Button();
             this.RefreshButton = new System.Windows.Forms.Button();
             this.MainTabs.SuspendLayout();
@@ -95,21 +95,21 @@ namespace BelreNia {
             this.BluetoothPanel.SuspendLayout();
             this.LanTab.SuspendLayout();
             this.LanPanel.SuspendLayout();
-            this.UsbSettingsGroupBox.SuspendLayout();
+            this.WebPageGroupBox.SuspendLayout();
+            this.UsbTab.SuspendLayout();
+            this.UsbPanel.SuspendLayout();
+            this.UsbGroupBox.SuspendLayout();
+            this.SerialNumberPanel.SuspendLayout();
             this.SerialTab.SuspendLayout();
             this.SerialPanel.SuspendLayout();
-            this.UsbGroupBox.SuspendLayout();
-            this.UsbPanel.SuspendLayout();
-            this.ExtraTab.SuspendLayout();
-            this.ButtonPanel.SuspendLayout();
             this.SuspendLayout();
             // 
             // MainTabs
             // 
             this.MainTabs.Controls.Add(this.BluetoothTab);
             this.MainTabs.Controls.Add(this.LanTab);
+            this.MainTabs.Controls.Add(this.UsbTab);
             this.MainTabs.Controls.Add(this.SerialTab);
-            this.MainTabs.Controls.Add(this.ExtraTab);
             resources.ApplyResources(this.MainTabs, "tabControlMain");
             this.MainTabs.Name = "tabControlMain";
             this.MainTabs.SelectedIndex = 0;
@@ -132,15 +132,15 @@ namespace BelreNia {
             this.BluetoothPanel.Controls.Add(this.ProfileModeComboBox);
             this.BluetoothPanel.Controls.Add(this.PinCodeLabel);
             this.BluetoothPanel.Controls.Add(this.DeviceNameBox);
-            this.BluetoothPanel.Controls.Add(this.PinCodeTextLabel);
+            this.BluetoothPanel.Controls.Add(this.PinCodeHintLabel);
             this.BluetoothPanel.Controls.Add(this.IosAutoConnectComboBox);
-            this.BluetoothPanel.Controls.Add(this.PinSettingButton);
-            this.BluetoothPanel.Controls.Add(this.DeviceNameLabel);
+            this.BluetoothPanel.Controls.Add(this.DefaultPinButton);
+            this.BluetoothPanel.Controls.Add(this.DeviceNameHintLabel);
             this.BluetoothPanel.Controls.Add(this.InquiryResponseComboBox);
             this.BluetoothPanel.Controls.Add(this.IosAutoConnectLabel);
             this.BluetoothPanel.Controls.Add(this.InquiryResponseLabel);
             this.BluetoothPanel.Controls.Add(this.ProfileModeLabel);
-            this.BluetoothPanel.Controls.Add(this.DeviceNameTextLabel);
+            this.BluetoothPanel.Controls.Add(this.DeviceNameLabel);
             resources.ApplyResources(this.BluetoothPanel, "panelSerial");
             this.BluetoothPanel.Name = "panelSerial";
             // 
@@ -195,10 +195,10 @@ namespace BelreNia {
             this.DeviceNameBox.Name = "serialPortTxt";
             this.DeviceNameBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnNameOrPinKeyPress);
             // 
-            // PinCodeTextLabel
+            // PinCodeHintLabel
             // 
-            resources.ApplyResources(this.PinCodeTextLabel, "label3");
-            this.PinCodeTextLabel.Name = "label3";
+            resources.ApplyResources(this.PinCodeHintLabel, "label3");
+            this.PinCodeHintLabel.Name = "label3";
             // 
             // IosAutoConnectComboBox
             // 
@@ -208,17 +208,17 @@ namespace BelreNia {
             this.IosAutoConnectComboBox.Name = "connTypeCombo";
             this.IosAutoConnectComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
-            // PinSettingButton
+            // DefaultPinButton
             // 
-            resources.ApplyResources(this.PinSettingButton, "serialStart");
-            this.PinSettingButton.Name = "serialStart";
-            this.PinSettingButton.UseVisualStyleBackColor = true;
-            this.PinSettingButton.Click += new System.EventHandler(this.OnPinSettingClick);
+            resources.ApplyResources(this.DefaultPinButton, "serialStart");
+            this.DefaultPinButton.Name = "serialStart";
+            this.DefaultPinButton.UseVisualStyleBackColor = true;
+            this.DefaultPinButton.Click += new System.EventHandler(this.OnDefaultPinClick);
             // 
-            // DeviceNameLabel
+            // DeviceNameHintLabel
             // 
-            resources.ApplyResources(this.DeviceNameLabel, "label2");
-            this.DeviceNameLabel.Name = "label2";
+            resources.ApplyResources(this.DeviceNameHintLabel, "label2");
+            this.DeviceNameHintLabel.Name = "label2";
             // 
             // InquiryResponseComboBox
             // 
@@ -243,10 +243,10 @@ namespace BelreNia {
             resources.ApplyResources(this.ProfileModeLabel, "label11");
             this.ProfileModeLabel.Name = "label11";
             // 
-            // DeviceNameTextLabel
+            // DeviceNameLabel
             // 
-            resources.ApplyResources(this.DeviceNameTextLabel, "label13");
-            this.DeviceNameTextLabel.Name = "label13";
+            resources.ApplyResources(this.DeviceNameLabel, "label13");
+            this.DeviceNameLabel.Name = "label13";
             // 
             // LanTab
             // 
@@ -257,7 +257,7 @@ namespace BelreNia {
             // 
             // LanPanel
             // 
-            this.LanPanel.Controls.Add(this.UsbSettingsGroupBox);
+            this.LanPanel.Controls.Add(this.WebPageGroupBox);
             this.LanPanel.Controls.Add(this.ReceiveTimeoutUnitLabel);
             this.LanPanel.Controls.Add(this.DhcpTimeoutUnitLabel);
             this.LanPanel.Controls.Add(this.DhcpTimeoutBox);
@@ -265,23 +265,23 @@ namespace BelreNia {
             this.LanPanel.Controls.Add(this.ReceiveTimeoutBox);
             this.LanPanel.Controls.Add(this.SaveDhcpLabel);
             this.LanPanel.Controls.Add(this.ReceiveTimeoutLabel);
-            this.LanPanel.Controls.Add(this.DhcpComboBox);
+            this.LanPanel.Controls.Add(this.SaveDhcpComboBox);
             resources.ApplyResources(this.LanPanel, "panelParallel");
             this.LanPanel.Name = "panelParallel";
             // 
-            // UsbSettingsGroupBox
+            // WebPageGroupBox
             // 
-            this.UsbSettingsGroupBox.Controls.Add(this.LanSettingButton);
-            resources.ApplyResources(this.UsbSettingsGroupBox, "ParallelGroup");
-            this.UsbSettingsGroupBox.Name = "ParallelGroup";
-            this.UsbSettingsGroupBox.TabStop = false;
+            this.WebPageGroupBox.Controls.Add(this.WebPageButton);
+            resources.ApplyResources(this.WebPageGroupBox, "ParallelGroup");
+            this.WebPageGroupBox.Name = "ParallelGroup";
+            this.WebPageGroupBox.TabStop = false;
             // 
-            // LanSettingButton
+            // WebPageButton
             // 
-            resources.ApplyResources(this.LanSettingButton, "btnParallel");
-            this.LanSettingButton.Name = "btnParallel";
-            this.LanSettingButton.UseVisualStyleBackColor = true;
-            this.LanSettingButton.Click += new System.EventHandler(this.OnLanSettingClick);
+            resources.ApplyResources(this.WebPageButton, "btnParallel");
+            this.WebPageButton.Name = "btnParallel";
+            this.WebPageButton.UseVisualStyleBackColor = true;
+            this.WebPageButton.Click += new System.EventHandler(this.OnWebPageClick);
             // 
             // ReceiveTimeoutUnitLabel
             // 
@@ -320,49 +320,49 @@ namespace BelreNia {
             resources.ApplyResources(this.ReceiveTimeoutLabel, "label12");
             this.ReceiveTimeoutLabel.Name = "label12";
             // 
-            // DhcpComboBox
+            // SaveDhcpComboBox
             // 
-            this.DhcpComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.DhcpComboBox.FormattingEnabled = true;
-            resources.ApplyResources(this.DhcpComboBox, "comboParallelPort");
-            this.DhcpComboBox.Name = "comboParallelPort";
-            this.DhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
+            this.SaveDhcpComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.SaveDhcpComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.SaveDhcpComboBox, "comboParallelPort");
+            this.SaveDhcpComboBox.Name = "comboParallelPort";
+            this.SaveDhcpComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
-            // SerialTab
+            // UsbTab
             // 
-            this.SerialTab.Controls.Add(this.SerialPanel);
-            resources.ApplyResources(this.SerialTab, "tabConfig");
-            this.SerialTab.Name = "tabConfig";
-            this.SerialTab.UseVisualStyleBackColor = true;
+            this.UsbTab.Controls.Add(this.UsbPanel);
+            resources.ApplyResources(this.UsbTab, "tabConfig");
+            this.UsbTab.Name = "tabConfig";
+            this.UsbTab.UseVisualStyleBackColor = true;
             // 
-            // SerialPanel
+            // UsbPanel
             // 
-            this.SerialPanel.Controls.Add(this.UsbGroupBox);
-            resources.ApplyResources(this.SerialPanel, "panelConfig");
-            this.SerialPanel.Name = "panelConfig";
+            this.UsbPanel.Controls.Add(this.UsbGroupBox);
+            resources.ApplyResources(this.UsbPanel, "panelConfig");
+            this.UsbPanel.Name = "panelConfig";
             // 
             // UsbGroupBox
             // 
-            this.UsbGroupBox.Controls.Add(this.UsbMessageLabel);
-            this.UsbGroupBox.Controls.Add(this.UsbNoteLabel);
+            this.UsbGroupBox.Controls.Add(this.CurrentSerialNumberLabel);
+            this.UsbGroupBox.Controls.Add(this.PrinterSerialNumberLabel);
             this.UsbGroupBox.Controls.Add(this.InputRadio);
             this.UsbGroupBox.Controls.Add(this.PrinterSerialRadio);
-            this.UsbGroupBox.Controls.Add(this.UsbCurrentRadio);
+            this.UsbGroupBox.Controls.Add(this.CurrentRadio);
             this.UsbGroupBox.Controls.Add(this.ClearRadio);
-            this.UsbGroupBox.Controls.Add(this.UsbPanel);
+            this.UsbGroupBox.Controls.Add(this.SerialNumberPanel);
             resources.ApplyResources(this.UsbGroupBox, "groupBox1");
             this.UsbGroupBox.Name = "groupBox1";
             this.UsbGroupBox.TabStop = false;
             // 
-            // UsbMessageLabel
+            // CurrentSerialNumberLabel
             // 
-            resources.ApplyResources(this.UsbMessageLabel, "lblVersion");
-            this.UsbMessageLabel.Name = "lblVersion";
+            resources.ApplyResources(this.CurrentSerialNumberLabel, "lblVersion");
+            this.CurrentSerialNumberLabel.Name = "lblVersion";
             // 
-            // UsbNoteLabel
+            // PrinterSerialNumberLabel
             // 
-            resources.ApplyResources(this.UsbNoteLabel, "label15");
-            this.UsbNoteLabel.Name = "label15";
+            resources.ApplyResources(this.PrinterSerialNumberLabel, "label15");
+            this.PrinterSerialNumberLabel.Name = "label15";
             // 
             // InputRadio
             // 
@@ -382,14 +382,14 @@ namespace BelreNia {
             this.PrinterSerialRadio.UseVisualStyleBackColor = true;
             this.PrinterSerialRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
-            // UsbCurrentRadio
+            // CurrentRadio
             // 
-            resources.ApplyResources(this.UsbCurrentRadio, "RB_USB");
-            this.UsbCurrentRadio.Name = "RB_USB";
-            this.UsbCurrentRadio.TabStop = true;
-            this.UsbCurrentRadio.Tag = "USB";
-            this.UsbCurrentRadio.UseVisualStyleBackColor = true;
-            this.UsbCurrentRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
+            resources.ApplyResources(this.CurrentRadio, "RB_USB");
+            this.CurrentRadio.Name = "RB_USB";
+            this.CurrentRadio.TabStop = true;
+            this.CurrentRadio.Tag = "USB";
+            this.CurrentRadio.UseVisualStyleBackColor = true;
+            this.CurrentRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
             // ClearRadio
             // 
@@ -400,23 +400,23 @@ namespace BelreNia {
             this.ClearRadio.UseVisualStyleBackColor = true;
             this.ClearRadio.CheckedChanged += new System.EventHandler(this.OnUsbRadioCheckedChanged);
             // 
-            // UsbPanel
+            // SerialNumberPanel
             // 
-            this.UsbPanel.Controls.Add(this.ConnectionLabel);
-            this.UsbPanel.Controls.Add(this.ModeLabel);
-            this.UsbPanel.Controls.Add(this.SerialNumberBox);
-            resources.ApplyResources(this.UsbPanel, "panel1");
-            this.UsbPanel.Name = "panel1";
+            this.SerialNumberPanel.Controls.Add(this.SerialNumberHintLabel);
+            this.SerialNumberPanel.Controls.Add(this.SerialNumberLabel);
+            this.SerialNumberPanel.Controls.Add(this.SerialNumberBox);
+            resources.ApplyResources(this.SerialNumberPanel, "panel1");
+            this.SerialNumberPanel.Name = "panel1";
             // 
-            // ConnectionLabel
+            // SerialNumberHintLabel
             // 
-            resources.ApplyResources(this.ConnectionLabel, "label14");
-            this.ConnectionLabel.Name = "label14";
+            resources.ApplyResources(this.SerialNumberHintLabel, "label14");
+            this.SerialNumberHintLabel.Name = "label14";
             // 
-            // ModeLabel
+            // SerialNumberLabel
             // 
-            resources.ApplyResources(this.ModeLabel, "label6");
-            this.ModeLabel.Name = "label6";
+            resources.ApplyResources(this.SerialNumberLabel, "label6");
+            this.SerialNumberLabel.Name = "label6";
             // 
             // SerialNumberBox
             // 
@@ -424,45 +424,45 @@ namespace BelreNia {
             this.SerialNumberBox.Name = "text_folder";
             this.SerialNumberBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnSerialNumberKeyPress);
             // 
-            // ExtraTab
+            // SerialTab
             // 
-            this.ExtraTab.Controls.Add(this.ButtonPanel);
-            resources.ApplyResources(this.ExtraTab, "tabGeneral");
-            this.ExtraTab.Name = "tabGeneral";
-            this.ExtraTab.UseVisualStyleBackColor = true;
+            this.SerialTab.Controls.Add(this.SerialPanel);
+            resources.ApplyResources(this.SerialTab, "tabGeneral");
+            this.SerialTab.Name = "tabGeneral";
+            this.SerialTab.UseVisualStyleBackColor = true;
             // 
-            // ButtonPanel
+            // SerialPanel
             // 
-            this.ButtonPanel.Controls.Add(this.StatusDetailLabel);
-            this.ButtonPanel.Controls.Add(this.StatusTextLabel);
-            this.ButtonPanel.Controls.Add(this.BusyThresholdComboBox);
-            this.ButtonPanel.Controls.Add(this.BusyThresholdLabel);
-            this.ButtonPanel.Controls.Add(this.BusyConditionsComboBox);
-            this.ButtonPanel.Controls.Add(this.ParityComboBox);
-            this.ButtonPanel.Controls.Add(this.BaudRateLabel);
-            this.ButtonPanel.Controls.Add(this.BaudRateComboBox);
-            this.ButtonPanel.Controls.Add(this.ParityLabel);
-            this.ButtonPanel.Controls.Add(this.BreakComboBox);
-            this.ButtonPanel.Controls.Add(this.FlowControlLabel);
-            this.ButtonPanel.Controls.Add(this.HostBusyComboBox);
-            this.ButtonPanel.Controls.Add(this.PrinterBusyLabel);
-            this.ButtonPanel.Controls.Add(this.PrinterBusyComboBox);
-            this.ButtonPanel.Controls.Add(this.HostBusyLabel);
-            this.ButtonPanel.Controls.Add(this.FlowControlComboBox);
-            this.ButtonPanel.Controls.Add(this.BreakLabel);
-            this.ButtonPanel.Controls.Add(this.ParityNameLabel);
-            resources.ApplyResources(this.ButtonPanel, "panel4");
-            this.ButtonPanel.Name = "panel4";
+            this.SerialPanel.Controls.Add(this.ParityDipSwitchLabel);
+            this.SerialPanel.Controls.Add(this.BaudRateDipSwitchLabel);
+            this.SerialPanel.Controls.Add(this.BusyThresholdComboBox);
+            this.SerialPanel.Controls.Add(this.BusyThresholdLabel);
+            this.SerialPanel.Controls.Add(this.BusyConditionsComboBox);
+            this.SerialPanel.Controls.Add(this.ParityComboBox);
+            this.SerialPanel.Controls.Add(this.BaudRateLabel);
+            this.SerialPanel.Controls.Add(this.BaudRateComboBox);
+            this.SerialPanel.Controls.Add(this.BusyConditionsLabel);
+            this.SerialPanel.Controls.Add(this.BreakComboBox);
+            this.SerialPanel.Controls.Add(this.FlowControlLabel);
+            this.SerialPanel.Controls.Add(this.HostBusyComboBox);
+            this.SerialPanel.Controls.Add(this.PrinterBusyLabel);
+            this.SerialPanel.Controls.Add(this.PrinterBusyComboBox);
+            this.SerialPanel.Controls.Add(this.HostBusyLabel);
+            this.SerialPanel.Controls.Add(this.FlowControlComboBox);
+            this.SerialPanel.Controls.Add(this.BreakLabel);
+            this.SerialPanel.Controls.Add(this.ParityLabel);
+            resources.ApplyResources(this.SerialPanel, "panel4");
+            this.SerialPanel.Name = "panel4";
             // 
-            // StatusDetailLabel
+            // ParityDipSwitchLabel
             // 
-            resources.ApplyResources(this.StatusDetailLabel, "label58");
-            this.StatusDetailLabel.Name = "label58";
+            resources.ApplyResources(this.ParityDipSwitchLabel, "label58");
+            this.ParityDipSwitchLabel.Name = "label58";
             // 
-            // StatusTextLabel
+            // BaudRateDipSwitchLabel
             // 
-            resources.ApplyResources(this.StatusTextLabel, "label39");
-            this.StatusTextLabel.Name = "label39";
+            resources.ApplyResources(this.BaudRateDipSwitchLabel, "label39");
+            this.BaudRateDipSwitchLabel.Name = "label39";
             // 
             // BusyThresholdComboBox
             // 
@@ -506,10 +506,10 @@ namespace BelreNia {
             this.BaudRateComboBox.Name = "comboCash";
             this.BaudRateComboBox.SelectedIndexChanged += new System.EventHandler(this.OnSettingChanged);
             // 
-            // ParityLabel
+            // BusyConditionsLabel
             // 
-            resources.ApplyResources(this.ParityLabel, "label37");
-            this.ParityLabel.Name = "label37";
+            resources.ApplyResources(this.BusyConditionsLabel, "label37");
+            this.BusyConditionsLabel.Name = "label37";
             // 
             // BreakComboBox
             // 
@@ -563,17 +563,17 @@ namespace BelreNia {
             resources.ApplyResources(this.BreakLabel, "label34");
             this.BreakLabel.Name = "label34";
             // 
-            // ParityNameLabel
+            // ParityLabel
             // 
-            resources.ApplyResources(this.ParityNameLabel, "label35");
-            this.ParityNameLabel.Name = "label35";
+            resources.ApplyResources(this.ParityLabel, "label35");
+            this.ParityLabel.Name = "label35";
             // 
-            // ResetButton
+            // DefaultsButton
             // 
-            resources.ApplyResources(this.ResetButton, "btnReset");
-            this.ResetButton.Name = "btnReset";
-            this.ResetButton.UseVisualStyleBackColor = true;
-            this.ResetButton.Click += new System.EventHandler(this.OnResetClick);
+            resources.ApplyResources(this.DefaultsButton, "btnReset");
+            this.DefaultsButton.Name = "btnReset";
+            this.DefaultsButton.UseVisualStyleBackColor = true;
+            this.DefaultsButton.Click += new System.EventHandler(this.OnDefaultsClick);
             // 
             // SaveButton
             // 
@@ -589,12 +589,12 @@ namespace BelreNia {
             this.OpenButton.UseVisualStyleBackColor = true;
             this.OpenButton.Click += new System.EventHandler(this.OnOpenClick);
             // 
-            // ConnectButton
+            // ReadButton
             // 
-            resources.ApplyResources(this.ConnectButton, "ConnectButton");
-            this.ConnectButton.Name = "ConnectButton";
-            this.ConnectButton.UseVisualStyleBackColor = true;
-            this.ConnectButton.Click += new System.EventHandler(this.OnConnectClick);
+            resources.ApplyResources(this.ReadButton, "ConnectButton");
+            this.ReadButton.Name = "ConnectButton";
+            this.ReadButton.UseVisualStyleBackColor = true;
+            this.ReadButton.Click += new System.EventHandler(this.OnReadClick);
             // 
             // HelpMenuItem
             // 
@@ -621,26 +621,26 @@ namespace BelreNia {
             this.FileMenuItem.Name = "stopServiceToolStripMenuItem";
             resources.ApplyResources(this.FileMenuItem, "stopServiceToolStripMenuItem");
             // 
-            // portComboBox
+            // PortComboBox
             // 
-            this.portComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.portComboBox.DropDownWidth = 400;
-            this.portComboBox.FormattingEnabled = true;
-            resources.ApplyResources(this.portComboBox, "ProcessListCombo");
-            this.portComboBox.Name = "ProcessListCombo";
-            this.portComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPortChanged);
+            this.PortComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.PortComboBox.DropDownWidth = 400;
+            this.PortComboBox.FormattingEnabled = true;
+            resources.ApplyResources(this.PortComboBox, "ProcessListCombo");
+            this.PortComboBox.Name = "ProcessListCombo";
+            this.PortComboBox.SelectedIndexChanged += new System.EventHandler(this.OnPortChanged);
             // 
             // PrinterPortLabel
             // 
             resources.ApplyResources(this.PrinterPortLabel, "label23");
             this.PrinterPortLabel.Name = "label23";
             // 
-            // ScanButton
+            // WriteButton
             // 
-            resources.ApplyResources(this.ScanButton, "killProcessBtn");
-            this.ScanButton.Name = "killProcessBtn";
-            this.ScanButton.UseVisualStyleBackColor = true;
-            this.ScanButton.Click += new System.EventHandler(this.OnScanClick);
+            resources.ApplyResources(this.WriteButton, "killProcessBtn");
+            this.WriteButton.Name = "killProcessBtn";
+            this.WriteButton.UseVisualStyleBackColor = true;
+            this.WriteButton.Click += new System.EventHandler(this.OnWriteClick);
             // 
             // ExitButton
             // 
@@ -663,14 +663,14 @@ namespace BelreNia {
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.RefreshButton);
             this.Controls.Add(this.ExitButton);
-            this.Controls.Add(this.ScanButton);
-            this.Controls.Add(this.ResetButton);
+            this.Controls.Add(this.WriteButton);
+            this.Controls.Add(this.DefaultsButton);
             this.Controls.Add(this.MainTabs);
             this.Controls.Add(this.SaveButton);
             this.Controls.Add(this.OpenButton);
             this.Controls.Add(this.PrinterPortLabel);
-            this.Controls.Add(this.ConnectButton);
-            this.Controls.Add(this.portComboBox);
+            this.Controls.Add(this.ReadButton);
+            this.Controls.Add(this.PortComboBox);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.Name = "MainForm";
@@ -683,16 +683,16 @@ namespace BelreNia {
             this.LanTab.ResumeLayout(false);
             this.LanPanel.ResumeLayout(false);
             this.LanPanel.PerformLayout();
-            this.UsbSettingsGroupBox.ResumeLayout(false);
-            this.SerialTab.ResumeLayout(false);
-            this.SerialPanel.ResumeLayout(false);
+            this.WebPageGroupBox.ResumeLayout(false);
+            this.UsbTab.ResumeLayout(false);
+            this.UsbPanel.ResumeLayout(false);
             this.UsbGroupBox.ResumeLayout(false);
             this.UsbGroupBox.PerformLayout();
-            this.UsbPanel.ResumeLayout(false);
-            this.UsbPanel.PerformLayout();
-            this.ExtraTab.ResumeLayout(false);
-            this.ButtonPanel.ResumeLayout(false);
-            this.ButtonPanel.PerformLayout();
+            this.SerialNumberPanel.ResumeLayout(false);
+            this.SerialNumberPanel.PerformLayout();
+            this.SerialTab.ResumeLayout(false);
+            this.SerialPanel.ResumeLayout(false);
+            this.SerialPanel.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -60,7 +60,7 @@ namespace BelreNia
                         if (DeviceNameBox.Text.Length < DeviceInfo.BTDeviceNameChrMin || IsValidInput(0, DeviceNameBox.Text) == false) //最小字數 & 空白
                         {
                             txt = DeviceNameBox;
-                            strLabelName = DeviceNameTextLabel.Text;
+                            strLabelName = DeviceNameLabel.Text;
                             return false;
                         }
                     }
@@ -743,7 +743,7 @@ namespace BelreNia
                     string tmpSaveDHCP = "";
                     if (DeviceInfo.lanInfo.saveDHCPinfo.items.TryGetValue(Convert.ToInt32(DeviceInfo.lanInfo.saveDHCPinfo.defaultVal), out tmpSaveDHCP))
                     {
-                        DhcpComboBox.SelectedIndex = DhcpComboBox.FindStringExact(tmpSaveDHCP);
+                        SaveDhcpComboBox.SelectedIndex = SaveDhcpComboBox.FindStringExact(tmpSaveDHCP);
                     }
                 }
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
@@ -792,7 +792,7 @@ namespace BelreNia
                         case (int)BaseInfo.iSerialSettingType.CURRENT:
                             if (DeviceInfo.usbInfo.settingCurrent.itemEnabled)
                             {
-                                UsbCurrentRadio.Checked = true;
+                                CurrentRadio.Checked = true;
                                 break;
                             }
                             else
@@ -834,7 +834,7 @@ namespace BelreNia
                                 goto default;
                             }
                         default:
-                            UsbCurrentRadio.Checked = true;
+                            CurrentRadio.Checked = true;
                             break;
                     }
                 }

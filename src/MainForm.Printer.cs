@@ -132,11 +132,11 @@ namespace BelreNia
 
             // 選択されていたアイテムを退避
             string currentPortValue = "";
-            if (portComboBox.DataSource != null)
+            if (PortComboBox.DataSource != null)
             {
                 // SelectedItem is a KeyValuePair of display string and connection kind, matching
                 // the Dictionary bound below.
-                KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+                KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 
                 string[] str = selectedItem.Key.ToString().Split(new Char[] { '(' });
                 currentPortValue = str[0];
@@ -234,16 +234,16 @@ namespace BelreNia
 
                 // The old DataSource is detached before the empty check so a failed refresh leaves
                 // no stale ports selectable.
-                portComboBox.DataSource = null;
+                PortComboBox.DataSource = null;
 
                 // DLL.GetPortNameList で取得する情報は事前にわからないので、判定ロジックを書く必要がある。
                 if (mybind.Count < 1)
                 {
                     SetControlsEnabled(false);
 
-                    ConnectButton.Enabled = false;
+                    ReadButton.Enabled = false;
                     SaveButton.Enabled = false;
-                    ScanButton.Enabled = false;
+                    WriteButton.Enabled = false;
 
                     string msg = string.Format(BelreNia.Properties.Resources.ERR_MSG_NO_PORT);
                     ShowMessage(msg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -251,33 +251,33 @@ namespace BelreNia
                 }
                 else
                 {
-                    ConnectButton.Enabled = true;
+                    ReadButton.Enabled = true;
                     SaveButton.Enabled = true;
-                    ScanButton.Enabled = true;
+                    WriteButton.Enabled = true;
                 }
 
-                portComboBox.DataSource = new BindingSource(mybind, null);
-                portComboBox.DisplayMember = Messages.GetString(758);
-                portComboBox.ValueMember = Messages.GetString(706);
+                PortComboBox.DataSource = new BindingSource(mybind, null);
+                PortComboBox.DisplayMember = Messages.GetString(758);
+                PortComboBox.ValueMember = Messages.GetString(706);
 
                 // The earlier selection is matched by the text before the first '(', so a port
                 // keeps its selection even if its description changes; if it vanished, index 0 is
                 // picked and the saved connected state is cleared.
-                int selectIdx = portComboBox.FindString(currentPortValue);
+                int selectIdx = PortComboBox.FindString(currentPortValue);
                 if (selectIdx < 0)
                 {
                     selectIdx = 0;
                     currentScrInitializedFlg = false;
                 }
-                portComboBox.SelectedIndex = selectIdx;
+                PortComboBox.SelectedIndex = selectIdx;
             }
             catch
             {
                 SetControlsEnabled(false);
 
-                ConnectButton.Enabled = false;
+                ReadButton.Enabled = false;
                 SaveButton.Enabled = false;
-                ScanButton.Enabled = false;
+                WriteButton.Enabled = false;
 
                 string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(768));
                 ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
@@ -290,7 +290,7 @@ namespace BelreNia
                 FreeArray(mapBaseAddr);
             }
 
-            portComboBox.Enabled = true;
+            PortComboBox.Enabled = true;
 
             // 一応処理した後に、処理前の値をセット
             IsConnected = currentScrInitializedFlg;
@@ -304,56 +304,56 @@ namespace BelreNia
         private void CreateUnsupportedLabels()
         {
             // 「I/Fなし」ラベルを作成
-            BtDeviceLabel = new Label();
-            BtDeviceLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
-            BtDeviceLabel.AutoSize = true;
+            BluetoothUnsupportedLabel = new Label();
+            BluetoothUnsupportedLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            BluetoothUnsupportedLabel.AutoSize = true;
             Size dispAreaSize = BluetoothTab.Size;
-            Size widgetSize = BtDeviceLabel.PreferredSize;
+            Size widgetSize = BluetoothUnsupportedLabel.PreferredSize;
             int x = (dispAreaSize.Width - widgetSize.Width) / 2;
             int y = (dispAreaSize.Height - widgetSize.Height) / 2;
-            BtDeviceLabel.Location = new Point(x, y);
-            BtDeviceLabel.TextAlign = ContentAlignment.TopLeft;
-            BtDeviceLabel.Visible = false;
-            BluetoothTab.Controls.Add(BtDeviceLabel);
+            BluetoothUnsupportedLabel.Location = new Point(x, y);
+            BluetoothUnsupportedLabel.TextAlign = ContentAlignment.TopLeft;
+            BluetoothUnsupportedLabel.Visible = false;
+            BluetoothTab.Controls.Add(BluetoothUnsupportedLabel);
 
             // 「I/Fなし」ラベルを作成
-            LanInfoLabel = new Label();
-            LanInfoLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
-            LanInfoLabel.AutoSize = true;
+            LanUnsupportedLabel = new Label();
+            LanUnsupportedLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            LanUnsupportedLabel.AutoSize = true;
             dispAreaSize = LanTab.Size;
-            widgetSize = LanInfoLabel.PreferredSize;
+            widgetSize = LanUnsupportedLabel.PreferredSize;
             x = (dispAreaSize.Width - widgetSize.Width) / 2;
             y = (dispAreaSize.Height - widgetSize.Height) / 2;
-            LanInfoLabel.Location = new Point(x, y);
-            LanInfoLabel.TextAlign = ContentAlignment.TopLeft;
-            LanInfoLabel.Visible = false;
-            LanTab.Controls.Add(LanInfoLabel);
+            LanUnsupportedLabel.Location = new Point(x, y);
+            LanUnsupportedLabel.TextAlign = ContentAlignment.TopLeft;
+            LanUnsupportedLabel.Visible = false;
+            LanTab.Controls.Add(LanUnsupportedLabel);
 
             // 「I/Fなし」ラベルを作成
-            LanDhcpLabel = new Label();
-            LanDhcpLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
-            LanDhcpLabel.AutoSize = true;
+            UsbUnsupportedLabel = new Label();
+            UsbUnsupportedLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            UsbUnsupportedLabel.AutoSize = true;
+            dispAreaSize = UsbTab.Size;
+            widgetSize = UsbUnsupportedLabel.PreferredSize;
+            x = (dispAreaSize.Width - widgetSize.Width) / 2;
+            y = (dispAreaSize.Height - widgetSize.Height) / 2;
+            UsbUnsupportedLabel.Location = new Point(x, y);
+            UsbUnsupportedLabel.TextAlign = ContentAlignment.TopLeft;
+            UsbUnsupportedLabel.Visible = false;
+            UsbTab.Controls.Add(UsbUnsupportedLabel);
+
+            // 「I/Fなし」ラベルを作成
+            SerialUnsupportedLabel = new Label();
+            SerialUnsupportedLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
+            SerialUnsupportedLabel.AutoSize = true;
             dispAreaSize = SerialTab.Size;
-            widgetSize = LanDhcpLabel.PreferredSize;
+            widgetSize = SerialUnsupportedLabel.PreferredSize;
             x = (dispAreaSize.Width - widgetSize.Width) / 2;
             y = (dispAreaSize.Height - widgetSize.Height) / 2;
-            LanDhcpLabel.Location = new Point(x, y);
-            LanDhcpLabel.TextAlign = ContentAlignment.TopLeft;
-            LanDhcpLabel.Visible = false;
-            SerialTab.Controls.Add(LanDhcpLabel);
-
-            // 「I/Fなし」ラベルを作成
-            UsbSerialLabel = new Label();
-            UsbSerialLabel.Text = BelreNia.Properties.Resources.NOT_SUPPORT_IF;
-            UsbSerialLabel.AutoSize = true;
-            dispAreaSize = ExtraTab.Size;
-            widgetSize = UsbSerialLabel.PreferredSize;
-            x = (dispAreaSize.Width - widgetSize.Width) / 2;
-            y = (dispAreaSize.Height - widgetSize.Height) / 2;
-            UsbSerialLabel.Location = new Point(x, y);
-            UsbSerialLabel.TextAlign = ContentAlignment.TopLeft;
-            UsbSerialLabel.Visible = false;
-            ExtraTab.Controls.Add(UsbSerialLabel);
+            SerialUnsupportedLabel.Location = new Point(x, y);
+            SerialUnsupportedLabel.TextAlign = ContentAlignment.TopLeft;
+            SerialUnsupportedLabel.Visible = false;
+            SerialTab.Controls.Add(SerialUnsupportedLabel);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace BelreNia
                 }
 
                 // 選択された接続方法を検知し、保持しておく
-                SelectedPortEntry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+                SelectedPortEntry = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
                 string Path = ExtractPortName(SelectedPortEntry.Key.ToString());
                 // The connection kind is stored before opening, so it reflects the chosen port
                 // even when ApiOpen fails.

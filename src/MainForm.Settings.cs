@@ -218,13 +218,13 @@ namespace BelreNia
                     return false;
                 }
                 SwitchMode(SetupStep.Initial);
-                UsbMessageLabel.Text = "";
-                UsbNoteLabel.Text = "";
-                StatusTextLabel.Visible = false;
-                StatusTextLabel.Text = "";
-                StatusDetailLabel.Visible = false;
-                StatusDetailLabel.Text = "";
-                LanSettingButton.Enabled = false;
+                CurrentSerialNumberLabel.Text = "";
+                PrinterSerialNumberLabel.Text = "";
+                BaudRateDipSwitchLabel.Visible = false;
+                BaudRateDipSwitchLabel.Text = "";
+                ParityDipSwitchLabel.Visible = false;
+                ParityDipSwitchLabel.Text = "";
+                WebPageButton.Enabled = false;
                 ModelName = "";
                 receivedData.InitSettings();
                 return true;
@@ -654,7 +654,7 @@ namespace BelreNia
                 }
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
-                    KeyValuePair<int, string> item = (KeyValuePair<int, string>)DhcpComboBox.SelectedItem;
+                    KeyValuePair<int, string> item = (KeyValuePair<int, string>)SaveDhcpComboBox.SelectedItem;
                     byte[] data = new byte[]
                     {
                         (byte)item.Key
@@ -698,12 +698,12 @@ namespace BelreNia
                 }
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
-                    foreach (object obj in DhcpComboBox.Items)
+                    foreach (object obj in SaveDhcpComboBox.Items)
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
                         if (item.Key.ToString() == receivedData.saveDHCPInfo)
                         {
-                            DhcpComboBox.SelectedIndex = DhcpComboBox.FindStringExact(item.Value);
+                            SaveDhcpComboBox.SelectedIndex = SaveDhcpComboBox.FindStringExact(item.Value);
                         }
                     }
                 }
@@ -776,7 +776,7 @@ namespace BelreNia
                     switch (receivedData.usb_radioButtonPos)
                     {
                         case 0:
-                            UsbCurrentRadio.Checked = true;
+                            CurrentRadio.Checked = true;
                             break;
                         case 1:
                             PrinterSerialRadio.Checked = true;
@@ -789,8 +789,8 @@ namespace BelreNia
                             ClearRadio.Checked = true;
                             break;
                     }
-                    UsbMessageLabel.Text = receivedData.currentiSerialNumber;
-                    UsbNoteLabel.Text = receivedData.printerSerialNumber;
+                    CurrentSerialNumberLabel.Text = receivedData.currentiSerialNumber;
+                    PrinterSerialNumberLabel.Text = receivedData.printerSerialNumber;
                 }
             }
             catch

@@ -95,13 +95,13 @@ namespace BelreNia
 
 		private char[] SplitChars;
 
-		private Label BtDeviceLabel;
+		private Label BluetoothUnsupportedLabel;
 
-		private Label LanInfoLabel;
+		private Label LanUnsupportedLabel;
 
-		private Label LanDhcpLabel;
+		private Label UsbUnsupportedLabel;
 
-		private Label UsbSerialLabel;
+		private Label SerialUnsupportedLabel;
 
 		private ReceivedData receivedData;
 
@@ -125,17 +125,17 @@ namespace BelreNia
 
 		private Button OpenButton;
 
-		private Button ConnectButton;
+		private Button ReadButton;
 
-		private Button ResetButton;
+		private Button DefaultsButton;
 
-		private Button ScanButton;
+		private Button WriteButton;
 
 		private Button ExitButton;
 
-		private ComboBox portComboBox;
+		private ComboBox PortComboBox;
 
-		private ComboBox DhcpComboBox;
+		private ComboBox SaveDhcpComboBox;
 
 		private Label PrinterPortLabel;
 
@@ -159,7 +159,7 @@ namespace BelreNia
 
 		private TabPage LanTab;
 
-		private TabPage SerialTab;
+		private TabPage UsbTab;
 
 		private TextBox SerialNumberBox;
 
@@ -177,31 +177,31 @@ namespace BelreNia
 
 		private ToolStripMenuItem ExitMenuItem;
 
-		private Label ModeLabel;
+		private Label SerialNumberLabel;
 
-		private Label ConnectionLabel;
+		private Label SerialNumberHintLabel;
 
-		private Button LanSettingButton;
+		private Button WebPageButton;
 
 		private GroupBox UsbGroupBox;
 
-		private RadioButton UsbCurrentRadio;
+		private RadioButton CurrentRadio;
 
-		private Panel UsbPanel;
+		private Panel SerialNumberPanel;
 
-		private GroupBox UsbSettingsGroupBox;
+		private GroupBox WebPageGroupBox;
 
-		private Label UsbMessageLabel;
+		private Label CurrentSerialNumberLabel;
 
-		private Label UsbNoteLabel;
+		private Label PrinterSerialNumberLabel;
 
 		private RadioButton ClearRadio;
 
-		private TabPage ExtraTab;
+		private TabPage SerialTab;
 
 		private Label BaudRateLabel;
 
-		private Label ParityLabel;
+		private Label BusyConditionsLabel;
 
 		private ComboBox BreakComboBox;
 
@@ -213,7 +213,7 @@ namespace BelreNia
 
 		private ComboBox BusyConditionsComboBox;
 
-		private Label ParityNameLabel;
+		private Label ParityLabel;
 
 		private Label BreakLabel;
 
@@ -239,13 +239,13 @@ namespace BelreNia
 
 		private TextBox DeviceNameBox;
 
-		private Label PinCodeTextLabel;
+		private Label PinCodeHintLabel;
 
 		private ComboBox IosAutoConnectComboBox;
 
-		private Button PinSettingButton;
+		private Button DefaultPinButton;
 
-		private Label DeviceNameLabel;
+		private Label DeviceNameHintLabel;
 
 		private ComboBox InquiryResponseComboBox;
 
@@ -255,15 +255,15 @@ namespace BelreNia
 
 		private Label ProfileModeLabel;
 
-		private Label DeviceNameTextLabel;
+		private Label DeviceNameLabel;
 
 		private Panel BluetoothPanel;
 
 		private Panel LanPanel;
 
-		private Panel SerialPanel;
+		private Panel UsbPanel;
 
-		private Panel ButtonPanel;
+		private Panel SerialPanel;
 
 		private Button RefreshButton;
 
@@ -275,9 +275,9 @@ namespace BelreNia
 
 		private Label AssociationModelLabel;
 
-		private Label StatusTextLabel;
+		private Label BaudRateDipSwitchLabel;
 
-		private Label StatusDetailLabel;
+		private Label ParityDipSwitchLabel;
 
 		public MainForm()
 		{
@@ -400,11 +400,11 @@ namespace BelreNia
 				ProfileModeLabel.Visible = false;
 				ProfileModeComboBox.Visible = false;
 				SaveDhcpLabel.Visible = false;
-				DhcpComboBox.Visible = false;
-				StatusTextLabel.Visible = false;
-				StatusTextLabel.Text = "";
-				StatusDetailLabel.Visible = false;
-				StatusDetailLabel.Text = "";
+				SaveDhcpComboBox.Visible = false;
+				BaudRateDipSwitchLabel.Visible = false;
+				BaudRateDipSwitchLabel.Text = "";
+				ParityDipSwitchLabel.Visible = false;
+				ParityDipSwitchLabel.Text = "";
 				// Element 0 is the executable path, so the first user argument is at index 1. It
 				// is compared with the key ExtractPortName derives from each entry's display text, not
 				// with that text itself.
@@ -413,17 +413,17 @@ namespace BelreNia
 				{
 					// Each candidate is selected while the loop searches, so without a match the
 					// combo box ends up on its last item.
-					for (int num2 = 0; num2 < portComboBox.Items.Count; num2++)
+					for (int num2 = 0; num2 < PortComboBox.Items.Count; num2++)
 					{
-						portComboBox.SelectedIndex = num2;
-						KeyValuePair<string, int> entry = (KeyValuePair<string, int>)portComboBox.SelectedItem;
+						PortComboBox.SelectedIndex = num2;
+						KeyValuePair<string, int> entry = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 						string text2 = ExtractPortName(entry.Key);
 						if (text2 == commandLineArgs[1])
 						{
 							// When the argument matches, the port is locked so the session stays
 							// on the port named on the command line.
-							portComboBox.SelectedIndex = portComboBox.FindStringExact(entry.Key.ToString());
-							portComboBox.Enabled = false;
+							PortComboBox.SelectedIndex = PortComboBox.FindStringExact(entry.Key.ToString());
+							PortComboBox.Enabled = false;
 							ReadSettings();
 							AutoSelectPending = false;
 							return;
@@ -432,12 +432,12 @@ namespace BelreNia
 				}
 				// With exactly one port available, it is connected without asking the user to
 				// choose.
-				if (portComboBox.Items.Count == 1)
+				if (PortComboBox.Items.Count == 1)
 				{
 					ReadSettings();
 					AutoSelectPending = false;
 				}
-				ActiveControl = portComboBox;
+				ActiveControl = PortComboBox;
 			}
 			catch (Exception)
 			{
@@ -477,8 +477,8 @@ namespace BelreNia
 			if (DeviceInfo.btInfo.IFSupported)
 			{
 				DeviceNameBox.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
-				DeviceNameTextLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
 				DeviceNameLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+				DeviceNameHintLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
 				if (!DeviceInfo.btInfo.deviceName.itemEnabled)
 				{
 					DeviceNameBox.Text = "";
@@ -493,8 +493,8 @@ namespace BelreNia
 				}
 				PinCodeBox.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
 				PinCodeLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
-				PinCodeTextLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
-				PinSettingButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				PinCodeHintLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+				DefaultPinButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
 				if (!DeviceInfo.btInfo.pinCode.itemEnabled)
 				{
 					PinCodeBox.Text = "";
@@ -526,11 +526,11 @@ namespace BelreNia
 			}
 			if (DeviceInfo.lanInfo.IFSupported)
 			{
-				DhcpComboBox.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
+				SaveDhcpComboBox.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
 				SaveDhcpLabel.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
 				if (!DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
 				{
-					DhcpComboBox.SelectedIndex = -1;
+					SaveDhcpComboBox.SelectedIndex = -1;
 				}
 				DhcpTimeoutBox.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
 				DhcpTimeoutLabel.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
@@ -546,10 +546,10 @@ namespace BelreNia
 				{
 					ReceiveTimeoutBox.Text = "";
 				}
-				LanSettingButton.Enabled = DeviceInfo.lanInfo.settingButtonEnabled;
+				WebPageButton.Enabled = DeviceInfo.lanInfo.settingButtonEnabled;
 			}
 			UsbGroupBox.Enabled = DeviceInfo.usbInfo.iSerialNumber.itemEnabled;
-			UsbCurrentRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
+			CurrentRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
 			PrinterSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
 			InputRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
 			// The default written here is overwritten a few lines below, because the USB section
@@ -560,12 +560,12 @@ namespace BelreNia
 			}
 			ClearRadio.Enabled = DeviceInfo.usbInfo.settingClear.itemEnabled;
 			ClearRadio.Checked = false;
-			UsbCurrentRadio.Checked = false;
+			CurrentRadio.Checked = false;
 			InputRadio.Checked = false;
 			PrinterSerialRadio.Checked = false;
 			SerialNumberBox.Text = "";
-			UsbNoteLabel.Text = "";
-			UsbMessageLabel.Text = "";
+			PrinterSerialNumberLabel.Text = "";
+			CurrentSerialNumberLabel.Text = "";
 			if (!DeviceInfo.serialInfo.IFSupported)
 			{
 				return;
@@ -581,15 +581,13 @@ namespace BelreNia
 				BaudRateComboBox.SelectedIndex = -1;
 			}
 			ParityComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
-			ParityNameLabel.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+			ParityLabel.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
 			if (!DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count == 0))
 			{
 				ParityComboBox.SelectedIndex = -1;
 			}
 			BusyConditionsComboBox.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
-			// ParityLabel is the caption paired with the busy-conditions list here; the parity
-			// list uses ParityNameLabel.
-			ParityLabel.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
+			BusyConditionsLabel.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
 			if (!DeviceInfo.serialInfo.busyConditions.itemEnabled)
 			{
 				BusyConditionsComboBox.SelectedIndex = -1;
@@ -703,12 +701,12 @@ namespace BelreNia
 			}
 			if (!DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
 			{
-				DhcpComboBox.DataSource = null;
+				SaveDhcpComboBox.DataSource = null;
 				return;
 			}
-			DhcpComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.saveDHCPinfo.items, null);
-			DhcpComboBox.DisplayMember = Messages.GetString(706);
-			DhcpComboBox.SelectedIndex = 0;
+			SaveDhcpComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.saveDHCPinfo.items, null);
+			SaveDhcpComboBox.DisplayMember = Messages.GetString(706);
+			SaveDhcpComboBox.SelectedIndex = 0;
 		}
 
 		/// <summary>
@@ -718,23 +716,23 @@ namespace BelreNia
 		{
 			BluetoothPanel.Enabled = enabled;
 			LanPanel.Enabled = enabled;
+			UsbPanel.Enabled = enabled;
 			SerialPanel.Enabled = enabled;
-			ButtonPanel.Enabled = enabled;
 			SaveButton.Enabled = enabled;
-			ScanButton.Enabled = enabled;
+			WriteButton.Enabled = enabled;
 		}
 
-		private void OnConnectClick(object sender, EventArgs e)
+		private void OnReadClick(object sender, EventArgs e)
 		{
 			ReadSettings();
 		}
 
-		private void OnResetClick(object sender, EventArgs e)
+		private void OnDefaultsClick(object sender, EventArgs e)
 		{
 			SynchronizeSettings(SetupStep.FromBtnDev);
 		}
 
-		private void OnPinSettingClick(object sender, EventArgs e)
+		private void OnDefaultPinClick(object sender, EventArgs e)
 		{
 			SynchronizeSettings(SetupStep.SwicthInterface);
 		}
@@ -758,7 +756,7 @@ namespace BelreNia
 			}
 		}
 
-		private void OnScanClick(object sender, EventArgs e)
+		private void OnWriteClick(object sender, EventArgs e)
 		{
 			ApplySettings();
 		}
@@ -776,7 +774,7 @@ namespace BelreNia
 		/// <summary>
 		/// Opens the printer's own page at the address read for a LAN port.
 		/// </summary>
-		private void OnLanSettingClick(object sender, EventArgs e)
+		private void OnWebPageClick(object sender, EventArgs e)
 		{
 			try
 			{
