@@ -107,12 +107,12 @@ namespace BelreNia
 			try
 			{
 				int result = OpenMonPrinterW(1, portName);
-				// A result from 1 to 8 is kept in StatusFlags, which every later Api call passes
+				// A result from 1 to 8 is kept in SessionId, which every later Api call passes
 				// on, and is reported as 0. Other results are returned unchanged, and an exception
 				// becomes -430.
 				if (result > 0 && result <= 8)
 				{
-					StatusFlags = (uint)result;
+					SessionId = (uint)result;
 					result = 0;
 				}
 				return result;
@@ -131,7 +131,7 @@ namespace BelreNia
 		{
 			try
 			{
-				int result = CloseMonPrinter((int)StatusFlags);
+				int result = CloseMonPrinter((int)SessionId);
 				return result;
 			}
 			catch
@@ -150,10 +150,10 @@ namespace BelreNia
 			int ret = 0;
 			try
 			{
-				ret = GetStatus((int)StatusFlags, ref alvirio_status);
-				// The status word read back is stored in ReadLength, while the call's own return
+				ret = GetStatus((int)SessionId, ref alvirio_status);
+				// The status word read back is stored in PrinterStatus, while the call's own return
 				// code is returned.
-				ReadLength = alvirio_status;
+				PrinterStatus = alvirio_status;
 				return ret;
 			}
 			catch
@@ -178,7 +178,7 @@ namespace BelreNia
 				// polled every 10 ms.
 				while (sw.ElapsedMilliseconds < timeout)
 				{
-					GetStatus((int)StatusFlags, ref alvirio_status);
+					GetStatus((int)SessionId, ref alvirio_status);
 					// Any status other than 0x80000000 counts as idle. The return value of
 					// GetStatus is not checked, so a failing call that leaves the status unchanged
 					// ends the wait at once.
@@ -205,7 +205,7 @@ namespace BelreNia
 			int ret = 0;
 			try
 			{
-				ret = ControlFeature((int)StatusFlags, feature, arg1, arg2);
+				ret = ControlFeature((int)SessionId, feature, arg1, arg2);
 				return ret;
 			}
 			catch
@@ -220,7 +220,7 @@ namespace BelreNia
 
 			try
 			{
-				ret = Reset((int)StatusFlags);
+				ret = Reset((int)SessionId);
 				return ret;
 			}
 			catch
@@ -514,7 +514,7 @@ namespace BelreNia
 			{
 				if (one.Group == port.ToString(ResourceKeys.Messages.GetString(1532)) && one.Name == model.ToString(ResourceKeys.Messages.GetString(1532)))
 				{
-					ActiveSettings = one.Kind;
+					ModelKind = one.Kind;
 					ret = true;
 					break;
 				}
@@ -588,12 +588,12 @@ namespace BelreNia
 					return;
 				}
 				receivedData.connectType = ConnectionType;
-				// Only a type-1 connection queries ModelName from the selected port's name. For
-				// other types, ModelName is left as it was.
+				// Only a type-1 connection queries PrinterAddress from the selected port's name. For
+				// other types, PrinterAddress is left as it was.
 				if (ConnectionType == 1)
 				{
 					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
 				}
 				SwitchMode(SetupStep.Initial);
 				receivedData.InitSettings();
@@ -645,11 +645,11 @@ namespace BelreNia
 				if (ConnectionType == 1)
 				{
 					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-					ModelName = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
 				}
 				else
 				{
-					ModelName = "";
+					PrinterAddress = "";
 				}
 				SwitchMode(o);
 				receivedData.InitSettings();
@@ -741,10 +741,10 @@ namespace BelreNia
 					// whatever detection left.
 					if (o == ConnectAction.Apply)
 					{
-						ConnectionType = DefaultTimeout;
-						SerialText = HostName;
-						FirmwareText = SavedFirmwareText;
-						ActiveSettings = PendingSettings;
+						ConnectionType = SavedConnectionType;
+						PrinterId = SavedPrinterId;
+						TypeId = SavedTypeId;
+						ModelKind = SavedModelKind;
 					}
 					return false;
 				}
@@ -752,10 +752,10 @@ namespace BelreNia
 				{
 					if (o == ConnectAction.Apply)
 					{
-						ConnectionType = DefaultTimeout;
-						SerialText = HostName;
-						FirmwareText = SavedFirmwareText;
-						ActiveSettings = PendingSettings;
+						ConnectionType = SavedConnectionType;
+						PrinterId = SavedPrinterId;
+						TypeId = SavedTypeId;
+						ModelKind = SavedModelKind;
 						string s = string.Format(Resources.ERR_MSG_CANNOT_APPLY,
 							new object[0]);
 						ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.Hand,
@@ -763,9 +763,9 @@ namespace BelreNia
 						return false;
 					}
 					// For Read and Synchronize, a mismatch is not fatal. The device description is
-					// rebuilt from ActiveSettings and the printer is treated as newly connected.
+					// rebuilt from ModelKind and the printer is treated as newly connected.
 					IsConnected = false;
-					DeviceInfo = CreateInfoForModel(ActiveSettings);
+					DeviceInfo = CreateInfoForModel(ModelKind);
 					if (DeviceInfo == null)
 					{
 						string s2 = string.Format(Resources.ERR_MSG_UNKNOWN +
@@ -777,10 +777,10 @@ namespace BelreNia
 				// The fallback copies are refreshed only after detection and the connection match
 				// have passed. A failed Apply above can then restore the values from the last good
 				// connection.
-				SavedFirmwareText = FirmwareText;
-				HostName = SerialText;
-				DefaultTimeout = ConnectionType;
-				PendingSettings = ActiveSettings;
+				SavedTypeId = TypeId;
+				SavedPrinterId = PrinterId;
+				SavedConnectionType = ConnectionType;
+				SavedModelKind = ModelKind;
 				switch (o)
 				{
 				    case ConnectAction.Synchronize:
@@ -894,9 +894,9 @@ namespace BelreNia
 			byte[] cmdHeader = new byte[] { 0x12, 0x71, (byte)((uint)p & 0x0F), 0x12, 0x71, (byte)(((uint)p >> 4)|0x08) };
 			OutgoingBytes.AddRange(cmdHeader);
 			OutgoingBytes.AddRange(data);
-			// RetryCount is set to the total number of bytes buffered so far, including frames
+			// QueuedByteCount is set to the total number of bytes buffered so far, including frames
 			// queued earlier.
-			RetryCount = OutgoingBytes.Count;
+			QueuedByteCount = OutgoingBytes.Count;
 			return true;
 		}
 	}

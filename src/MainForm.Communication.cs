@@ -45,7 +45,7 @@ namespace BelreNia
             GCHandle pinnedText = GCHandle.Alloc(OutgoingBytes.ToArray(), GCHandleType.Pinned);
             GCHandle pinnedResp = GCHandle.Alloc(response, GCHandleType.Pinned);
             resp_length = 0;
-            dwRet = DirectIOEx((int)StatusFlags, (uint)OutgoingBytes.Count, pinnedText.AddrOfPinnedObject(), ref resp_length, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
+            dwRet = DirectIOEx((int)SessionId, (uint)OutgoingBytes.Count, pinnedText.AddrOfPinnedObject(), ref resp_length, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
             pinnedText.Free();
             if (dwRet != 0)
             {
@@ -67,7 +67,7 @@ namespace BelreNia
                 System.Threading.Thread.Sleep(slp);
                 resp_length = 4096;
                 // ポーリングで読み出し
-                dwRet = DirectInput((int)StatusFlags, ref resp_length, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
+                dwRet = DirectInput((int)SessionId, ref resp_length, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
                 if (dwRet != 0)
                 {
                     break;
@@ -99,7 +99,7 @@ namespace BelreNia
             } while (!isFinish);
             pinnedResp.Free();
             ReadBuffer = ms.ToArray();
-            ReadOffset = (uint)ms.Length;
+            ReadLength = (uint)ms.Length;
             ms.Dispose();
             pcbReadLen = dwRet;
             return isFinish;
@@ -113,7 +113,7 @@ namespace BelreNia
         {
             bool retd = false;
             byte[] datas = ReadBuffer;
-            uint bufferLen = ReadOffset;
+            uint bufferLen = ReadLength;
             UInt32 i;
             for (i = 0; i < bufferLen; i++)
             {
@@ -171,7 +171,7 @@ namespace BelreNia
                     switch ((CommandTarget)sp)
                     {
                         case CommandTarget.HostSerialNumber:
-                            if (SerialText != str)
+                            if (PrinterId != str)
                             {
                                 retd = false;
                             }
@@ -433,11 +433,11 @@ namespace BelreNia
                     return false;
                 }
 
-                if (ReadLength == 0x80000000)
+                if (PrinterStatus == 0x80000000)
                 {
                     if (TIMEOUT == 4)
                     {
-                        string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_OFFLINE + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE, ReadLength.ToString(BelreNia.Properties.Resources.HEX_FORMAT));
+                        string message2 = string.Format(BelreNia.Properties.Resources.ERR_MSG_OFFLINE + BelreNia.Properties.Resources.ERR_MSG_STATUS_CODE, PrinterStatus.ToString(BelreNia.Properties.Resources.HEX_FORMAT));
                         ShowMessage(
                                 message2,
                             MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -525,8 +525,8 @@ namespace BelreNia
                     break;
                 }
             }
-            SelectedDevice = new DeviceSetting(MainTabs);
-            SelectedDevice.SetTabVisible(tabIndex, false);
+            TabSwitcher = new DeviceSetting(MainTabs);
+            TabSwitcher.SetTabVisible(tabIndex, false);
         }
 
         /// <summary>

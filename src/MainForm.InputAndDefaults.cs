@@ -169,7 +169,7 @@ namespace BelreNia
         {
             // Refreshes the flag first, so edits made since the last call are counted.
             UpdateModifiedFlag();
-            if (AutoSelectPending)
+            if (IsModified)
             {
                 return true;
             }
@@ -185,16 +185,16 @@ namespace BelreNia
         /// </summary>
         private void UpdateModifiedFlag()
         {
-            // This only ever sets AutoSelectPending. It stays true until ResetModifiedState clears
+            // This only ever sets IsModified. It stays true until ResetModifiedState clears
             // it, even if the boxes' Modified flags are cleared in between.
             if (DeviceNameBox.Modified || PinCodeBox.Modified || DhcpTimeoutBox.Modified || ReceiveTimeoutBox.Modified ||
                SerialNumberBox.Modified)
             {
-                AutoSelectPending = true;
+                IsModified = true;
             }
         }
         /// <summary>
-        /// Clears only the text boxes' flags. AutoSelectPending is left alone, so a change already
+        /// Clears only the text boxes' flags. IsModified is left alone, so a change already
         /// recorded still counts.
         /// </summary>
         private void ClearModifiedFlags()
@@ -210,7 +210,7 @@ namespace BelreNia
             // Clears the text boxes' flags and the pending flag together, so the next check starts
             // from no changes.
             ClearModifiedFlags();
-            AutoSelectPending = false;
+            IsModified = false;
         }
         #endregion
 
@@ -947,8 +947,8 @@ namespace BelreNia
                 // Without an AssemblyProduct attribute this is null, the next line throws, and the
                 // title comes back empty.
                 AssemblyProductAttribute assproduct = (AssemblyProductAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute));
-                // ErrorPrefix is set as a side effect before the title is built.
-                ErrorPrefix = assproduct.Product;
+                // AppProductName is set as a side effect before the title is built.
+                AppProductName = assproduct.Product;
                 System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 System.Version version = assembly.GetName().Version;
                 System.Version verOutput = new System.Version(version.Major, version.Minor, version.Build);

@@ -125,10 +125,10 @@ namespace BelreNia
         /// <returns></returns>
         private bool RefreshPortList()
         {
-            // IsFirstRun stays false during the refresh and is set true only on success, so
+            // IsPortListReady stays false during the refresh and is set true only on success, so
             // handlers fired by the combo box can tell a refresh is under way; on failure it stays
             // false.
-            IsFirstRun = false;
+            IsPortListReady = false;
 
             // 選択されていたアイテムを退避
             string currentPortValue = "";
@@ -222,10 +222,10 @@ namespace BelreNia
                         value = 99;
                     }
 
-                    // Only kinds listed in TabKeys reach the combo box, so 99 ("other") ports are
-                    // dropped unless TabKeys holds 99. A duplicate strComm would make Add throw
+                    // Only kinds listed in TabConnectionTypes reach the combo box, so 99 ("other") ports are
+                    // dropped unless TabConnectionTypes holds 99. A duplicate strComm would make Add throw
                     // and land in the catch below.
-                    if (TabKeys.Contains(value))
+                    if (TabConnectionTypes.Contains(value))
                     {
                         mybind.Add(strComm, value);
                     }
@@ -294,7 +294,7 @@ namespace BelreNia
 
             // 一応処理した後に、処理前の値をセット
             IsConnected = currentScrInitializedFlg;
-            IsFirstRun = true;
+            IsPortListReady = true;
             return true;
         }
 
@@ -417,10 +417,10 @@ namespace BelreNia
             {
                 // Any port still open from an earlier attempt is closed first so ApiOpen never
                 // runs on top of an open handle.
-                if (StatusFlags != 0)
+                if (SessionId != 0)
                 {
                     ClosePort();
-                    StatusFlags = 0;
+                    SessionId = 0;
                 }
 
                 // 選択された接続方法を検知し、保持しておく
@@ -456,14 +456,14 @@ namespace BelreNia
             try
             {
                 int rtn = 0;
-                // StatusFlags is cleared only when ApiClose returns 0, so a failed close leaves
+                // SessionId is cleared only when ApiClose returns 0, so a failed close leaves
                 // the port marked open and a later close will retry.
-                if (StatusFlags != 0)
+                if (SessionId != 0)
                 {
                     rtn = ApiClose();
                     if (rtn == 0)
                     {
-                        StatusFlags = 0;
+                        SessionId = 0;
                     }
                 }
             }
@@ -566,8 +566,8 @@ namespace BelreNia
                 }
 
                 //GET_PRINTER_ID正常応答時のみIDを保持
-                SerialText = resultPrinterId;
-                FirmwareText = resultTypeId;
+                PrinterId = resultPrinterId;
+                TypeId = resultTypeId;
 
                 return true;
             }
@@ -752,7 +752,7 @@ namespace BelreNia
                 }
                 else
                 {
-                    filename += GetInterfaceName(DefaultTimeout);
+                    filename += GetInterfaceName(SavedConnectionType);
                 }
 
                 saveFileDialog1.FileName = filename;
@@ -807,8 +807,8 @@ namespace BelreNia
             EncodeNibbles(390, ref ConfigFile.fileSize);
             // Convert.ToByte throws when an ID is not a number in 0 to 255; the caller's catch
             // reports it as an unknown error.
-            EncodeNibbles(Convert.ToByte(SerialText), ref ConfigFile.printerId);
-            EncodeNibbles(Convert.ToByte(FirmwareText), ref ConfigFile.typeId);
+            EncodeNibbles(Convert.ToByte(PrinterId), ref ConfigFile.printerId);
+            EncodeNibbles(Convert.ToByte(TypeId), ref ConfigFile.typeId);
 
             // The connection kind is truncated to one byte and copied to the start of connectType,
             // which must hold at least one byte.
@@ -831,14 +831,14 @@ namespace BelreNia
 
             // Pending changes that differ from the active settings count as a mismatch whatever
             // the connection kind.
-            if (ActiveSettings != PendingSettings)
+            if (ModelKind != SavedModelKind)
             {
                 return false;
             }
 
-            // A kind equal to DefaultTimeout always matches; any other kind matches only when it
+            // A kind equal to SavedConnectionType always matches; any other kind matches only when it
             // is listed among availableConnections.
-            if (ConnectionType != DefaultTimeout)
+            if (ConnectionType != SavedConnectionType)
             {
                 if (DeviceInfo.hasOtherConnection)
                 {

@@ -30,18 +30,18 @@ namespace BelreNia
                 int typeId = DecodeNibbles(fileData.typeId);
                 if (!TryLookupMapping(printerId, typeId))
                 {
-                    string message = string.Format(Resources.ERR_MSG_FILE_PRNID1 + ErrorPrefix + Resources.ERR_MSG_FILE_PRNID2);
+                    string message = string.Format(Resources.ERR_MSG_FILE_PRNID1 + AppProductName + Resources.ERR_MSG_FILE_PRNID2);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                SerialText = printerId.ToString();
-                FirmwareText = typeId.ToString();
-                // On a mismatch, DeviceInfo is rebuilt from ActiveSettings, and a null result
+                PrinterId = printerId.ToString();
+                TypeId = typeId.ToString();
+                // On a mismatch, DeviceInfo is rebuilt from ModelKind, and a null result
                 // aborts the load. The interface checks below dereference DeviceInfo.
                 if (!IsConnectionMatched())
                 {
                     IsConnected = false;
-                    DeviceInfo = CreateInfoForModel(ActiveSettings);
+                    DeviceInfo = CreateInfoForModel(ModelKind);
                     if (DeviceInfo == null)
                     {
                         string message = string.Format(Resources.ERR_MSG_UNKNOWN + "(1466)");
@@ -89,10 +89,10 @@ namespace BelreNia
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
-                HostName = SerialText;
-                SavedFirmwareText = FirmwareText;
-                DefaultTimeout = connectType;
-                PendingSettings = ActiveSettings;
+                SavedPrinterId = PrinterId;
+                SavedTypeId = TypeId;
+                SavedConnectionType = connectType;
+                SavedModelKind = ModelKind;
                 receivedData.connectType = connectType;
                 // IsConnectionAvailable compares against ConnectionType, so it must be set before any
                 // Show or Request method runs.
@@ -225,7 +225,7 @@ namespace BelreNia
                 ParityDipSwitchLabel.Visible = false;
                 ParityDipSwitchLabel.Text = "";
                 WebPageButton.Enabled = false;
-                ModelName = "";
+                PrinterAddress = "";
                 receivedData.InitSettings();
                 return true;
             }

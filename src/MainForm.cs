@@ -53,43 +53,43 @@ namespace BelreNia
 		[DllImport("KERNEL32.DLL", EntryPoint = "GetDefaultCommConfigW", CharSet = CharSet.Unicode, SetLastError = true)]
 		public static extern bool GetDefaultCommConfig(string lpszName, [In][Out] ref COMMCONFIG lpCC, ref uint lpdwSize);
 
-		private string ModelName;
+		private string PrinterAddress;
 
 		private int ConnectionType;
 
-		private string SerialText;
+		private string PrinterId;
 
-		private string FirmwareText;
+		private string TypeId;
 
-		private SettingTable.EntryKind ActiveSettings;
+		private SettingTable.EntryKind ModelKind;
 
-		private string HostName;
+		private string SavedPrinterId;
 
-		private string SavedFirmwareText;
+		private string SavedTypeId;
 
-		private int DefaultTimeout;
+		private int SavedConnectionType;
 
-		private SettingTable.EntryKind PendingSettings;
+		private SettingTable.EntryKind SavedModelKind;
 
-		private uint StatusFlags;
+		private uint SessionId;
 
-		private bool AutoSelectPending;
+		private bool IsModified;
 
 		private bool IsConnected;
 
 		private string AppTitle;
 
-		private string ErrorPrefix;
+		private string AppProductName;
 
 		private ToolTip HelpToolTip;
 
-		private List<int> TabKeys;
+		private List<int> TabConnectionTypes;
 
 		private byte[] ReadBuffer;
 
-		private uint ReadOffset;
-
 		private uint ReadLength;
+
+		private uint PrinterStatus;
 
 		private static UIntPtr RegistryKeyHandle = new UIntPtr(0x80000002u);
 
@@ -105,7 +105,7 @@ namespace BelreNia
 
 		private ReceivedData receivedData;
 
-		private DeviceSetting SelectedDevice;
+		private DeviceSetting TabSwitcher;
 
 		private KeyValuePair<string, int> SelectedPortEntry;
 
@@ -113,11 +113,11 @@ namespace BelreNia
 
 		private FileStruct ConfigFile;
 
-		private bool IsFirstRun;
+		private bool IsPortListReady;
 
 		private List<byte> OutgoingBytes;
 
-		private int RetryCount;
+		private int QueuedByteCount;
 
 		private IContainer Components;
 
@@ -281,18 +281,18 @@ namespace BelreNia
 
 		public MainForm()
 		{
-			ModelName = "";
-			SerialText = "";
-			FirmwareText = "";
-			HostName = "";
-			SavedFirmwareText = "";
-			DefaultTimeout = 99;
+			PrinterAddress = "";
+			PrinterId = "";
+			TypeId = "";
+			SavedPrinterId = "";
+			SavedTypeId = "";
+			SavedConnectionType = 99;
 			AppTitle = "";
-			ErrorPrefix = "";
+			AppProductName = "";
 			HelpToolTip = new ToolTip();
-			TabKeys = new List<int>();
+			TabConnectionTypes = new List<int>();
 			SplitChars = new char[1] { '\t' };
-			IsFirstRun = true;
+			IsPortListReady = true;
 			OutgoingBytes = new List<byte>();
 			try
 			{
@@ -313,7 +313,7 @@ namespace BelreNia
 					}
 					index++;
 				}
-				// TabKeys is rebuilt by matching each tab's caption back to a label key, so its
+				// TabConnectionTypes is rebuilt by matching each tab's caption back to a label key, so its
 				// order follows the tabs. If two labels share the same text, one tab adds several
 				// keys and the indexes no longer line up with the tabs.
 				for (int tabIndex = 0; tabIndex < MainTabs.TabCount; tabIndex++)
@@ -323,7 +323,7 @@ namespace BelreNia
 					{
 						if (item2.Value == MainTabs.SelectedTab.Text)
 						{
-							TabKeys.Add(item2.Key);
+							TabConnectionTypes.Add(item2.Key);
 						}
 					}
 				}
@@ -352,19 +352,19 @@ namespace BelreNia
 				}
 				catch (DllNotFoundException)
 				{
-					string text = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
+					string text = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
 					ShowMessage(text, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (EntryPointNotFoundException)
 				{
-					string text2 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
+					string text2 = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
 					ShowMessage(text2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (BadImageFormatException)
 				{
-					string text3 = string.Format(ErrorPrefix + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
+					string text3 = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
 					ShowMessage(text3, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
@@ -425,7 +425,7 @@ namespace BelreNia
 							PortComboBox.SelectedIndex = PortComboBox.FindStringExact(entry.Key.ToString());
 							PortComboBox.Enabled = false;
 							ReadSettings();
-							AutoSelectPending = false;
+							IsModified = false;
 							return;
 						}
 					}
@@ -435,7 +435,7 @@ namespace BelreNia
 				if (PortComboBox.Items.Count == 1)
 				{
 					ReadSettings();
-					AutoSelectPending = false;
+					IsModified = false;
 				}
 				ActiveControl = PortComboBox;
 			}
@@ -778,7 +778,7 @@ namespace BelreNia
 		{
 			try
 			{
-				System.Diagnostics.Process.Start("http://" + ModelName);
+				System.Diagnostics.Process.Start("http://" + PrinterAddress);
 			}
 			catch (Exception)
 			{
@@ -792,7 +792,7 @@ namespace BelreNia
 		/// </summary>
 		private void OnPortChanged(object sender, EventArgs e)
 		{
-			if (IsFirstRun)
+			if (IsPortListReady)
 			{
 				IsConnected = false;
 			}
@@ -810,7 +810,7 @@ namespace BelreNia
 		{
 			if (((Control)sender).Focused)
 			{
-				AutoSelectPending = true;
+				IsModified = true;
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace BelreNia.Tests
             Assert.False((bool)form.Call("QueueCommandFrame", new byte[] { 0xBB }, (CommandTarget)0x40));
 
             Assert.Equal(new byte[] { 0x12, 0x71, 0x05, 0x12, 0x71, 0x0A, 0xAA }, outgoing);
-            Assert.Equal(7, form.Get<int>("RetryCount"));
+            Assert.Equal(7, form.Get<int>("QueuedByteCount"));
         }
     }
 }

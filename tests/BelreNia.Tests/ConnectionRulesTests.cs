@@ -36,9 +36,9 @@ namespace BelreNia.Tests
         public void IsConnectionMatched(int active, int pending, int saved, int current, bool expected)
         {
             var form = FormFor(active, current);
-            form.Set("ActiveSettings", (SettingTable.EntryKind)active);
-            form.Set("PendingSettings", (SettingTable.EntryKind)pending);
-            form.Set("DefaultTimeout", saved);
+            form.Set("ModelKind", (SettingTable.EntryKind)active);
+            form.Set("SavedModelKind", (SettingTable.EntryKind)pending);
+            form.Set("SavedConnectionType", saved);
             Assert.Equal(expected, form.Call("IsConnectionMatched"));
         }
 

@@ -10,7 +10,7 @@ namespace BelreNia.Tests
         {
             var form = new FormUnderTest();
             form.Set("ReadBuffer", response);
-            form.Set("ReadOffset", (uint)response.Length);
+            form.Set("ReadLength", (uint)response.Length);
             return form;
         }
 

@@ -12,8 +12,8 @@ namespace BelreNia.Tests
             var form = new FormUnderTest();
             var saved = new FileStruct();
             form.Set("ConfigFile", saved);
-            form.Set("SerialText", "7");
-            form.Set("FirmwareText", "3");
+            form.Set("PrinterId", "7");
+            form.Set("TypeId", "3");
             form.Set("ConnectionType", 2);
             form.Call("FillFileHeader");
             saved.btDeviceName[12] = 0x41;
