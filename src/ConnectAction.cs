@@ -6,7 +6,7 @@ namespace BelreNia
     public enum ConnectAction
     {
         Read,
-        Synchronize,
+        ReadDefaults,
         Apply,
     }
 }

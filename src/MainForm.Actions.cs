@@ -63,33 +63,33 @@ namespace BelreNia
 		/// Returns 0 when no tab contains the control, which cannot be told apart from the first
 		/// tab.
 		/// </summary>
-		private int FindTabIndexForTextBox(TextBox o)
+		private int FindTabIndexForTextBox(TextBox textBox)
 		{
 			for (int i = 0; i < MainTabs.TabCount; i++)
 			{
-				if (MainTabs.TabPages[i].Contains(o))
+				if (MainTabs.TabPages[i].Contains(textBox))
 				{
 					return i;
 				}
 			}
 			return 0;
 		}
-		private int FindTabIndexForComboBox(ComboBox o)
+		private int FindTabIndexForComboBox(ComboBox comboBox)
 		{
 			for (int i = 0; i < MainTabs.TabCount; i++)
 			{
-				if (MainTabs.TabPages[i].Contains(o))
+				if (MainTabs.TabPages[i].Contains(comboBox))
 				{
 					return i;
 				}
 			}
 			return 0;
 		}
-		private int FindTabIndexByTitle(string o)
+		private int FindTabIndexByTitle(string title)
 		{
 			for (int i = 0; i < MainTabs.TabCount; i++)
 			{
-				if (MainTabs.TabPages[i].Text == o)
+				if (MainTabs.TabPages[i].Text == title)
 				{
 					return i;
 				}
@@ -232,9 +232,9 @@ namespace BelreNia
 		/// <summary>
 		/// Returns the first required combo box with no data source or no selection, along with its
 		/// label text for the message. The check order decides which control is reported when
-		/// several are empty. On success o is null and n is empty.
+		/// several are empty. On success comboBox is null and labelName is empty.
 		/// </summary>
-		private bool ValidateComboSelections(out ComboBox o, out string n)
+		private bool ValidateComboSelections(out ComboBox comboBox, out string labelName)
 		{
 			if (DeviceInfo.btInfo.IFSupported)
 			{
@@ -242,8 +242,8 @@ namespace BelreNia
 				{
 					if (SecurityModeComboBox.DataSource == null || SecurityModeComboBox.SelectedIndex < 0)
 					{
-						o = SecurityModeComboBox;
-						n = SecurityModeLabel.Text;
+						comboBox = SecurityModeComboBox;
+						labelName = SecurityModeLabel.Text;
 						return false;
 					}
 				}
@@ -251,8 +251,8 @@ namespace BelreNia
 				{
 					if (AssociationModelComboBox.DataSource == null || AssociationModelComboBox.SelectedIndex < 0)
 					{
-						o = AssociationModelComboBox;
-						n = AssociationModelLabel.Text;
+						comboBox = AssociationModelComboBox;
+						labelName = AssociationModelLabel.Text;
 						return false;
 					}
 				}
@@ -260,8 +260,8 @@ namespace BelreNia
 				{
 					if (ProfileModeComboBox.DataSource == null || ProfileModeComboBox.SelectedIndex < 0)
 					{
-						o = ProfileModeComboBox;
-						n = ProfileModeLabel.Text;
+						comboBox = ProfileModeComboBox;
+						labelName = ProfileModeLabel.Text;
 						return false;
 					}
 				}
@@ -269,8 +269,8 @@ namespace BelreNia
 				{
 					if (InquiryResponseComboBox.DataSource == null || InquiryResponseComboBox.SelectedIndex < 0)
 					{
-						o = InquiryResponseComboBox;
-						n = InquiryResponseLabel.Text;
+						comboBox = InquiryResponseComboBox;
+						labelName = InquiryResponseLabel.Text;
 						return false;
 					}
 				}
@@ -278,8 +278,8 @@ namespace BelreNia
 				{
 					if (IosAutoConnectComboBox.DataSource == null || IosAutoConnectComboBox.SelectedIndex < 0)
 					{
-						o = IosAutoConnectComboBox;
-						n = IosAutoConnectLabel.Text;
+						comboBox = IosAutoConnectComboBox;
+						labelName = IosAutoConnectLabel.Text;
 						return false;
 					}
 				}
@@ -288,8 +288,8 @@ namespace BelreNia
 			{
 				if (SaveDhcpComboBox.DataSource == null || SaveDhcpComboBox.SelectedIndex < 0)
 				{
-					o = SaveDhcpComboBox;
-					n = SaveDhcpLabel.Text;
+					comboBox = SaveDhcpComboBox;
+					labelName = SaveDhcpLabel.Text;
 					return false;
 				}
 			}
@@ -301,8 +301,8 @@ namespace BelreNia
 				{
 					if (BaudRateComboBox.DataSource == null || BaudRateComboBox.SelectedIndex < 0)
 					{
-						o = BaudRateComboBox;
-						n = BaudRateLabel.Text;
+						comboBox = BaudRateComboBox;
+						labelName = BaudRateLabel.Text;
 						return false;
 					}
 				}
@@ -310,8 +310,8 @@ namespace BelreNia
 				{
 					if (ParityComboBox.DataSource == null || ParityComboBox.SelectedIndex < 0)
 					{
-						o = ParityComboBox;
-						n = ParityLabel.Text;
+						comboBox = ParityComboBox;
+						labelName = ParityLabel.Text;
 						return false;
 					}
 				}
@@ -319,8 +319,8 @@ namespace BelreNia
 				{
 					if (BusyConditionsComboBox.DataSource == null || BusyConditionsComboBox.SelectedIndex < 0)
 					{
-						o = BusyConditionsComboBox;
-						n = BusyConditionsLabel.Text;
+						comboBox = BusyConditionsComboBox;
+						labelName = BusyConditionsLabel.Text;
 						return false;
 					}
 				}
@@ -328,8 +328,8 @@ namespace BelreNia
 				{
 					if (FlowControlComboBox.DataSource == null || FlowControlComboBox.SelectedIndex < 0)
 					{
-						o = FlowControlComboBox;
-						n = FlowControlLabel.Text;
+						comboBox = FlowControlComboBox;
+						labelName = FlowControlLabel.Text;
 						return false;
 					}
 				}
@@ -337,8 +337,8 @@ namespace BelreNia
 				{
 					if (PrinterBusyComboBox.DataSource == null || PrinterBusyComboBox.SelectedIndex < 0)
 					{
-						o = PrinterBusyComboBox;
-						n = PrinterBusyLabel.Text;
+						comboBox = PrinterBusyComboBox;
+						labelName = PrinterBusyLabel.Text;
 						return false;
 					}
 				}
@@ -346,8 +346,8 @@ namespace BelreNia
 				{
 					if (HostBusyComboBox.DataSource == null || HostBusyComboBox.SelectedIndex < 0)
 					{
-						o = HostBusyComboBox;
-						n = HostBusyLabel.Text;
+						comboBox = HostBusyComboBox;
+						labelName = HostBusyLabel.Text;
 						return false;
 					}
 				}
@@ -355,8 +355,8 @@ namespace BelreNia
 				{
 					if (BreakComboBox.DataSource == null || BreakComboBox.SelectedIndex < 0)
 					{
-						o = BreakComboBox;
-						n = BreakLabel.Text;
+						comboBox = BreakComboBox;
+						labelName = BreakLabel.Text;
 						return false;
 					}
 				}
@@ -364,26 +364,26 @@ namespace BelreNia
 				{
 					if (BusyThresholdComboBox.DataSource == null || BusyThresholdComboBox.SelectedIndex < 0)
 					{
-						o = BusyThresholdComboBox;
-						n = BusyThresholdLabel.Text;
+						comboBox = BusyThresholdComboBox;
+						labelName = BusyThresholdLabel.Text;
 						return false;
 					}
 				}
 			}
-			o = null;
-			n = "";
+			comboBox = null;
+			labelName = "";
 			return true;
 		}
 		/// <summary>
 		/// Checks the text boxes, then the lists. The first control that fails is shown on its
 		/// tab, focused and named in a message.
 		/// </summary>
-		private bool ValidateInputs(bool bIsOK)
+		private bool ValidateInputs(bool checkPinCode)
 		{
 			TextBox textBox;
 			ComboBox comboBox;
 			string labelName;
-			if (!ValidateSettingsInput(bIsOK, out textBox, out labelName))
+			if (!ValidateTextBoxes(checkPinCode, out textBox, out labelName))
 			{
 				MainTabs.SelectedIndex = FindTabIndexForTextBox(textBox);
 				textBox.Focus();
@@ -400,24 +400,23 @@ namespace BelreNia
 			ShowMessage(string.Format(Resources.ERR_MSG_INVALID_INPUT, labelName), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			return false;
 		}
-		private void DrawSuccessM_ExportWithSet()
+		private void ShowFileSavedMessage()
 		{
 			ShowMessage(Resources.MSG_FILE_SAVED, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
-		private void UpdateTitle(string sTempPathAdd)
+		private void UpdateTitle(string deviceName)
 		{
-			string path = "";
-			// With an empty suffix, the title is the bare AppTitle.
-			if (sTempPathAdd != "")
+			string suffix = "";
+			// With an empty device name, the title is the bare AppTitle.
+			if (deviceName != "")
 			{
-				path = ResourceKeys.Messages.GetString(2868) + sTempPathAdd;
+				suffix = ResourceKeys.Messages.GetString(2868) + deviceName;
 			}
-			Text = AppTitle + path;
+			Text = AppTitle + suffix;
 		}
-		private string GetInterfaceName(int o)
+		private string GetInterfaceName(int connectionType)
 		{
-		    int case_c = o;
-		    switch (case_c)
+		    switch (connectionType)
 		    {
                 case 0:
                     return ResourceKeys.Messages.GetString(2890);
@@ -462,9 +461,9 @@ namespace BelreNia
 		/// <summary>
 		/// Returns null for an unknown kind, and callers report that as an unknown error.
 		/// </summary>
-		private BaseInfo CreateInfoForModel(SettingTable.EntryKind o)
+		private BaseInfo CreateInfoForModel(SettingTable.EntryKind kind)
 		{
-			switch (o)
+			switch (kind)
 			{
 				case SettingTable.EntryKind.SerialOnly:
 					return new SerialOnlyDevice();
@@ -482,18 +481,18 @@ namespace BelreNia
 					return null;
 			}
 		}
-		private string ExtractPortName(string o)
+		private string ExtractPortName(string entry)
 		{
             // Split always yields at least one element, so index 0 exists for any non-null input.
             // When the text matches both the prefix and the suffix, exactly one trailing character
             // is removed, whatever the suffix's length.
-            string[] strArv = o.Split(SplitChars);
-            string pn = strArv[0];
-            if (pn.StartsWith(ResourceKeys.Messages.GetString(720)) && pn.EndsWith(ResourceKeys.Messages.GetString(2194)))
+            string[] fields = entry.Split(SplitChars);
+            string portName = fields[0];
+            if (portName.StartsWith(ResourceKeys.Messages.GetString(720)) && portName.EndsWith(ResourceKeys.Messages.GetString(2194)))
             {
-                pn = pn.Substring(0, pn.Length - 1);
+                portName = portName.Substring(0, portName.Length - 1);
             }
-			return pn;
+			return portName;
 		}
 		private bool IsValidPinChar(char c)
 		{
@@ -505,25 +504,25 @@ namespace BelreNia
 			}
 			return true;
 		}
-		private bool TryLookupMapping(int port, int model)
+		private bool TryLookupModel(int printerId, int typeId)
 		{
 			bool ret = false;
-			// The first matching entry wins. Port and model are compared as strings formatted with
+			// The first matching entry wins. The printer and type IDs are compared as strings formatted with
 			// the same format text.
-			foreach (SettingTable.SettingEntry one in SettingTable.Entries)
+			foreach (SettingTable.SettingEntry entry in SettingTable.Entries)
 			{
-				if (one.Group == port.ToString(ResourceKeys.Messages.GetString(1532)) && one.Name == model.ToString(ResourceKeys.Messages.GetString(1532)))
+				if (entry.Group == printerId.ToString(ResourceKeys.Messages.GetString(1532)) && entry.Name == typeId.ToString(ResourceKeys.Messages.GetString(1532)))
 				{
-					ModelKind = one.Kind;
+					ModelKind = entry.Kind;
 					ret = true;
 					break;
 				}
 			}
 			return ret;
 		}
-		private void ClearEditBoxes(bool b)
+		private void ClearSerialNumberLabels(bool clear)
 		{
-			if (b)
+			if (clear)
 			{
 				PrinterSerialNumberLabel.Text = "";
 				CurrentSerialNumberLabel.Text = "";
@@ -595,7 +594,7 @@ namespace BelreNia
 					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
 				}
-				SwitchMode(SetupStep.Initial);
+				RedrawSettings(SettingsSource.Values);
 				receivedData.InitSettings();
 				ResetModifiedState();
 				Cursor.Current = Cursors.Default;
@@ -608,7 +607,7 @@ namespace BelreNia
 				SetControlsEnabled(false);
 			}
 		}
-		private void SynchronizeSettings(SetupStep o)
+		private void ReadDefaults(SettingsSource source)
 		{
 			try
 			{
@@ -616,12 +615,12 @@ namespace BelreNia
 				// receivedData is reused as it is.
 				if (!IsConnected)
 				{
-					string empty = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
+					string message = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
 					if (HasUnsavedChanges())
 					{
-						empty += string.Format(ResourceKeys.Messages.GetString(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
+						message += string.Format(ResourceKeys.Messages.GetString(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
 					}
-					DialogResult result = ShowMessage(empty,
+					DialogResult result = ShowMessage(message,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
 				MessageBoxDefaultButton.Button2);
 					if (result == DialogResult.No)
@@ -631,7 +630,7 @@ namespace BelreNia
 					Cursor.Current = Cursors.WaitCursor;
 					receivedData = new ReceivedData();
 					SetControlsEnabled(false);
-					if (!ExecuteConnectAction(ConnectAction.Synchronize))
+					if (!ExecuteConnectAction(ConnectAction.ReadDefaults))
 					{
 						receivedData.InitSettings();
 						ResetModifiedState();
@@ -651,7 +650,7 @@ namespace BelreNia
 				{
 					PrinterAddress = "";
 				}
-				SwitchMode(o);
+				RedrawSettings(source);
 				receivedData.InitSettings();
 				ResetModifiedState();
 				Cursor.Current = Cursors.Default;
@@ -722,7 +721,7 @@ namespace BelreNia
 		/// true : OK
 		/// false: NG
 		/// </returns>
-		private bool ExecuteConnectAction(ConnectAction o)
+		private bool ExecuteConnectAction(ConnectAction action)
 		{
 			try
 			{
@@ -737,9 +736,9 @@ namespace BelreNia
 				}
 				if (!DetectPrinter())
 				{
-					// Only Apply rolls the connection fields back. Read and Synchronize keep
+					// Only Apply rolls the connection fields back. Read and ReadDefaults keep
 					// whatever detection left.
-					if (o == ConnectAction.Apply)
+					if (action == ConnectAction.Apply)
 					{
 						ConnectionType = SavedConnectionType;
 						PrinterId = SavedPrinterId;
@@ -750,7 +749,7 @@ namespace BelreNia
 				}
 				if (!IsConnectionMatched())
 				{
-					if (o == ConnectAction.Apply)
+					if (action == ConnectAction.Apply)
 					{
 						ConnectionType = SavedConnectionType;
 						PrinterId = SavedPrinterId;
@@ -762,7 +761,7 @@ namespace BelreNia
 							MessageBoxDefaultButton.Button1);
 						return false;
 					}
-					// For Read and Synchronize, a mismatch is not fatal. The device description is
+					// For Read and ReadDefaults, a mismatch is not fatal. The device description is
 					// rebuilt from ModelKind and the printer is treated as newly connected.
 					IsConnected = false;
 					DeviceInfo = CreateInfoForModel(ModelKind);
@@ -781,18 +780,18 @@ namespace BelreNia
 				SavedPrinterId = PrinterId;
 				SavedConnectionType = ConnectionType;
 				SavedModelKind = ModelKind;
-				switch (o)
+				switch (action)
 				{
-				    case ConnectAction.Synchronize:
-				        SendAllSettings();
+				    case ConnectAction.ReadDefaults:
+				        RequestAllDefaults();
 				        break;
 				    case ConnectAction.Read:
-				        ValidateSetup();
-				        // Read sends the full settings only when ValidateSetup left the form
+				        RequestAllSettings();
+				        // Read requests the defaults as well only when RequestAllSettings left the form
 				        // disconnected.
 				        if (!IsConnected)
 				        {
-				            SendAllSettings();
+				            RequestAllDefaults();
 				        }
 				        break;
 				    case ConnectAction.Apply:
@@ -840,7 +839,7 @@ namespace BelreNia
 				// After a successful write, the printer is reset and given up to 30 s to become
 				// idle. Then the model is read again, because the reset may change what
 				// ApplyModelSetting reports.
-				if (o == ConnectAction.Apply)
+				if (action == ConnectAction.Apply)
 				{
 					result = ApiReset();
 					if (result != 0)
@@ -881,9 +880,9 @@ namespace BelreNia
 		/// true : OK
 		/// false: NG
 		/// </returns>
-		private bool QueueCommandFrame(byte[] data, CommandTarget p)
+		private bool QueueCommandFrame(byte[] data, CommandTarget target)
 		{
-			if ((uint)p > 0x3F)
+			if ((uint)target > 0x3F)
 			{
 				return false;
 			}
@@ -891,7 +890,7 @@ namespace BelreNia
 			// remaining bits OR'd with 0x08 go in the second. Since targets above 0x3F are
 			// rejected, the second byte is always 0x08 to 0x0B. For example, 0x25 gives 0x05 and
 			// 0x0A.
-			byte[] cmdHeader = new byte[] { 0x12, 0x71, (byte)((uint)p & 0x0F), 0x12, 0x71, (byte)(((uint)p >> 4)|0x08) };
+			byte[] cmdHeader = new byte[] { 0x12, 0x71, (byte)((uint)target & 0x0F), 0x12, 0x71, (byte)(((uint)target >> 4)|0x08) };
 			OutgoingBytes.AddRange(cmdHeader);
 			OutgoingBytes.AddRange(data);
 			// QueuedByteCount is set to the total number of bytes buffered so far, including frames

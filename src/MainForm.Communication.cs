@@ -511,7 +511,7 @@ namespace BelreNia
         /// タブ切り替え
         /// </summary>
         /// <param name="i">タブID</param>
-        private void SelectTabById(int i)
+        private void HideTabById(int i)
         {
             string str;
             int tabIndex = -1;

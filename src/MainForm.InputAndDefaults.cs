@@ -41,12 +41,12 @@ namespace BelreNia
         /// <summary>
         /// 設定畫面 - 檢查內部輸入值,正解則輸出"正常值"
         /// </summary>
-        /// <param name="bIsOK"></param>
-        private bool ValidateSettingsInput(bool bIsOK, out TextBox txt, out string strLabelName)
+        /// <param name="checkPinCode"></param>
+        private bool ValidateTextBoxes(bool checkPinCode, out TextBox textBox, out string labelName)
         {
             // Checks run in a fixed order: BT name, PIN, DHCP timeout, receive timeout, USB serial
             // number. The first failure wins, and its box and label text go out with false. On
-            // success txt is null and strLabelName is empty. Sections for unsupported interfaces
+            // success textBox is null and labelName is empty. Sections for unsupported interfaces
             // are skipped entirely.
             if (DeviceInfo.btInfo.IFSupported)    //IF is supported?
             {
@@ -59,8 +59,8 @@ namespace BelreNia
                         // characters and use only characters found in OKchar_BTName_PIN.
                         if (DeviceNameBox.Text.Length < DeviceInfo.BTDeviceNameChrMin || IsValidInput(0, DeviceNameBox.Text) == false) //最小字數 & 空白
                         {
-                            txt = DeviceNameBox;
-                            strLabelName = DeviceNameLabel.Text;
+                            textBox = DeviceNameBox;
+                            labelName = DeviceNameLabel.Text;
                             return false;
                         }
                     }
@@ -68,17 +68,17 @@ namespace BelreNia
 
                 if (DeviceInfo.btInfo.pinCode.itemEnabled)
                 {
-                    // The PIN is checked only when bIsOK is true, so a call with false accepts any
+                    // The PIN is checked only when checkPinCode is true, so a call with false accepts any
                     // PIN text.
-                    if (bIsOK)   //2015.03.12 因為只有先Custom Setting OK才確認PIN碼
+                    if (checkPinCode)   //2015.03.12 因為只有先Custom Setting OK才確認PIN碼
                     {
                         //PIN
                         if (PinCodeBox.Text.Length > 0)
                         {
                             if (PinCodeBox.Text.Length < DeviceInfo.pinCodeChrMin || IsValidInput(0, PinCodeBox.Text) == false) //最小字數 & 空白
                             {
-                                txt = PinCodeBox;
-                                strLabelName = PinCodeLabel.Text;
+                                textBox = PinCodeBox;
+                                labelName = PinCodeLabel.Text;
                                 return false;
                             }
                         }
@@ -95,8 +95,8 @@ namespace BelreNia
                     // for ASCII digits. An empty box passes this check.
                     if (IsValidInput(1, DhcpTimeoutBox.Text) == false)
                     {
-                        txt = DhcpTimeoutBox;
-                        strLabelName = DhcpTimeoutLabel.Text;
+                        textBox = DhcpTimeoutBox;
+                        labelName = DhcpTimeoutLabel.Text;
                         return false;
                     }
 
@@ -109,8 +109,8 @@ namespace BelreNia
                         nTimeValue = int.Parse(DhcpTimeoutBox.Text.ToString());
                         if (nTimeValue < DeviceInfo.DHCPTimeValMin || nTimeValue > DeviceInfo.DHCPTimeValMax)
                         {
-                            txt = DhcpTimeoutBox;
-                            strLabelName = DhcpTimeoutLabel.Text;
+                            textBox = DhcpTimeoutBox;
+                            labelName = DhcpTimeoutLabel.Text;
                             return false;
                         }
                     }
@@ -120,8 +120,8 @@ namespace BelreNia
                 {
                     if (IsValidInput(1, ReceiveTimeoutBox.Text) == false)
                     {
-                        txt = ReceiveTimeoutBox;
-                        strLabelName = ReceiveTimeoutLabel.Text;
+                        textBox = ReceiveTimeoutBox;
+                        labelName = ReceiveTimeoutLabel.Text;
                         return false;
                     }
 
@@ -133,8 +133,8 @@ namespace BelreNia
                         nTimeValue = int.Parse(ReceiveTimeoutBox.Text.ToString());
                         if (nTimeValue < DeviceInfo.ReceiveTimeoutValMin || nTimeValue > DeviceInfo.ReceiveTimeoutValMax)
                         {
-                            txt = ReceiveTimeoutBox;
-                            strLabelName = ReceiveTimeoutLabel.Text;
+                            textBox = ReceiveTimeoutBox;
+                            labelName = ReceiveTimeoutLabel.Text;
                             return false;
                         }
                     }
@@ -154,14 +154,14 @@ namespace BelreNia
                     if ((bRadCustIsChk && SerialNumberBox.Text.Length == 0) ||
                         IsValidInput(2, SerialNumberBox.Text) == false)
                     {
-                        txt = SerialNumberBox;
-                        strLabelName = Properties.Resources.LABEL_ISERIAL;
+                        textBox = SerialNumberBox;
+                        labelName = Properties.Resources.LABEL_ISERIAL;
                         return false;
                     }
                 }
             }
-            txt = null;
-            strLabelName = "";
+            textBox = null;
+            labelName = "";
             return true;
         }
 
@@ -384,24 +384,24 @@ namespace BelreNia
         /// </summary>
         /// <returns> </returns>
         /// 
-        private bool SendAllSettings()
+        private bool RequestAllDefaults()
         {
             // Runs BT, LAN, USB serial number and serial port in that order, and stops at the
             // first false. Each step returns true when its interface is unavailable, so only a
             // real failure stops the chain; that step has already shown its own message.
-            if (!SendBluetoothSettings())
+            if (!RequestBluetoothDefaults())
             {
                 return false;
             }
-            if (!SendLanSettings())
+            if (!RequestLanDefaults())
             {
                 return false;
             }
-            if (!SendSerialNumber())
+            if (!RequestUsbDefaults())
             {
                 return false;
             }
-            if (!SendSerialSettings())
+            if (!RequestSerialDefaults())
             {
                 return false;
             }
@@ -414,7 +414,7 @@ namespace BelreNia
         /// </summary>
         /// <returns> </returns>
         /// 
-        private bool SendSerialSettings()
+        private bool RequestSerialDefaults()
         {
             byte[] tempPara1;
             List<Byte> b1 = new List<Byte>();
@@ -461,7 +461,7 @@ namespace BelreNia
             }
         }
 
-        private bool SendSerialNumber()
+        private bool RequestUsbDefaults()
         {
             try
             {
@@ -485,7 +485,7 @@ namespace BelreNia
         /// </summary>
         /// <returns> </returns>
         /// 
-        private bool SendLanSettings()
+        private bool RequestLanDefaults()
         {
             byte[] tempPara1;
             List<Byte> b1 = new List<Byte>();
@@ -542,7 +542,7 @@ namespace BelreNia
         /// <returns> </returns>
         /// 
 
-        private bool SendBluetoothSettings()
+        private bool RequestBluetoothDefaults()
         {
             byte[] tempPara1;
             List<Byte> b1 = new List<Byte>();
@@ -644,7 +644,7 @@ namespace BelreNia
         /// </summary>
         /// <returns></returns>
         /// 
-        private bool LoadBluetoothSettings()
+        private bool ShowBluetoothDefaults()
         {
             try
             {
@@ -730,7 +730,7 @@ namespace BelreNia
         /// object option default 讀取, write 到 screeen
         /// </summary>
         /// <returns></returns>
-        private bool LoadLanSettings()
+        private bool ShowLanDefaults()
         {
             try
             {
@@ -763,7 +763,7 @@ namespace BelreNia
                 return false;
             }
         }
-        private bool LoadUsbSettings()
+        private bool ShowUsbDefaults()
         {
             try
             {
@@ -848,7 +848,7 @@ namespace BelreNia
             }
         }
 
-        private bool LoadSerialSettings()
+        private bool ShowSerialDefaults()
         {
             try
             {

@@ -16,7 +16,7 @@ namespace BelreNia
         /// 　　　画面にバインドする
         /// </summary>
         /// <returns></returns>
-        private void BindSerialOptions()
+        private void BindSerialLists()
         {
             // Interfaces without serial support leave the combo boxes untouched.
             if (!DeviceInfo.serialInfo.IFSupported)
@@ -558,7 +558,7 @@ namespace BelreNia
                 resultTypeId = receivedData.typeID;
 
                 //PrinterIdとTypeIdがDLLが用意した機種情報と一致しているか確認
-                if(!TryLookupMapping(Convert.ToInt32(resultPrinterId), Convert.ToInt32(resultTypeId)))
+                if(!TryLookupModel(Convert.ToInt32(resultPrinterId), Convert.ToInt32(resultTypeId)))
                 {
                     message = string.Format(Messages.GetString(1072), BelreNia.Properties.Resources.ERR_MSG_MODELID, resultPrinterId, resultTypeId);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -630,9 +630,9 @@ namespace BelreNia
         /// 機能：設定内容の確認を順に行う
         /// </summary>
         /// <returns></returns>
-        private bool ValidateSetup()
+        private bool RequestAllSettings()
         {
-            if (!RequestBtSettings())
+            if (!RequestBluetoothSettings())
             {
                 return false;
             }
@@ -642,12 +642,12 @@ namespace BelreNia
                 return false;
             }
 
-            if (!CheckInterfaceSetting())
+            if (!RequestUsbSettings())
             {
                 return false;
             }
 
-            if (!CheckDeviceSetting())
+            if (!RequestSerialSettings())
             {
                 return false;
             }
@@ -658,47 +658,47 @@ namespace BelreNia
         /// <summary>
         /// 機能：ファイルインポート後に、画面を再描画するメソッド
         /// </summary>
-        /// <param name="importKind"></param>
-        private void SwitchMode(SetupStep importKind)
+        /// <param name="source"></param>
+        private void RedrawSettings(SettingsSource source)
         {
             // defDeviceNameを見て画面タイトルをセットする
             UpdateTitle(DeviceInfo.defDeviceName);
 
-            // Switching interface keeps the user's roll checkbox, PIN and field limits; file or
-            // device imports reset them.
-            if (importKind != SetupStep.SwicthInterface)
+            // Showing the default PIN keeps the serial number labels, PIN and field limits; values
+            // and defaults reset them.
+            if (source != SettingsSource.DefaultPinCode)
             {
-                ClearEditBoxes(true);
+                ClearSerialNumberLabels(true);
 
                 PinCodeBox.Text = "";
 
                 InitializeFieldLimits();
             }
 
-            switch (importKind)
+            switch (source)
             {
-                case SetupStep.FromIniFile:
-                    ShowReceivedData();
+                case SettingsSource.Values:
+                    ShowBluetoothSettings();
                     ShowLanSettings();
-                    DrawPrintRelatedItems();
-                    DrawAdvanced();
+                    ShowUsbSettings();
+                    ShowSerialSettings();
                     break;
 
-                case SetupStep.FromBtnDev:
-                    LoadBluetoothSettings();
-                    LoadLanSettings();
-                    LoadUsbSettings();
-                    LoadSerialSettings();
+                case SettingsSource.Defaults:
+                    ShowBluetoothDefaults();
+                    ShowLanDefaults();
+                    ShowUsbDefaults();
+                    ShowSerialDefaults();
                     break;
 
-                case SetupStep.SwicthInterface:
+                case SettingsSource.DefaultPinCode:
                     if (DeviceInfo.btInfo.pinCode.itemEnabled)
                     {
                         PinCodeBox.Text = DeviceInfo.btInfo.pinCode.defaultVal;
                     }
                     break;
 
-                // An unknown step leaves the communication widgets disabled and skips enabling and
+                // An unknown source leaves the communication widgets disabled and skips enabling and
                 // tab selection.
                 default:
                     // エラー時は画面を空表示としておく。
@@ -710,9 +710,9 @@ namespace BelreNia
 
             SetControlsEnabled(true);
 
-            // The tab follows the connection kind only on imports, so switching interface does not
+            // The tab follows the connection kind only on imports, so the default PIN does not
             // move the user to another tab.
-            if (importKind != SetupStep.SwicthInterface)
+            if (source != SettingsSource.DefaultPinCode)
             {
                 // 選択中の接続種別に対応するタブを選択する
                 string wk = "";
@@ -777,7 +777,7 @@ namespace BelreNia
                     SaveConfigFile(saveFileDialog1.FileName);
 
                     // 書き出した旨を知らせる
-                    DrawSuccessM_ExportWithSet();
+                    ShowFileSavedMessage();
                 }
             }
             catch (System.Exception)
@@ -793,10 +793,10 @@ namespace BelreNia
         private void FillFileStruct()
         {
             FillFileHeader();
-            ApplyFormToFileData();
+            ApplyBluetoothFormToFileData();
             ApplyLanFormToFileData();
-            ExportProp_Device();
-            ExportProp_Connection();
+            ApplyUsbFormToFileData();
+            ApplySerialFormToFileData();
         }
 
         private void FillFileHeader()

@@ -28,7 +28,7 @@ namespace BelreNia
                 }
                 int printerId = DecodeNibbles(fileData.printerId);
                 int typeId = DecodeNibbles(fileData.typeId);
-                if (!TryLookupMapping(printerId, typeId))
+                if (!TryLookupModel(printerId, typeId))
                 {
                     string message = string.Format(Resources.ERR_MSG_FILE_PRNID1 + AppProductName + Resources.ERR_MSG_FILE_PRNID2);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -217,7 +217,7 @@ namespace BelreNia
                 {
                     return false;
                 }
-                SwitchMode(SetupStep.Initial);
+                RedrawSettings(SettingsSource.Values);
                 CurrentSerialNumberLabel.Text = "";
                 PrinterSerialNumberLabel.Text = "";
                 BaudRateDipSwitchLabel.Visible = false;
@@ -358,7 +358,7 @@ namespace BelreNia
             }
             return result;
         }
-        private void ApplyFormToFileData()
+        private void ApplyBluetoothFormToFileData()
         {
             try
             {
@@ -374,7 +374,7 @@ namespace BelreNia
                     // Encoding.ASCII turns non-ASCII characters into '?', while ApplyFileData
                     // decodes this field as shift_jis.
                     byte[] data = Encoding.ASCII.GetBytes(DeviceNameBox.Text);
-                    // The same builder as RequestBtSettings, but with first argument 1 and a
+                    // The same builder as RequestBluetoothSettings, but with first argument 1 and a
                     // payload instead of 0 and an empty payload.
                     List<byte> command = BuildBluetoothCommand(1, 35, data);
                     // List.CopyTo throws when the command is longer than the field's array, so a
@@ -447,7 +447,7 @@ namespace BelreNia
                 ShowMessage(message, MessageBoxButtons.OK);
             }
         }
-        private void ShowReceivedData()
+        private void ShowBluetoothSettings()
         {
             try
             {
@@ -586,7 +586,7 @@ namespace BelreNia
             }
             return result;
         }
-        private bool RequestBtSettings()
+        private bool RequestBluetoothSettings()
         {
             try
             {
@@ -761,7 +761,7 @@ namespace BelreNia
                 return false;
             }
         }
-        private void DrawPrintRelatedItems()
+        private void ShowUsbSettings()
         {
             try
             {
@@ -799,7 +799,7 @@ namespace BelreNia
                 ShowMessage(message, MessageBoxButtons.OK);
             }
         }
-        private void DrawAdvanced()
+        private void ShowSerialSettings()
         {
             try
             {
@@ -807,7 +807,7 @@ namespace BelreNia
                 {
                     return;
                 }
-                // Baud rate and parity are shown whenever they have items, as BindSerialOptions
+                // Baud rate and parity are shown whenever they have items, as BindSerialLists
                 // binds them.
                 if (DeviceInfo.serialInfo.baudRate.itemEnabled || DeviceInfo.serialInfo.baudRate.items.Count != 0)
                 {
@@ -863,7 +863,7 @@ namespace BelreNia
                 }
             }
         }
-        private void ExportProp_Device()
+        private void ApplyUsbFormToFileData()
         {
             try
             {
@@ -898,7 +898,7 @@ namespace BelreNia
                 ShowMessage(message, MessageBoxButtons.OK);
             }
         }
-        private void ExportProp_Connection()
+        private void ApplySerialFormToFileData()
         {
             try
             {
@@ -958,7 +958,7 @@ namespace BelreNia
             List<byte> command = BuildSerialCommand(Command.PARAM_SET, settingNumber, data);
             command.CopyTo(field);
         }
-        private bool CheckInterfaceSetting()
+        private bool RequestUsbSettings()
         {
             try
             {
@@ -985,7 +985,7 @@ namespace BelreNia
                 return false;
             }
         }
-        private bool CheckDeviceSetting()
+        private bool RequestSerialSettings()
         {
             try
             {

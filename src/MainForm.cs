@@ -392,7 +392,7 @@ namespace BelreNia
 			}
 		}
 
-		private void OnFormLoad(object o, EventArgs ae)
+		private void OnFormLoad(object sender, EventArgs e)
 		{
 			try
 			{
@@ -413,12 +413,12 @@ namespace BelreNia
 				{
 					// Each candidate is selected while the loop searches, so without a match the
 					// combo box ends up on its last item.
-					for (int num2 = 0; num2 < PortComboBox.Items.Count; num2++)
+					for (int index = 0; index < PortComboBox.Items.Count; index++)
 					{
-						PortComboBox.SelectedIndex = num2;
+						PortComboBox.SelectedIndex = index;
 						KeyValuePair<string, int> entry = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-						string text2 = ExtractPortName(entry.Key);
-						if (text2 == commandLineArgs[1])
+						string portName = ExtractPortName(entry.Key);
+						if (portName == commandLineArgs[1])
 						{
 							// When the argument matches, the port is locked so the session stays
 							// on the port named on the command line.
@@ -462,7 +462,7 @@ namespace BelreNia
 			UpdateInterfaceState();
 			BindBluetoothLists();
 			BindLanLists();
-			BindSerialOptions();
+			BindSerialLists();
 			return true;
 		}
 
@@ -729,12 +729,12 @@ namespace BelreNia
 
 		private void OnDefaultsClick(object sender, EventArgs e)
 		{
-			SynchronizeSettings(SetupStep.FromBtnDev);
+			ReadDefaults(SettingsSource.Defaults);
 		}
 
 		private void OnDefaultPinClick(object sender, EventArgs e)
 		{
-			SynchronizeSettings(SetupStep.SwicthInterface);
+			ReadDefaults(SettingsSource.DefaultPinCode);
 		}
 
 		private void OnSaveClick(object sender, EventArgs e)
