@@ -305,7 +305,7 @@ namespace BelreNia
 		/// Linear scan over the shared table. Entries of other kinds are skipped, and if none
 		/// match, matchingEntries is left unchanged.
 		/// </summary>
-		internal void LoadEntriesOfKind(SettingTable.EntryKind kind) 
+		internal void LoadEntriesOfKind(SettingTable.ModelKind kind) 
 		{
 			foreach (SettingTable.SettingEntry item in SettingTable.Entries) 
 			{

@@ -6,7 +6,7 @@ namespace BelreNia
     /// </summary>
     public enum CommandTarget
     {
-        HostSerialNumber,
+        WrittenPrinterId,
         PrinterId,
         TypeId,
         BtDeviceName,

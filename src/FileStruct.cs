@@ -19,7 +19,7 @@ namespace BelreNia
         public byte[] Reserved;
         public byte[] fileFooter = new byte[1] { 0x29 };
 
-        public byte[] iOSAutConnection;
+        public byte[] iOSAutoConnection;
         public byte[] securityMode;
         public byte[] profileMode;
         public byte[] inquiryResponse;
@@ -42,7 +42,7 @@ namespace BelreNia
 
         public FileStruct()
         {
-            // Widths are fixed here. fileHeader through Reserved total 30 bytes, iOSAutConnection
+            // Widths are fixed here. fileHeader through Reserved total 30 bytes, iOSAutoConnection
             // through dataReserved total 359, and the footer adds 1, for 390 in all.
             fileVer = new byte[4];
             fileSize = new byte[4];
@@ -52,7 +52,7 @@ namespace BelreNia
             Reserved = new byte[11];
             // Most option fields are 13 bytes. The timeouts take 14, the serial number 20, the PIN
             // 28 and the device name 44.
-            iOSAutConnection = new byte[13];
+            iOSAutoConnection = new byte[13];
             securityMode = new byte[13];
             profileMode = new byte[13];
             inquiryResponse = new byte[13];

@@ -146,14 +146,14 @@ namespace BelreNia
 		/// <returns>returns 0 when successful</returns>
 		public int ApiGetStatus()
 		{
-			uint alvirio_status = 0;
+			uint status = 0;
 			int ret = 0;
 			try
 			{
-				ret = GetStatus((int)SessionId, ref alvirio_status);
+				ret = GetStatus((int)SessionId, ref status);
 				// The status word read back is stored in PrinterStatus, while the call's own return
 				// code is returned.
-				PrinterStatus = alvirio_status;
+				PrinterStatus = status;
 				return ret;
 			}
 			catch
@@ -169,7 +169,7 @@ namespace BelreNia
 		/// <returns>true:status become idle  false:error or timeout</returns>
 		public bool WaitForIdle(int timeout)
 		{
-			uint alvirio_status = 0;
+			uint status = 0;
 			Stopwatch sw = new Stopwatch();
 			sw.Start();
 			try
@@ -178,11 +178,11 @@ namespace BelreNia
 				// polled every 10 ms.
 				while (sw.ElapsedMilliseconds < timeout)
 				{
-					GetStatus((int)SessionId, ref alvirio_status);
+					GetStatus((int)SessionId, ref status);
 					// Any status other than 0x80000000 counts as idle. The return value of
 					// GetStatus is not checked, so a failing call that leaves the status unchanged
 					// ends the wait at once.
-					if (alvirio_status != 0x80000000)
+					if (status != 0x80000000)
 					{
 						return true;
 					}
@@ -461,21 +461,21 @@ namespace BelreNia
 		/// <summary>
 		/// Returns null for an unknown kind, and callers report that as an unknown error.
 		/// </summary>
-		private BaseInfo CreateInfoForModel(SettingTable.EntryKind kind)
+		private BaseInfo CreateInfoForModel(SettingTable.ModelKind kind)
 		{
 			switch (kind)
 			{
-				case SettingTable.EntryKind.SerialOnly:
+				case SettingTable.ModelKind.SerialOnly:
 					return new SerialOnlyDevice();
-				case SettingTable.EntryKind.Mpb30Bluetooth:
+				case SettingTable.ModelKind.Mpb30Bluetooth:
 					return new Mpb30BluetoothInfo();
-				case SettingTable.EntryKind.Mpb30WirelessLan:
+				case SettingTable.ModelKind.Mpb30WirelessLan:
 					return new Mpb30WirelessLanInfo();
-				case SettingTable.EntryKind.FullFeature:
+				case SettingTable.ModelKind.FullFeature:
 					return new FullFeatureDevice();
-				case SettingTable.EntryKind.Mpb30LiteBluetooth:
+				case SettingTable.ModelKind.Mpb30LiteBluetooth:
 					return new Mpb30LiteBluetoothInfo();
-				case SettingTable.EntryKind.Mpb30LiteWirelessLan:
+				case SettingTable.ModelKind.Mpb30LiteWirelessLan:
 					return new Mpb30LiteWirelessLanInfo();
 				default:
 					return null;
@@ -511,7 +511,7 @@ namespace BelreNia
 			// the same format text.
 			foreach (SettingTable.SettingEntry entry in SettingTable.Entries)
 			{
-				if (entry.Group == printerId.ToString(ResourceKeys.Messages.GetString(1532)) && entry.Name == typeId.ToString(ResourceKeys.Messages.GetString(1532)))
+				if (entry.PrinterId == printerId.ToString(ResourceKeys.Messages.GetString(1532)) && entry.TypeId == typeId.ToString(ResourceKeys.Messages.GetString(1532)))
 				{
 					ModelKind = entry.Kind;
 					ret = true;
@@ -812,7 +812,7 @@ namespace BelreNia
 				        Command.GET_PRINTER_ID[2] = 1;
 				        atm1.AddRange(Command.GET_PRINTER_ID);
 				        
-				        QueueCommandFrame(atm1.ToArray(), CommandTarget.HostSerialNumber);
+				        QueueCommandFrame(atm1.ToArray(), CommandTarget.WrittenPrinterId);
 				        break;
 				    default:
 				        string s1 = string.Format(Resources.ERR_MSG_UNKNOWN +

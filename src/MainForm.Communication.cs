@@ -170,7 +170,7 @@ namespace BelreNia
                     string str = DecodeReceivedText(pointer, type);
                     switch ((CommandTarget)sp)
                     {
-                        case CommandTarget.HostSerialNumber:
+                        case CommandTarget.WrittenPrinterId:
                             if (PrinterId != str)
                             {
                                 retd = false;
@@ -194,7 +194,7 @@ namespace BelreNia
                             break;
 
                         case CommandTarget.BtInquiryResponse:
-                            receivedData.inquiryReponse = str;
+                            receivedData.inquiryResponse = str;
                             break;
 
                         case CommandTarget.BtAssociationModel:
@@ -470,7 +470,7 @@ namespace BelreNia
                 }
                 Command.GET_PRINTER_ID[2] = 1;
                 command.AddRange(Command.GET_PRINTER_ID);
-                QueueCommandFrame(command.ToArray(), CommandTarget.HostSerialNumber);
+                QueueCommandFrame(command.ToArray(), CommandTarget.WrittenPrinterId);
                 int pcbReadLen = -1;
                 if (SendCommandEx(out pcbReadLen))
                 {
@@ -525,7 +525,7 @@ namespace BelreNia
                     break;
                 }
             }
-            TabSwitcher = new DeviceSetting(MainTabs);
+            TabSwitcher = new TabPageSwitcher(MainTabs);
             TabSwitcher.SetTabVisible(tabIndex, false);
         }
 

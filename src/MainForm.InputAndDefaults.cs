@@ -1022,20 +1022,20 @@ namespace BelreNia
             commandHead.AddRange(data);
             return commandHead;
         }
-        private void EncodeNibbles(int num, ref byte[] byeArray)
+        private void EncodeNibbles(int num, ref byte[] byteArray)
         {
             // Writes num as one 4-bit digit per byte, most significant first, filling the whole
             // array. For example, 0x1A3 into 4 bytes gives {0x0, 0x1, 0xA, 0x3}. Bits beyond 4 ×
             // Length are dropped, so 0x12345 into 4 bytes gives {2, 3, 4, 5}. A negative num fills
             // the leading bytes with 0xF because the shift keeps the sign.
-            for (int i = byeArray.Length - 1; i >= 0; i--)
+            for (int i = byteArray.Length - 1; i >= 0; i--)
             {
                 //extract the last 4 bits as byte value and store in msg[index]
-                byeArray[i] = (byte)(num & 0xF);
+                byteArray[i] = (byte)(num & 0xF);
                 num >>= 4;
             }
         }
-        private int DecodeNibbles(byte[] byeArray)
+        private int DecodeNibbles(byte[] byteArray)
         {
             // Inverse of EncodeNibbles. The mask starts at 16^(Length-1), so {0x0, 0x1, 0xA, 0x3}
             // gives 0x1A3 = 419, and an empty array gives 0. Bytes are assumed to be 0..15; a
@@ -1043,13 +1043,13 @@ namespace BelreNia
             int result = 0;
             int mask = 0x1;
             //calculate the value of mask
-            for (int i = 1; i < byeArray.Length; i++)
+            for (int i = 1; i < byteArray.Length; i++)
             {
                 mask <<= 4;
             }
-            for (int i = 0; i < byeArray.Length; i++)
+            for (int i = 0; i < byteArray.Length; i++)
             {
-                result += (byeArray[i] * mask);
+                result += (byteArray[i] * mask);
                 //remove the last 4 bits of mask
                 mask >>= 4;
             }

@@ -120,8 +120,8 @@ namespace BelreNia
                 receivedData.profileMode = fileData.profileMode[fileData.profileMode.Length - 1].ToString();
                 // The PIN is never loaded from the file.
                 receivedData.pinCode = "";
-                receivedData.inquiryReponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
-                receivedData.iOSAutoConnect = fileData.iOSAutConnection[fileData.iOSAutConnection.Length - 1].ToString();
+                receivedData.inquiryResponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
+                receivedData.iOSAutoConnect = fileData.iOSAutoConnection[fileData.iOSAutoConnection.Length - 1].ToString();
                 receivedData.saveDHCPInfo = fileData.saveDHCP[fileData.saveDHCP.Length - 1].ToString();
                 length = Convert.ToInt32(fileData.DHCPTimeout[6] - 2);
                 if (length > 0)
@@ -438,7 +438,7 @@ namespace BelreNia
                         (byte)item.Key
                     };
                     List<byte> command = BuildBluetoothCommand(1, 32, data);
-                    command.CopyTo(ConfigFile.iOSAutConnection);
+                    command.CopyTo(ConfigFile.iOSAutoConnection);
                 }
             }
             catch
@@ -504,7 +504,7 @@ namespace BelreNia
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
                         int key = item.Key;
-                        if (key.ToString() == receivedData.inquiryReponse)
+                        if (key.ToString() == receivedData.inquiryResponse)
                         {
                             InquiryResponseComboBox.SelectedIndex = InquiryResponseComboBox.FindStringExact(item.Value);
                         }

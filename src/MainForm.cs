@@ -61,7 +61,7 @@ namespace BelreNia
 
 		private string TypeId;
 
-		private SettingTable.EntryKind ModelKind;
+		private SettingTable.ModelKind ModelKind;
 
 		private string SavedPrinterId;
 
@@ -69,7 +69,7 @@ namespace BelreNia
 
 		private int SavedConnectionType;
 
-		private SettingTable.EntryKind SavedModelKind;
+		private SettingTable.ModelKind SavedModelKind;
 
 		private uint SessionId;
 
@@ -105,7 +105,7 @@ namespace BelreNia
 
 		private ReceivedData receivedData;
 
-		private DeviceSetting TabSwitcher;
+		private TabPageSwitcher TabSwitcher;
 
 		private KeyValuePair<string, int> SelectedPortEntry;
 

@@ -14,7 +14,7 @@ namespace BelreNia
         public string associationModel;
         public string profileMode;
         public string pinCode;
-        public string inquiryReponse;
+        public string inquiryResponse;
         public string iOSAutoConnect;
         public string saveDHCPInfo;
         public string DHCPTimeout;
@@ -35,7 +35,7 @@ namespace BelreNia
         public void InitSettings()
         {
             printerID = typeID = deviceName = securityMode = associationModel = profileMode = null;
-            pinCode = inquiryReponse = iOSAutoConnect = saveDHCPInfo = DHCPTimeout = receiveTimeout = null;
+            pinCode = inquiryResponse = iOSAutoConnect = saveDHCPInfo = DHCPTimeout = receiveTimeout = null;
             inputiSerialNumber = currentiSerialNumber = printerSerialNumber = null;
             baudrate = parity = busyConditions = flowControl = printerBusy = hostBusy = Break = busyThreshold = null;
             connectType = 0;

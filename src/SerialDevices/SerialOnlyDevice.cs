@@ -16,7 +16,7 @@ namespace BelreNia.SerialDevices
             hasOtherConnection = false;
             availableConnections = new List<int>(
                 new int[] { 2, 3 });
-            LoadEntriesOfKind(SettingTable.EntryKind.SerialOnly);
+            LoadEntriesOfKind(SettingTable.ModelKind.SerialOnly);
 
             btInfo.IFSupported = false;
             lanInfo.IFSupported = false;

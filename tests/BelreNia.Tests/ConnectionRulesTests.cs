@@ -10,34 +10,34 @@ namespace BelreNia.Tests
         private static FormUnderTest FormFor(int kind, int connectionType)
         {
             var form = new FormUnderTest();
-            form.Set("DeviceInfo", form.Call("CreateInfoForModel", (SettingTable.EntryKind)kind));
+            form.Set("DeviceInfo", form.Call("CreateInfoForModel", (SettingTable.ModelKind)kind));
             form.Set("ConnectionType", connectionType);
             return form;
         }
 
         [Theory]
         // The model lacks the interface.
-        [InlineData((int)SettingTable.EntryKind.Mpb30WirelessLan, 1, 0, false)]
+        [InlineData((int)SettingTable.ModelKind.Mpb30WirelessLan, 1, 0, false)]
         // The interface that is loaded.
-        [InlineData((int)SettingTable.EntryKind.FullFeature, 3, 3, true)]
+        [InlineData((int)SettingTable.ModelKind.FullFeature, 3, 3, true)]
         // Another listed interface, with and without hasOtherConnection.
-        [InlineData((int)SettingTable.EntryKind.Mpb30Bluetooth, 2, 0, true)]
-        [InlineData((int)SettingTable.EntryKind.FullFeature, 2, 3, false)]
+        [InlineData((int)SettingTable.ModelKind.Mpb30Bluetooth, 2, 0, true)]
+        [InlineData((int)SettingTable.ModelKind.FullFeature, 2, 3, false)]
         public void IsConnectionAvailable(int kind, int connectionType, int asked, bool expected)
         {
             Assert.Equal(expected, FormFor(kind, connectionType).Call("IsConnectionAvailable", asked));
         }
 
         [Theory]
-        [InlineData((int)SettingTable.EntryKind.SerialOnly, (int)SettingTable.EntryKind.FullFeature, 3, 3, false)]
-        [InlineData((int)SettingTable.EntryKind.FullFeature, (int)SettingTable.EntryKind.FullFeature, 3, 3, true)]
-        [InlineData((int)SettingTable.EntryKind.Mpb30Bluetooth, (int)SettingTable.EntryKind.Mpb30Bluetooth, 2, 0, true)]
-        [InlineData((int)SettingTable.EntryKind.FullFeature, (int)SettingTable.EntryKind.FullFeature, 2, 3, false)]
+        [InlineData((int)SettingTable.ModelKind.SerialOnly, (int)SettingTable.ModelKind.FullFeature, 3, 3, false)]
+        [InlineData((int)SettingTable.ModelKind.FullFeature, (int)SettingTable.ModelKind.FullFeature, 3, 3, true)]
+        [InlineData((int)SettingTable.ModelKind.Mpb30Bluetooth, (int)SettingTable.ModelKind.Mpb30Bluetooth, 2, 0, true)]
+        [InlineData((int)SettingTable.ModelKind.FullFeature, (int)SettingTable.ModelKind.FullFeature, 2, 3, false)]
         public void IsConnectionMatched(int active, int pending, int saved, int current, bool expected)
         {
             var form = FormFor(active, current);
-            form.Set("ModelKind", (SettingTable.EntryKind)active);
-            form.Set("SavedModelKind", (SettingTable.EntryKind)pending);
+            form.Set("ModelKind", (SettingTable.ModelKind)active);
+            form.Set("SavedModelKind", (SettingTable.ModelKind)pending);
             form.Set("SavedConnectionType", saved);
             Assert.Equal(expected, form.Call("IsConnectionMatched"));
         }

@@ -29,28 +29,28 @@ namespace Firmware.Settings
 		{
 			SettingTable.Entries = new List<SettingTable.SettingEntry>();
 			SettingTable.TimeoutMs = 3000U;
-			// Each entry is a Group/Name/Kind triple. The same Name text is reused under several
-			// Groups, so only the pair together with Kind identifies an entry.
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(8), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(16), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(0), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(24), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(30), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(38), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(46), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(54), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(8), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(16), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(0), SettingTable.EntryKind.SerialOnly));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(24), SettingTable.EntryKind.SerialOnly));
-			// From here each Group's entries carry their own Kinds. Kind, not Group, is what
+			// Each entry is a PrinterId/TypeId/Kind triple. The same TypeId text is reused under several
+			// PrinterIds, so only the pair together with Kind identifies an entry.
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(8), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(16), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(0), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(24), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(30), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(38), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(46), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(0), Messages.GetString(54), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(8), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(16), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(0), SettingTable.ModelKind.SerialOnly));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(46), Messages.GetString(24), SettingTable.ModelKind.SerialOnly));
+			// From here each PrinterId's entries carry their own Kinds. Kind, not PrinterId, is what
 			// LoadEntriesOfKind filters on.
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(8), SettingTable.EntryKind.Mpb30Bluetooth));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(68), SettingTable.EntryKind.Mpb30WirelessLan));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(8), SettingTable.EntryKind.FullFeature));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(30), SettingTable.EntryKind.FullFeature));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(8), SettingTable.EntryKind.Mpb30LiteBluetooth));
-			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(68), SettingTable.EntryKind.Mpb30LiteWirelessLan));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(8), SettingTable.ModelKind.Mpb30Bluetooth));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(60), Messages.GetString(68), SettingTable.ModelKind.Mpb30WirelessLan));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(8), SettingTable.ModelKind.FullFeature));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(78), Messages.GetString(30), SettingTable.ModelKind.FullFeature));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(8), SettingTable.ModelKind.Mpb30LiteBluetooth));
+			SettingTable.Entries.Add(SettingTable.CreateEntry(Messages.GetString(86), Messages.GetString(68), SettingTable.ModelKind.Mpb30LiteWirelessLan));
 			// Keys 0 to 3. Because this is a SortedDictionary, enumeration always runs in
 			// ascending key order.
 			SortedDictionary<int, string> labels = new SortedDictionary<int, string>();
@@ -65,10 +65,10 @@ namespace Firmware.Settings
 		/// All three fields of scratch are written on every call, so nothing from the previous
 		/// entry carries over into the returned copy.
 		/// </summary>
-		private static SettingTable.SettingEntry CreateEntry(string group, string name, SettingTable.EntryKind kind)
+		private static SettingTable.SettingEntry CreateEntry(string printerId, string typeId, SettingTable.ModelKind kind)
 		{
-			SettingTable.scratch.Group = group;
-			SettingTable.scratch.Name = name;
+			SettingTable.scratch.PrinterId = printerId;
+			SettingTable.scratch.TypeId = typeId;
 			SettingTable.scratch.Kind = kind;
 			return SettingTable.scratch;
 		}
@@ -76,7 +76,7 @@ namespace Firmware.Settings
 		/// <summary>
 		/// The model kinds, in the order CreateInfoForModel builds them.
 		/// </summary>
-		public enum EntryKind
+		public enum ModelKind
 		{
 			SerialOnly,
 			Mpb30Bluetooth,
@@ -99,11 +99,11 @@ namespace Firmware.Settings
 
 		public struct SettingEntry
 		{
-			public string Group;
+			public string PrinterId;
 
-			public string Name;
+			public string TypeId;
 
-			public SettingTable.EntryKind Kind;
+			public SettingTable.ModelKind Kind;
 		}
 	}
 }

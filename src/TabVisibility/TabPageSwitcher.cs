@@ -6,11 +6,11 @@ namespace BelreNia.TabVisibility
     /// Keeps every page present at construction, so hidden pages can be added back in their
     /// original order. Pages added later are not tracked.
     /// </summary>
-    class DeviceSetting
+    class TabPageSwitcher
     {
         private TabState[] tabStates;
         private TabControl tabControl;
-        public DeviceSetting(TabControl tabControl)
+        public TabPageSwitcher(TabControl tabControl)
         {
             this.tabControl = tabControl;
             tabStates = new TabState[this.tabControl.TabPages.Count];
