@@ -432,31 +432,31 @@ namespace BelreNia
 		}
 		private string GetAvailableConnectionNames()
 		{
-			string modelNames = "";
-			string oneModelName = "";
+			string names = "";
+			string name = "";
 			if (DeviceInfo.hasOtherConnection)
 			{
-				int j = 0;
+				int count = 0;
 				// Keys without a label are skipped. The separator is added only between labels
 				// that were found.
 				foreach (int key in DeviceInfo.availableConnections)
 				{
-					if (SettingTable.Labels.TryGetValue(key, out oneModelName))
+					if (SettingTable.Labels.TryGetValue(key, out name))
 					{
-						if (j > 0)
+						if (count > 0)
 						{
-							modelNames = modelNames + ResourceKeys.Messages.GetString(2914);
+							names = names + ResourceKeys.Messages.GetString(2914);
 						}
-						modelNames = modelNames + oneModelName;
-						j++;
+						names = names + name;
+						count++;
 					}
 				}
 			}
-			else if (SettingTable.Labels.TryGetValue(ConnectionType, out oneModelName))
+			else if (SettingTable.Labels.TryGetValue(ConnectionType, out name))
 			{
-			    modelNames = oneModelName;
+			    names = name;
 			}
-			return modelNames;
+			return names;
 		}
 		/// <summary>
 		/// Returns null for an unknown kind, and callers report that as an unknown error.
@@ -755,9 +755,9 @@ namespace BelreNia
 						PrinterId = SavedPrinterId;
 						TypeId = SavedTypeId;
 						ModelKind = SavedModelKind;
-						string s = string.Format(Resources.ERR_MSG_CANNOT_APPLY,
+						string message = string.Format(Resources.ERR_MSG_CANNOT_APPLY,
 							new object[0]);
-						ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 							MessageBoxDefaultButton.Button1);
 						return false;
 					}
@@ -767,9 +767,9 @@ namespace BelreNia
 					DeviceInfo = CreateInfoForModel(ModelKind);
 					if (DeviceInfo == null)
 					{
-						string s2 = string.Format(Resources.ERR_MSG_UNKNOWN +
+						string message = string.Format(Resources.ERR_MSG_UNKNOWN +
 						ResourceKeys.Messages.GetString(3090), new object[0]);
-						ShowMessage(s2, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 						return false;
 					}
 				}
@@ -799,41 +799,41 @@ namespace BelreNia
 				        FillFileStruct();
 // Fileメンバ要素を取得
 				        Type t1 = typeof(FileStruct);
-				        FieldInfo[] fields1 = t1.GetFields();
-				        List<byte> atm1 = new List<byte>();
+				        FieldInfo[] fields = t1.GetFields();
+				        List<byte> command = new List<byte>();
 				        // The frame's byte layout follows the order GetFields returns. Every
 				        // public field of FileStruct must hold a byte[], or the cast throws and
 				        // the outer catch reports an unknown error.
-				        foreach (FieldInfo field in fields1)
+				        foreach (FieldInfo field in fields)
 				        {
-				            atm1.AddRange((byte[])(field.GetValue(ConfigFile)));
+				            command.AddRange((byte[])(field.GetValue(ConfigFile)));
 				        }
 				        // PrinterIDチェックを追加
 				        Command.GET_PRINTER_ID[2] = 1;
-				        atm1.AddRange(Command.GET_PRINTER_ID);
+				        command.AddRange(Command.GET_PRINTER_ID);
 				        
-				        QueueCommandFrame(atm1.ToArray(), CommandTarget.WrittenPrinterId);
+				        QueueCommandFrame(command.ToArray(), CommandTarget.WrittenPrinterId);
 				        break;
 				    default:
-				        string s1 = string.Format(Resources.ERR_MSG_UNKNOWN +
+				        string message = string.Format(Resources.ERR_MSG_UNKNOWN +
 				        ResourceKeys.Messages.GetString(3134), new object[0]);
-				        ShowMessage(s1, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				        return false;
 				}
 				if (!SendCommandEx(out result))
 				{
-					string s3 = string.Format(Resources.ERR_MSG_INVALID_RESPCODE +
+					string message = string.Format(Resources.ERR_MSG_INVALID_RESPCODE +
 					ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE +
 					ResourceKeys.Messages.GetString(812), result);
-					ShowMessage(s3, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 					MessageBoxDefaultButton.Button1);
 					return false;
 				}
 				if (!ParseResponse())
 				{
-					string s4 = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE,
+					string message = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE,
 						new object[0]);
-					ShowMessage(s4, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					return false;
 				}
 				// After a successful write, the printer is reset and given up to 30 s to become
@@ -844,15 +844,15 @@ namespace BelreNia
 					result = ApiReset();
 					if (result != 0)
 					{
-						string s5 = string.Format(Resources.ERR_MSG_RESET_FAILED + ResourceKeys.Messages.GetString(812), result);
-						ShowMessage(s5, MessageBoxButtons.OK, MessageBoxIcon.Hand,
+						string message = string.Format(Resources.ERR_MSG_RESET_FAILED + ResourceKeys.Messages.GetString(812), result);
+						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 						MessageBoxDefaultButton.Button1);
 						return false;
 					}
 					if (!WaitForIdle(30000))
 					{
-						string s6 = string.Format(ResourceKeys.Messages.GetString(1052), Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
-						ShowMessage(s6, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+						string message = string.Format(ResourceKeys.Messages.GetString(1052), Resources.ERR_MSG_NORESPONSE, Resources.ERR_MSG_OFFLINE);
+						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 						return false;
 					}
 					// Resetして再度型番取得を行う
@@ -865,8 +865,8 @@ namespace BelreNia
 			}
 			catch
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(3178), new object[0]);
-				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(3178), new object[0]);
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				return false;
 			}
 			finally

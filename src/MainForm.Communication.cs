@@ -30,7 +30,7 @@ namespace BelreNia
         {
             int dwRet;
             byte[] response = new byte[4096];
-            uint resp_length = (uint)response.Length;
+            uint responseLength = (uint)response.Length;
 
             byte[] completion = {
 				  0x12,
@@ -42,11 +42,11 @@ namespace BelreNia
 			};
             OutgoingBytes.AddRange(completion);
 
-            GCHandle pinnedText = GCHandle.Alloc(OutgoingBytes.ToArray(), GCHandleType.Pinned);
+            GCHandle pinnedCommand = GCHandle.Alloc(OutgoingBytes.ToArray(), GCHandleType.Pinned);
             GCHandle pinnedResp = GCHandle.Alloc(response, GCHandleType.Pinned);
-            resp_length = 0;
-            dwRet = DirectIOEx((int)SessionId, (uint)OutgoingBytes.Count, pinnedText.AddrOfPinnedObject(), ref resp_length, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
-            pinnedText.Free();
+            responseLength = 0;
+            dwRet = DirectIOEx((int)SessionId, (uint)OutgoingBytes.Count, pinnedCommand.AddrOfPinnedObject(), ref responseLength, IntPtr.Zero, SettingTable.TimeoutMs, false, 0);
+            pinnedCommand.Free();
             if (dwRet != 0)
             {
                 pinnedResp.Free();
@@ -59,50 +59,50 @@ namespace BelreNia
 
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
-            int slp = 1;
-            bool isFinish = false;
-            int onNum = 0;
+            int sleepMs = 1;
+            bool finished = false;
+            int markCount = 0;
             do
             {
-                System.Threading.Thread.Sleep(slp);
-                resp_length = 4096;
+                System.Threading.Thread.Sleep(sleepMs);
+                responseLength = 4096;
                 // ポーリングで読み出し
-                dwRet = DirectInput((int)SessionId, ref resp_length, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
+                dwRet = DirectInput((int)SessionId, ref responseLength, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
                 if (dwRet != 0)
                 {
                     break;
                 }
-                if (resp_length == 0)
+                if (responseLength == 0)
                 {
-                    slp *= 2;
-                    if (slp > 64)
+                    sleepMs *= 2;
+                    if (sleepMs > 64)
                     {
                         dwRet = RS232C_ERR_FAIL_THREAD;
                         break;
                     }
                     continue;
                 }
-                bw.Write(response, 0, (int)resp_length);
-                while (resp_length-- != 0)
+                bw.Write(response, 0, (int)responseLength);
+                while (responseLength-- != 0)
                 {
-                    if (response[resp_length] != 0x8f)
+                    if (response[responseLength] != 0x8f)
                     {
-                        onNum = 0;
+                        markCount = 0;
                         continue;
                     }
-                    if (++onNum >= 2)
+                    if (++markCount >= 2)
                     {
-                        isFinish = true;
+                        finished = true;
                         break;
                     }
                 }
-            } while (!isFinish);
+            } while (!finished);
             pinnedResp.Free();
             ReadBuffer = ms.ToArray();
             ReadLength = (uint)ms.Length;
             ms.Dispose();
             pcbReadLen = dwRet;
-            return isFinish;
+            return finished;
         }
 
         /// <summary>
@@ -111,15 +111,15 @@ namespace BelreNia
         /// <returns>true:見つかった/false:見つからない</returns>
         private bool ParseResponse()
         {
-            bool retd = false;
-            byte[] datas = ReadBuffer;
+            bool found = false;
+            byte[] data = ReadBuffer;
             uint bufferLen = ReadLength;
             UInt32 i;
             for (i = 0; i < bufferLen; i++)
             {
-                if ((datas[i] & 0xf0) == 0x80)
+                if ((data[i] & 0xf0) == 0x80)
                 {
-                    if (datas[i] == 0x8f && datas[i + 1] == 0x8f)
+                    if (data[i] == 0x8f && data[i + 1] == 0x8f)
                     {
                         return true;
                     }
@@ -132,48 +132,48 @@ namespace BelreNia
                 return false;
             }
 
-            uint length = 0;
-            int sp = -1;
+            uint pos = 0;
+            int target = -1;
             byte type = 0;
             UInt32 dataStart = 0;
-            byte[] pointer = { };
-            for (length = 0; length < bufferLen - 2; length++)
+            byte[] payload = { };
+            for (pos = 0; pos < bufferLen - 2; pos++)
             {
-                if ((datas[length] & 0xf0) == 0x80)
+                if ((data[pos] & 0xf0) == 0x80)
                 {
-                    sp = -1;
-                    if ((datas[length + 1] & 0xf8) == 0x88)
+                    target = -1;
+                    if ((data[pos + 1] & 0xf8) == 0x88)
                     {
-                        if (datas[length + 2] == 0x02 || datas[length + 2] == 0x0e || datas[length + 2] == 0x80)
+                        if (data[pos + 2] == 0x02 || data[pos + 2] == 0x0e || data[pos + 2] == 0x80)
                         {
-                            sp = (datas[length] & 0x0f) + (datas[length + 1] & 0x07) * (16);
-                            type = datas[length + 2];
-                            length += 3;
-                            dataStart = length;
-                            if (type == 0x02 && datas[length] == 0x00)
+                            target = (data[pos] & 0x0f) + (data[pos + 1] & 0x07) * (16);
+                            type = data[pos + 2];
+                            pos += 3;
+                            dataStart = pos;
+                            if (type == 0x02 && data[pos] == 0x00)
                             {
-                                length--;
+                                pos--;
                             }
                         }
                         else
                         {
-                            length++;
+                            pos++;
                         }
                     }
                 }
-                else if (sp != -1 && datas[length] == 0x00)
+                else if (target != -1 && data[pos] == 0x00)
                 {
-                    retd = true;
-                    Array.Resize(ref pointer, (int)(length - dataStart));
-                    Array.Copy(datas, (long)dataStart, pointer, 0L, (long)(int)(length - dataStart));
+                    found = true;
+                    Array.Resize(ref payload, (int)(pos - dataStart));
+                    Array.Copy(data, (long)dataStart, payload, 0L, (long)(int)(pos - dataStart));
 
-                    string str = DecodeReceivedText(pointer, type);
-                    switch ((CommandTarget)sp)
+                    string str = DecodeReceivedText(payload, type);
+                    switch ((CommandTarget)target)
                     {
                         case CommandTarget.WrittenPrinterId:
                             if (PrinterId != str)
                             {
-                                retd = false;
+                                found = false;
                             }
                             break;
 
@@ -370,28 +370,28 @@ namespace BelreNia
 
                         case CommandTarget.SerialDefaults:
                             DeviceInfo.serialInfo.busyConditions.defaultVal =
-                                ((Convert.ToInt32(pointer[80]) & 0X04) >> 2)
+                                ((Convert.ToInt32(payload[80]) & 0X04) >> 2)
                             .ToString();
                             DeviceInfo.serialInfo.busyThreshold.defaultVal =
-                                ((Convert.ToInt32(pointer[80]) & 0X08) >> 3)
+                                ((Convert.ToInt32(payload[80]) & 0X08) >> 3)
                             .ToString();
                             DeviceInfo.serialInfo.flowControl.defaultVal =
-                                (Convert.ToInt32(pointer[81]) & 0X01)
+                                (Convert.ToInt32(payload[81]) & 0X01)
                             .ToString();
                             DeviceInfo.serialInfo.printerBusy.defaultVal =
-                                ((Convert.ToInt32(pointer[81]) & 0X02) >> 1)
+                                ((Convert.ToInt32(payload[81]) & 0X02) >> 1)
                             .ToString();
                             DeviceInfo.serialInfo.hostBusy.defaultVal =
-                                ((Convert.ToInt32(pointer[81]) & 0X04) >> 2)
+                                ((Convert.ToInt32(payload[81]) & 0X04) >> 2)
                             .ToString();
                             DeviceInfo.serialInfo.Break.defaultVal =
-                                ((Convert.ToInt32(pointer[81]) & 0X08) >> 3)
+                                ((Convert.ToInt32(payload[81]) & 0X08) >> 3)
                             .ToString();
                             DeviceInfo.serialInfo.baudRate.defaultVal =
-                                (Convert.ToInt32(pointer[82]) & 0X07)
+                                (Convert.ToInt32(payload[82]) & 0X07)
                             .ToString();
-                            int parityVal = ((Convert.ToInt32(pointer[82]) & 0X80) >> 7)
-                                    + ((Convert.ToInt32(pointer[83]) & 0X01) << 1);
+                            int parityVal = ((Convert.ToInt32(payload[82]) & 0X80) >> 7)
+                                    + ((Convert.ToInt32(payload[83]) & 0X01) << 1);
                             DeviceInfo.serialInfo.parity.defaultVal =
                                 parityVal.ToString();
                             IsConnected = true;
@@ -399,13 +399,13 @@ namespace BelreNia
 
                         default:
                             // unknown data.
-                            retd = false;
+                            found = false;
                             break;
                     }
-                    sp = -1;
+                    target = -1;
                 }
             }
-            return retd;
+            return found;
 
         }
 

@@ -143,101 +143,101 @@ namespace BelreNia
             }
 
             // 処理前の値を保持しておく。処理の合間に、もう一度描画メソッドが叩かれてしまうので、これは退避しておかなければならない。
-            bool currentScrInitializedFlg = IsConnected;
+            bool wasConnected = IsConnected;
 
             int offset;
-            string strComm;
-            string propName;
-            string prop;
-            int value;
-            string[] props;
-            IntPtr mapBaseAddr = GetPortNameListEx();
+            string entry;
+            string portName;
+            string description;
+            int kind;
+            string[] fields;
+            IntPtr portList = GetPortNameListEx();
 
             // 値格納用の変数
-            Dictionary<string, int> mybind = new Dictionary<string, int>();
+            Dictionary<string, int> ports = new Dictionary<string, int>();
 
             try
             {
                 offset = 0;
-                strComm = "";
+                entry = "";
                 do
                 {
                     // DLL.GetPortNameList の取得情報はbyte[]型だが、文字列が返ってきているので、自前で処理する必要がある。
-                    IntPtr ptr = new System.IntPtr(mapBaseAddr.ToInt64() + offset * 2);
+                    IntPtr ptr = new System.IntPtr(portList.ToInt64() + offset * 2);
 
-                    strComm = Marshal.PtrToStringUni(ptr);
+                    entry = Marshal.PtrToStringUni(ptr);
                     // A null pointer result ends the scan early instead of reading past the
                     // buffer.
-                    if (strComm == null)
+                    if (entry == null)
                     {
                         break;
                     }
 
                     // 取得文字列長分 + NUL文字を加算(short型なので+1で、次の文字列を取得できる)
-                    offset += strComm.Length + 1;
-                    if (strComm == "")
+                    offset += entry.Length + 1;
+                    if (entry == "")
                     {
                         break;
                     }
 
-                    value = -1;
-                    props = strComm.Split(SplitChars);
-                    propName = ExtractPortName(strComm);
+                    kind = -1;
+                    fields = entry.Split(SplitChars);
+                    portName = ExtractPortName(entry);
 
                     // TCP ports are recognised by the port name prefix, not the description part,
                     // and their kind comes from DetectPortKind; failing that aborts the whole
                     // refresh, and the finally block still frees the list.
-                    if (propName.StartsWith(Messages.GetString(720)))
+                    if (portName.StartsWith(Messages.GetString(720)))
                     {
-                        SettingTable.PortKind prtKindOfConnTCP = 0;
-                        if (!DetectPortKind(propName, ref prtKindOfConnTCP))
+                        SettingTable.PortKind tcpPortKind = 0;
+                        if (!DetectPortKind(portName, ref tcpPortKind))
                         {
                             return false;
                         }
 
-                        value = (int)prtKindOfConnTCP;
+                        kind = (int)tcpPortKind;
                     }
-                    else if (props.Length > 1)
+                    else if (fields.Length > 1)
                     {
-                        prop = props[1];
-                        if (prop.StartsWith(Messages.GetString(730)))
+                        description = fields[1];
+                        if (description.StartsWith(Messages.GetString(730)))
                         {
                             // USB
-                            value = 2;
+                            kind = 2;
                         }
-                        else if (prop.StartsWith(Messages.GetString(744)))
+                        else if (description.StartsWith(Messages.GetString(744)))
                         {
                             // シリアル
-                            value = 1;
+                            kind = 1;
                         }
                         else
                         {
                             // その他
-                            value = 99;
+                            kind = 99;
                         }
                     }
                     else
                     {
                         // その他
-                        value = 99;
+                        kind = 99;
                     }
 
                     // Only kinds listed in TabConnectionTypes reach the combo box, so 99 ("other") ports are
-                    // dropped unless TabConnectionTypes holds 99. A duplicate strComm would make Add throw
+                    // dropped unless TabConnectionTypes holds 99. A duplicate entry would make Add throw
                     // and land in the catch below.
-                    if (TabConnectionTypes.Contains(value))
+                    if (TabConnectionTypes.Contains(kind))
                     {
-                        mybind.Add(strComm, value);
+                        ports.Add(entry, kind);
                     }
 
-                } while (strComm != "");
+                } while (entry != "");
 
                 // The old DataSource is detached before the empty check so a failed refresh leaves
                 // no stale ports selectable.
                 PortComboBox.DataSource = null;
 
                 // DLL.GetPortNameList で取得する情報は事前にわからないので、判定ロジックを書く必要がある。
-                if (mybind.Count < 1)
+                if (ports.Count < 1)
                 {
                     SetControlsEnabled(false);
 
@@ -256,7 +256,7 @@ namespace BelreNia
                     WriteButton.Enabled = true;
                 }
 
-                PortComboBox.DataSource = new BindingSource(mybind, null);
+                PortComboBox.DataSource = new BindingSource(ports, null);
                 PortComboBox.DisplayMember = Messages.GetString(758);
                 PortComboBox.ValueMember = Messages.GetString(706);
 
@@ -267,7 +267,7 @@ namespace BelreNia
                 if (selectIdx < 0)
                 {
                     selectIdx = 0;
-                    currentScrInitializedFlg = false;
+                    wasConnected = false;
                 }
                 PortComboBox.SelectedIndex = selectIdx;
             }
@@ -287,13 +287,13 @@ namespace BelreNia
             {
                 // The native list from GetPortNameListEx is freed on every path, including the
                 // early return from the TCP branch and the catch.
-                FreeArray(mapBaseAddr);
+                FreeArray(portList);
             }
 
             PortComboBox.Enabled = true;
 
             // 一応処理した後に、処理前の値をセット
-            IsConnected = currentScrInitializedFlg;
+            IsConnected = wasConnected;
             IsPortListReady = true;
             return true;
         }
@@ -715,10 +715,10 @@ namespace BelreNia
             if (source != SettingsSource.DefaultPinCode)
             {
                 // 選択中の接続種別に対応するタブを選択する
-                string wk = "";
-                if (SettingTable.Labels.TryGetValue(ConnectionType, out wk))
+                string tabTitle = "";
+                if (SettingTable.Labels.TryGetValue(ConnectionType, out tabTitle))
                 {
-                    MainTabs.SelectedIndex = FindTabIndexByTitle(wk);
+                    MainTabs.SelectedIndex = FindTabIndexByTitle(tabTitle);
                 }
             }
         }
@@ -731,23 +731,23 @@ namespace BelreNia
         {
             try
             {
-                SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
+                SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 
                 // 出力ファイルは、DocumentInfoのIFにより動的に変わる
-                string ifReplstr = DeviceInfo.defDeviceName;
+                string modelName = DeviceInfo.defDeviceName;
                 // The default name is lower-cased before the removals, so the strings removed must
                 // be lower case to match.
-                ifReplstr = ifReplstr.ToLower();
-                ifReplstr = ifReplstr.Replace(Messages.GetString(1336), "");
-                ifReplstr = ifReplstr.Replace(Messages.GetString(1342), "");
-                string filename = string.Format(Messages.GetString(1348), Messages.GetString(1368), ifReplstr);
+                modelName = modelName.ToLower();
+                modelName = modelName.Replace(Messages.GetString(1336), "");
+                modelName = modelName.Replace(Messages.GetString(1342), "");
+                string filename = string.Format(Messages.GetString(1348), Messages.GetString(1368), modelName);
 
                 // hasOtherConnection の時はdocumentInfo内にある対応IFの説明を見て、Prefixをを整える。
                 if (DeviceInfo.hasOtherConnection)
                 {
-                    foreach (int itrConnKind in DeviceInfo.availableConnections)
+                    foreach (int kind in DeviceInfo.availableConnections)
                     {
-                        filename += GetInterfaceName(itrConnKind);
+                        filename += GetInterfaceName(kind);
                     }
                 }
                 else
@@ -755,11 +755,11 @@ namespace BelreNia
                     filename += GetInterfaceName(SavedConnectionType);
                 }
 
-                saveFileDialog1.FileName = filename;
-                saveFileDialog1.Filter = Messages.GetString(1384);
-                saveFileDialog1.OverwritePrompt = true;
+                saveFileDialog.FileName = filename;
+                saveFileDialog.Filter = Messages.GetString(1384);
+                saveFileDialog.OverwritePrompt = true;
 
-                DialogResult result = saveFileDialog1.ShowDialog();
+                DialogResult result = saveFileDialog.ShowDialog();
                 // Update repaints the form area under the closed dialog before the slower export
                 // starts.
                 this.Update();
@@ -774,7 +774,7 @@ namespace BelreNia
                     // パスワードを初期化する
                     Array.Clear(ConfigFile.pinCode, 0, ConfigFile.pinCode.Length);
 
-                    SaveConfigFile(saveFileDialog1.FileName);
+                    SaveConfigFile(saveFileDialog.FileName);
 
                     // 書き出した旨を知らせる
                     ShowFileSavedMessage();
@@ -842,9 +842,9 @@ namespace BelreNia
             {
                 if (DeviceInfo.hasOtherConnection)
                 {
-                    foreach (int itrConnKind in DeviceInfo.availableConnections)
+                    foreach (int kind in DeviceInfo.availableConnections)
                     {
-                        if (itrConnKind == ConnectionType)
+                        if (kind == ConnectionType)
                         {
                             result = true;
                             break;

@@ -352,26 +352,26 @@ namespace BelreNia
 				}
 				catch (DllNotFoundException)
 				{
-					string text = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
-					ShowMessage(text, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (EntryPointNotFoundException)
 				{
-					string text2 = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
-					ShowMessage(text2, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (BadImageFormatException)
 				{
-					string text3 = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
-					ShowMessage(text3, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (Exception)
 				{
-					string text4 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(574), new object[0]);
-					ShowMessage(text4, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(574), new object[0]);
+					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				// Delays are in milliseconds: half a second before a tip shows, ten seconds before
@@ -386,8 +386,8 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string text5 = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(618), new object[0]);
-				MessageBox.Show(text5, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(618), new object[0]);
+				MessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				Environment.Exit(0);
 			}
 		}
