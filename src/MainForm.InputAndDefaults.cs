@@ -416,13 +416,7 @@ namespace BelreNia
         /// 
         private bool RequestSerialDefaults()
         {
-            byte[] tempPara1;
-            List<Byte> b1 = new List<Byte>();
-            byte[] data1;
-            //
-            List<byte> b3 = new List<byte>();
-            byte[] data3;
-            //
+            byte[] empty;
             try
             {
                 if (!IsConnectionAvailable(3))  //Serial not support
@@ -434,21 +428,17 @@ namespace BelreNia
                 QueueCommandFrame(Command.GET_DEFAULT_SWDIP, CommandTarget.SerialDefaults);
 
                 // Empty payload, so every frame built below carries length byte 2.
-                tempPara1 = new byte[] { };
+                empty = new byte[] { };
 
                 if (DeviceInfo.serialInfo.HwdipBaudrate.itemEnabled)
                 {
                     //hwdip baudrate
-                    b1 = BuildSerialCommand(0x00, 0x08, tempPara1);
-                    data1 = b1.ToArray();
-                    QueueCommandFrame(data1, CommandTarget.SerialBaudrate);
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BAUDRATE, empty).ToArray(), CommandTarget.SerialBaudrate);
                 }
                 if (DeviceInfo.serialInfo.HwdipParity.itemEnabled)
                 {
                     //hwdip parity
-                    b3 = BuildSerialCommand(0x00, 0x09, tempPara1);
-                    data3 = b3.ToArray();
-                    QueueCommandFrame(data3, CommandTarget.SerialParity);
+                    QueueCommandFrame(BuildSerialCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_PARITY, empty).ToArray(), CommandTarget.SerialParity);
                 }
                 return true;
 
@@ -487,16 +477,7 @@ namespace BelreNia
         /// 
         private bool RequestLanDefaults()
         {
-            byte[] tempPara1;
-            List<Byte> b1 = new List<Byte>();
-            byte[] data1;
-            //
-            List<byte> b2 = new List<byte>();
-            byte[] data2;
-            //
-            List<byte> b5 = new List<byte>();
-            byte[] data5;
-            //
+            byte[] empty;
             try
             {
                 if (!IsConnectionAvailable(1))  //LAN not support
@@ -504,28 +485,22 @@ namespace BelreNia
                     return true;
                 }
 
-                tempPara1 = new byte[] { };
+                empty = new byte[] { };
                 //lan info
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     //save DHCP Info/ disable "set ip default"
-                    b1 = BuildLanCommand(0xff, 0x45, tempPara1);
-                    data1 = b1.ToArray();
-                    QueueCommandFrame(data1, CommandTarget.LanSaveDhcpInfoDefault);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SAVEDHCP, empty).ToArray(), CommandTarget.LanSaveDhcpInfoDefault);
                 }
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
                     //DHCP Timeout
-                    b2 = BuildLanCommand(0xff, 0x44, tempPara1);
-                    data2 = b2.ToArray();
-                    QueueCommandFrame(data2, CommandTarget.LanDhcpTimeoutDefault);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, empty).ToArray(), CommandTarget.LanDhcpTimeoutDefault);
                 }
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
                     //set receive timeout
-                    b5 = BuildLanCommand(0xff, 0x46, tempPara1);
-                    data5 = b5.ToArray();
-                    QueueCommandFrame(data5, CommandTarget.LanReceiveTimeoutDefault);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, empty).ToArray(), CommandTarget.LanReceiveTimeoutDefault);
                 }
                 return true;
             }
@@ -544,27 +519,7 @@ namespace BelreNia
 
         private bool RequestBluetoothDefaults()
         {
-            byte[] tempPara1;
-            List<Byte> b1 = new List<Byte>();
-            byte[] data1;
-            //
-            List<byte> b2 = new List<byte>();
-            byte[] data2;
-            //
-            List<byte> b3 = new List<byte>();
-            byte[] data3;
-            //
-            List<byte> b4 = new List<byte>();
-            byte[] data4;
-            //
-            List<byte> b5 = new List<byte>();
-            byte[] data5;
-            //
-            List<byte> b6 = new List<byte>();
-            byte[] data6;
-            //
-            List<byte> b7 = new List<byte>();
-            byte[] data7;
+            byte[] empty;
             try
             {
                 if (!IsConnectionAvailable(0)) //Bluetooth not support
@@ -573,58 +528,44 @@ namespace BelreNia
                 }
                 else
                 {
-                    tempPara1 = new byte[] { };
+                    empty = new byte[] { };
                     //
 
                     if (DeviceInfo.btInfo.deviceName.itemEnabled)
                     {
                         //BT name 
-                        b1 = BuildBluetoothCommand(0xff, 0x23, tempPara1);
-                        data1 = b1.ToArray();
-                        QueueCommandFrame(data1, CommandTarget.BtDeviceNameDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_DEVICENAME, empty).ToArray(), CommandTarget.BtDeviceNameDefault);
                     }
 
                     if (DeviceInfo.btInfo.securityMode.itemEnabled)
                     {
                         //BT security
-                        b2 = BuildBluetoothCommand(0xff, 0x21, tempPara1);
-                        data2 = b2.ToArray();
-                        QueueCommandFrame(data2, CommandTarget.BtSecurityModeDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_SECURITYMODE, empty).ToArray(), CommandTarget.BtSecurityModeDefault);
                     }
                     if (DeviceInfo.btInfo.associationModel.itemEnabled)
                     {
                         //BT Association
-                        b3 = BuildBluetoothCommand(0xff, 0x25, tempPara1);
-                        data3 = b3.ToArray();
-                        QueueCommandFrame(data3, CommandTarget.BtAssociationModelDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_ASSOCIATION, empty).ToArray(), CommandTarget.BtAssociationModelDefault);
                     }
                     if (DeviceInfo.btInfo.profileMode.itemEnabled)
                     {
                         //BT Profile
-                        b4 = BuildBluetoothCommand(0xff, 0x24, tempPara1);
-                        data4 = b4.ToArray();
-                        QueueCommandFrame(data4, CommandTarget.BtProfileModeDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PROFILE, empty).ToArray(), CommandTarget.BtProfileModeDefault);
                     }
                     if (DeviceInfo.btInfo.deviceName.itemEnabled)
                     {
                         //2015.03.08  client mode iOS use. when client need read BT server name. 
-                        b5 = BuildBluetoothCommand(0xff, 0x80, tempPara1);
-                        data5 = b5.ToArray();
-                        QueueCommandFrame(data5, CommandTarget.BtPinCodeDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PINCODE, empty).ToArray(), CommandTarget.BtPinCodeDefault);
                     }
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                     {
                         //BT Response //Not in client mode
-                        b6 = BuildBluetoothCommand(0xff, 0x22, tempPara1);
-                        data6 = b6.ToArray();
-                        QueueCommandFrame(data6, CommandTarget.BtInquiryResponseDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, empty).ToArray(), CommandTarget.BtInquiryResponseDefault);
                     }
                     if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                     {
                         //BT iOS auto connection
-                        b7 = BuildBluetoothCommand(0xff, 0x20, tempPara1);
-                        data7 = b7.ToArray();
-                        QueueCommandFrame(data7, CommandTarget.BtIosAutoConnectDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_IOSAUTO, empty).ToArray(), CommandTarget.BtIosAutoConnectDefault);
                     }
                 }
                 return true;

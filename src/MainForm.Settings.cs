@@ -374,13 +374,12 @@ namespace BelreNia
                     // Encoding.ASCII turns non-ASCII characters into '?', while ApplyFileData
                     // decodes this field as shift_jis.
                     byte[] data = Encoding.ASCII.GetBytes(DeviceNameBox.Text);
-                    // The same builder as RequestBluetoothSettings, but with first argument 1 and a
-                    // payload instead of 0 and an empty payload.
-                    List<byte> command = BuildBluetoothCommand(1, 35, data);
+                    // The same builder as RequestBluetoothSettings, but with PARAM_SET and a
+                    // payload instead of PARAM_GET and an empty payload.
                     // List.CopyTo throws when the command is longer than the field's array, so a
                     // long name stops here and later fields are not written. A shorter command
                     // leaves the array's trailing bytes as they were.
-                    command.CopyTo(ConfigFile.btDeviceName);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_DEVICENAME, data).CopyTo(ConfigFile.btDeviceName);
                 }
                 if (DeviceInfo.btInfo.securityMode.itemEnabled)
                 {
@@ -391,8 +390,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildBluetoothCommand(1, 33, data);
-                    command.CopyTo(ConfigFile.securityMode);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_SECURITYMODE, data).CopyTo(ConfigFile.securityMode);
                 }
                 if (DeviceInfo.btInfo.associationModel.itemEnabled)
                 {
@@ -401,8 +399,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildBluetoothCommand(1, 37, data);
-                    command.CopyTo(ConfigFile.associationModel);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_ASSOCIATION, data).CopyTo(ConfigFile.associationModel);
                 }
                 if (DeviceInfo.btInfo.profileMode.itemEnabled)
                 {
@@ -411,14 +408,12 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildBluetoothCommand(1, 36, data);
-                    command.CopyTo(ConfigFile.profileMode);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_PROFILE, data).CopyTo(ConfigFile.profileMode);
                 }
                 if (DeviceInfo.btInfo.pinCode.itemEnabled && PinCodeBox.Text.Length != 0)
                 {
                     byte[] data = Encoding.ASCII.GetBytes(PinCodeBox.Text);
-                    List<byte> command = BuildBluetoothCommand(1, 128, data);
-                    command.CopyTo(ConfigFile.pinCode);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_PINCODE, data).CopyTo(ConfigFile.pinCode);
                 }
                 if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
@@ -427,8 +422,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildBluetoothCommand(1, 34, data);
-                    command.CopyTo(ConfigFile.inquiryResponse);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, data).CopyTo(ConfigFile.inquiryResponse);
                 }
                 if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
@@ -437,8 +431,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildBluetoothCommand(1, 32, data);
-                    command.CopyTo(ConfigFile.iOSAutoConnection);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_IOSAUTO, data).CopyTo(ConfigFile.iOSAutoConnection);
                 }
             }
             catch
@@ -601,39 +594,27 @@ namespace BelreNia
                 // CommandTarget.
                 if (DeviceInfo.btInfo.deviceName.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 35, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtDeviceName);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_DEVICENAME, empty).ToArray(), CommandTarget.BtDeviceName);
                 }
                 if (DeviceInfo.btInfo.securityMode.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 33, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtSecurityMode);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_SECURITYMODE, empty).ToArray(), CommandTarget.BtSecurityMode);
                 }
                 if (DeviceInfo.btInfo.associationModel.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 37, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtAssociationModel);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_ASSOCIATION, empty).ToArray(), CommandTarget.BtAssociationModel);
                 }
                 if (DeviceInfo.btInfo.profileMode.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 36, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtProfileMode);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_PROFILE, empty).ToArray(), CommandTarget.BtProfileMode);
                 }
                 if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 34, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtInquiryResponse);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, empty).ToArray(), CommandTarget.BtInquiryResponse);
                 }
                 if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
-                    List<byte> command = BuildBluetoothCommand(0, 32, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.BtIosAutoConnect);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_IOSAUTO, empty).ToArray(), CommandTarget.BtIosAutoConnect);
                 }
                 return true;
             }
@@ -659,8 +640,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    List<byte> command = BuildLanCommand(1, 69, data);
-                    command.CopyTo(ConfigFile.saveDHCP);
+                    BuildLanCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SAVEDHCP, data).CopyTo(ConfigFile.saveDHCP);
                 }
                 // int.Parse throws on non-numeric text, which skips the remaining LAN fields and
                 // shows 1764.
@@ -671,15 +651,13 @@ namespace BelreNia
                     // reads back as 65535. The reader in ApplyFileData decodes with ToUInt16.
                     byte[] data = BitConverter.GetBytes(int.Parse(DhcpTimeoutBox.Text));
                     Array.Resize<byte>(ref data, 2);
-                    List<byte> command = BuildLanCommand(1, 68, data);
-                    command.CopyTo(ConfigFile.DHCPTimeout);
+                    BuildLanCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, data).CopyTo(ConfigFile.DHCPTimeout);
                 }
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled && ReceiveTimeoutBox.Text.Length != 0)
                 {
                     byte[] data = BitConverter.GetBytes(int.Parse(ReceiveTimeoutBox.Text));
                     Array.Resize<byte>(ref data, 2);
-                    List<byte> command = BuildLanCommand(1, 70, data);
-                    command.CopyTo(ConfigFile.receiveTimeout);
+                    BuildLanCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, data).CopyTo(ConfigFile.receiveTimeout);
                 }
             }
             catch
@@ -736,21 +714,15 @@ namespace BelreNia
                 byte[] empty = new byte[0];
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
-                    List<byte> command = BuildLanCommand(0, 69, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.LanSaveDhcpInfo);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SAVEDHCP, empty).ToArray(), CommandTarget.LanSaveDhcpInfo);
                 }
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    List<byte> command = BuildLanCommand(0, 68, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.LanDhcpTimeout);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, empty).ToArray(), CommandTarget.LanDhcpTimeout);
                 }
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    List<byte> command = BuildLanCommand(0, 70, empty);
-                    byte[] frame = command.ToArray();
-                    QueueCommandFrame(frame, CommandTarget.LanReceiveTimeout);
+                    QueueCommandFrame(BuildLanCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, empty).ToArray(), CommandTarget.LanReceiveTimeout);
                 }
                 return true;
             }
@@ -955,8 +927,7 @@ namespace BelreNia
             {
                 (byte)item.Key
             };
-            List<byte> command = BuildSerialCommand(Command.PARAM_SET, settingNumber, data);
-            command.CopyTo(field);
+            BuildSerialCommand(Command.PARAM_SET, settingNumber, data).CopyTo(field);
         }
         private bool RequestUsbSettings()
         {
