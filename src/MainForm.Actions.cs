@@ -564,7 +564,7 @@ namespace BelreNia
 			{
 				if (HasUnsavedChanges())
 				{
-					string message = string.Format(Resources.WARN_MSG_READCONTINUE, new object[0]);
+					string message = string.Format(Resources.WARN_MSG_READCONTINUE);
 					DialogResult result =
 				ShowMessage(message, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
 					if (result == DialogResult.No)
@@ -592,7 +592,7 @@ namespace BelreNia
 				if (ConnectionType == 1)
 				{
 					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key));
 				}
 				RedrawSettings(SettingsSource.Values);
 				receivedData.InitSettings();
@@ -601,7 +601,7 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2944), new object[0]);
+				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2944));
 				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None,
 				MessageBoxDefaultButton.Button1);
 				SetControlsEnabled(false);
@@ -615,10 +615,10 @@ namespace BelreNia
 				// receivedData is reused as it is.
 				if (!IsConnected)
 				{
-					string message = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE, new object[0]);
+					string message = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE);
 					if (HasUnsavedChanges())
 					{
-						message += string.Format(ResourceKeys.Messages.GetString(2996) + Resources.WARN_MSG_DISCARD_CHANGE, new object[0]);
+						message += string.Format(ResourceKeys.Messages.GetString(2996) + Resources.WARN_MSG_DISCARD_CHANGE);
 					}
 					DialogResult result = ShowMessage(message,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
@@ -644,7 +644,7 @@ namespace BelreNia
 				if (ConnectionType == 1)
 				{
 					KeyValuePair<string, int> keyVal = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key.ToString()));
+					PrinterAddress = QueryWmiValue(ExtractPortName(keyVal.Key));
 				}
 				else
 				{
@@ -658,7 +658,7 @@ namespace BelreNia
 			catch (Exception)
 			{
 				string message = string.Format(Resources.ERR_MSG_UNKNOWN +
-				ResourceKeys.Messages.GetString(3002), new object[0]);
+				ResourceKeys.Messages.GetString(3002));
 				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None,
 				MessageBoxDefaultButton.Button1);
 				SetControlsEnabled(false);
@@ -711,7 +711,7 @@ namespace BelreNia
 			catch (Exception)
 			{
 				string s = string.Format(Resources.ERR_MSG_UNKNOWN +
-				ResourceKeys.Messages.GetString(3046), new object[0]);
+				ResourceKeys.Messages.GetString(3046));
 				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				SetControlsEnabled(false);
 			}
@@ -755,8 +755,7 @@ namespace BelreNia
 						PrinterId = SavedPrinterId;
 						TypeId = SavedTypeId;
 						ModelKind = SavedModelKind;
-						string message = string.Format(Resources.ERR_MSG_CANNOT_APPLY,
-							new object[0]);
+						string message = string.Format(Resources.ERR_MSG_CANNOT_APPLY);
 						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand,
 							MessageBoxDefaultButton.Button1);
 						return false;
@@ -768,7 +767,7 @@ namespace BelreNia
 					if (DeviceInfo == null)
 					{
 						string message = string.Format(Resources.ERR_MSG_UNKNOWN +
-						ResourceKeys.Messages.GetString(3090), new object[0]);
+						ResourceKeys.Messages.GetString(3090));
 						ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 						return false;
 					}
@@ -816,7 +815,7 @@ namespace BelreNia
 				        break;
 				    default:
 				        string message = string.Format(Resources.ERR_MSG_UNKNOWN +
-				        ResourceKeys.Messages.GetString(3134), new object[0]);
+				        ResourceKeys.Messages.GetString(3134));
 				        ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				        return false;
 				}
@@ -831,8 +830,7 @@ namespace BelreNia
 				}
 				if (!ParseResponse())
 				{
-					string message = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE,
-						new object[0]);
+					string message = string.Format(Resources.ERR_MSG_FAILED_READ + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE);
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					return false;
 				}
@@ -865,7 +863,7 @@ namespace BelreNia
 			}
 			catch
 			{
-				string message = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(3178), new object[0]);
+				string message = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(3178));
 				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				return false;
 			}

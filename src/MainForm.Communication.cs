@@ -67,7 +67,7 @@ namespace BelreNia
                 System.Threading.Thread.Sleep(sleepMs);
                 responseLength = 4096;
                 // ポーリングで読み出し
-                dwRet = DirectInput((int)SessionId, ref responseLength, (IntPtr)pinnedResp.AddrOfPinnedObject(), 0);
+                dwRet = DirectInput((int)SessionId, ref responseLength, pinnedResp.AddrOfPinnedObject(), 0);
                 if (dwRet != 0)
                 {
                     break;
@@ -165,7 +165,7 @@ namespace BelreNia
                 {
                     found = true;
                     Array.Resize(ref payload, (int)(pos - dataStart));
-                    Array.Copy(data, (long)dataStart, payload, 0L, (long)(int)(pos - dataStart));
+                    Array.Copy(data, dataStart, payload, 0, pos - dataStart);
 
                     string str = DecodeReceivedText(payload, type);
                     switch ((CommandTarget)target)
@@ -370,28 +370,28 @@ namespace BelreNia
 
                         case CommandTarget.SerialDefaults:
                             DeviceInfo.serialInfo.busyConditions.defaultVal =
-                                ((Convert.ToInt32(payload[80]) & 0X04) >> 2)
+                                ((payload[80] & 0X04) >> 2)
                             .ToString();
                             DeviceInfo.serialInfo.busyThreshold.defaultVal =
-                                ((Convert.ToInt32(payload[80]) & 0X08) >> 3)
+                                ((payload[80] & 0X08) >> 3)
                             .ToString();
                             DeviceInfo.serialInfo.flowControl.defaultVal =
-                                (Convert.ToInt32(payload[81]) & 0X01)
+                                (payload[81] & 0X01)
                             .ToString();
                             DeviceInfo.serialInfo.printerBusy.defaultVal =
-                                ((Convert.ToInt32(payload[81]) & 0X02) >> 1)
+                                ((payload[81] & 0X02) >> 1)
                             .ToString();
                             DeviceInfo.serialInfo.hostBusy.defaultVal =
-                                ((Convert.ToInt32(payload[81]) & 0X04) >> 2)
+                                ((payload[81] & 0X04) >> 2)
                             .ToString();
                             DeviceInfo.serialInfo.Break.defaultVal =
-                                ((Convert.ToInt32(payload[81]) & 0X08) >> 3)
+                                ((payload[81] & 0X08) >> 3)
                             .ToString();
                             DeviceInfo.serialInfo.baudRate.defaultVal =
-                                (Convert.ToInt32(payload[82]) & 0X07)
+                                (payload[82] & 0X07)
                             .ToString();
-                            int parityVal = ((Convert.ToInt32(payload[82]) & 0X80) >> 7)
-                                    + ((Convert.ToInt32(payload[83]) & 0X01) << 1);
+                            int parityVal = ((payload[82] & 0X80) >> 7)
+                                    + ((payload[83] & 0X01) << 1);
                             DeviceInfo.serialInfo.parity.defaultVal =
                                 parityVal.ToString();
                             IsConnected = true;

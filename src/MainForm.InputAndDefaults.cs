@@ -106,7 +106,7 @@ namespace BelreNia
                         // Empty text skips the range test, so a blank timeout is valid. Non-empty
                         // text has already passed the digit check, so the parse sees no sign or
                         // spaces. Both DHCPTimeValMin and DHCPTimeValMax themselves pass.
-                        nTimeValue = int.Parse(DhcpTimeoutBox.Text.ToString());
+                        nTimeValue = int.Parse(DhcpTimeoutBox.Text);
                         if (nTimeValue < DeviceInfo.DHCPTimeValMin || nTimeValue > DeviceInfo.DHCPTimeValMax)
                         {
                             textBox = DhcpTimeoutBox;
@@ -130,7 +130,7 @@ namespace BelreNia
                     {
                         // Same rule as the DHCP timeout: blank passes, otherwise the inclusive
                         // ReceiveTimeoutValMin..ReceiveTimeoutValMax range applies.
-                        nTimeValue = int.Parse(ReceiveTimeoutBox.Text.ToString());
+                        nTimeValue = int.Parse(ReceiveTimeoutBox.Text);
                         if (nTimeValue < DeviceInfo.ReceiveTimeoutValMin || nTimeValue > DeviceInfo.ReceiveTimeoutValMax)
                         {
                             textBox = ReceiveTimeoutBox;
@@ -350,7 +350,7 @@ namespace BelreNia
                         }
                         // Any return code other than success or end of list stops the scan at once
                         // with a message and false, even if a later value would match.
-                        string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2412), new object[0]);
+                        string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2412));
                         ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                         return false;
                     }
@@ -361,7 +361,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2456), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2456));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -445,7 +445,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2500), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2500));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -465,7 +465,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2544), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2544));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -506,7 +506,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2588), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2588));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -572,7 +572,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2632), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2632));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -659,7 +659,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2676), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2676));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -699,7 +699,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2720), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2720));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -783,7 +783,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2764), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2764));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -871,7 +871,7 @@ namespace BelreNia
             }
             catch
             {
-                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2808), new object[0]);
+                string strMessage = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2808));
                 ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                 return false;
             }
@@ -893,7 +893,7 @@ namespace BelreNia
                 System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 System.Version version = assembly.GetName().Version;
                 System.Version verOutput = new System.Version(version.Major, version.Minor, version.Build);
-                return string.Format(assproduct.Product + ResourceKeys.Messages.GetString(2852) + verOutput, new object[0]);
+                return string.Format(assproduct.Product + ResourceKeys.Messages.GetString(2852) + verOutput);
             }
             catch
             {
@@ -922,9 +922,9 @@ namespace BelreNia
             // Cast to byte, so a payload over 253 bytes wraps the length. para1 and para2 keep
             // only their low 8 bits.
             commandHead.Add((byte)(2 + data.Length));
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
             commandHead.Add((byte)para1);
             commandHead.Add((byte)para2);
             commandHead.AddRange(data);
@@ -940,9 +940,9 @@ namespace BelreNia
 
             commandHead.AddRange(Command.LAN_INFO);
             commandHead.Add((byte)(2 + data.Length));
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
             commandHead.Add((byte)para1);
             commandHead.Add((byte)para2);
             commandHead.AddRange(data);
@@ -955,9 +955,9 @@ namespace BelreNia
 
             commandHead.AddRange(Command.SERIAL_INFO);
             commandHead.Add((byte)(2 + data.Length));
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
-            commandHead.Add((byte)0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
+            commandHead.Add(0x00);
             commandHead.Add((byte)para1);
             commandHead.Add((byte)para2);
             commandHead.AddRange(data);

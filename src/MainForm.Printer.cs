@@ -138,7 +138,7 @@ namespace BelreNia
                 // the Dictionary bound below.
                 KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 
-                string[] str = selectedItem.Key.ToString().Split(new Char[] { '(' });
+                string[] str = selectedItem.Key.Split(new Char[] { '(' });
                 currentPortValue = str[0];
             }
 
@@ -425,11 +425,11 @@ namespace BelreNia
 
                 // 選択された接続方法を検知し、保持しておく
                 SelectedPortEntry = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
-                string Path = ExtractPortName(SelectedPortEntry.Key.ToString());
+                string portName = ExtractPortName(SelectedPortEntry.Key);
                 // The connection kind is stored before opening, so it reflects the chosen port
                 // even when ApiOpen fails.
                 ConnectionType = SelectedPortEntry.Value;
-                rtn = ApiOpen(Path);
+                rtn = ApiOpen(portName);
                 if (rtn != 0)
                 {
                     message = string.Format(BelreNia.Properties.Resources.ERR_MSG_OPENPRINTER + Messages.GetString(812), rtn);

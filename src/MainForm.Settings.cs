@@ -51,7 +51,7 @@ namespace BelreNia
                 }
                 // 0 = Bluetooth, 1 = LAN, 2 = USB, 3 = serial, matching IsConnectionAvailable. Any
                 // other value, or an interface the model lacks, rejects the file.
-                int connectType = Convert.ToInt32(fileData.connectType[0]);
+                int connectType = fileData.connectType[0];
                 bool supported = true;
                 switch (connectType)
                 {
@@ -101,7 +101,7 @@ namespace BelreNia
                 // than the payload. The payload starts at index 12. For example, 7 at index 6
                 // gives 5 bytes taken from indices 12–16. A count of 2 or less skips the field. A
                 // count that runs past the array throws and ends up at the 1544 handler.
-                int length = Convert.ToInt32(fileData.btDeviceName[6] - 2);
+                int length = fileData.btDeviceName[6] - 2;
                 if (length > 0)
                 {
                     List<byte> nameBytes = new List<byte>();
@@ -123,7 +123,7 @@ namespace BelreNia
                 receivedData.inquiryResponse = fileData.inquiryResponse[fileData.inquiryResponse.Length - 1].ToString();
                 receivedData.iOSAutoConnect = fileData.iOSAutoConnection[fileData.iOSAutoConnection.Length - 1].ToString();
                 receivedData.saveDHCPInfo = fileData.saveDHCP[fileData.saveDHCP.Length - 1].ToString();
-                length = Convert.ToInt32(fileData.DHCPTimeout[6] - 2);
+                length = fileData.DHCPTimeout[6] - 2;
                 if (length > 0)
                 {
                     List<byte> dhcpBytes = new List<byte>();
@@ -137,7 +137,7 @@ namespace BelreNia
                     // ends up at 1544. Bytes {0x2C, 0x01} give 300, shown as "00300".
                     receivedData.DHCPTimeout = BitConverter.ToUInt16(dhcpBytes.ToArray(), 0).ToString("00000");
                 }
-                length = Convert.ToInt32(fileData.receiveTimeout[6] - 2);
+                length = fileData.receiveTimeout[6] - 2;
                 if (length > 0)
                 {
                     List<byte> timeoutBytes = new List<byte>();

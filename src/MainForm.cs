@@ -335,7 +335,7 @@ namespace BelreNia
 				// constructor, though only one dimension has to be positive to pass.
 				if (RefreshButton.Size.Width - 8 > 0 || RefreshButton.Size.Height - 8 > 0)
 				{
-					Bitmap image = new Bitmap((Image)BelreNia.Properties.Resources.refresh.ToBitmap(), RefreshButton.Size.Width - 8, RefreshButton.Size.Height - 8);
+					Bitmap image = new Bitmap(BelreNia.Properties.Resources.refresh.ToBitmap(), RefreshButton.Size.Width - 8, RefreshButton.Size.Height - 8);
 					RefreshButton.Image = image;
 				}
 				// RefreshPortList is the first call into SiiPosApi.dll, so a missing, mismatched
@@ -352,25 +352,25 @@ namespace BelreNia
 				}
 				catch (DllNotFoundException)
 				{
-					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442), new object[0]);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(442));
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (EntryPointNotFoundException)
 				{
-					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486), new object[0]);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(486));
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (BadImageFormatException)
 				{
-					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530), new object[0]);
+					string message = string.Format(AppProductName + BelreNia.Properties.Resources.ERR_MSG_NOT_INSTALLED + Messages.GetString(530));
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
 				catch (Exception)
 				{
-					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(574), new object[0]);
+					string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(574));
 					ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 					Environment.Exit(0);
 				}
@@ -386,7 +386,7 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(618), new object[0]);
+				string message = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(618));
 				MessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				Environment.Exit(0);
 			}
@@ -422,7 +422,7 @@ namespace BelreNia
 						{
 							// When the argument matches, the port is locked so the session stays
 							// on the port named on the command line.
-							PortComboBox.SelectedIndex = PortComboBox.FindStringExact(entry.Key.ToString());
+							PortComboBox.SelectedIndex = PortComboBox.FindStringExact(entry.Key);
 							PortComboBox.Enabled = false;
 							ReadSettings();
 							IsModified = false;
@@ -441,7 +441,7 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(662), new object[0]);
+				string text = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + Messages.GetString(662));
 				MessageBox.Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				Environment.Exit(0);
 			}
