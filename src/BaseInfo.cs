@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using ResourceKeys;
-using System.Text;
-using System.Xml.Serialization;
 using Firmware.Settings;
-using System.Runtime.CompilerServices;
 
 namespace BelreNia
 {

@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using System;
 using System.Text;
-using System.IO.Ports;
 using System.Collections.Generic;
 using System.Threading;
-using System.Runtime.InteropServices.ComTypes;
 using System.Diagnostics;
 using System.Reflection;
 using BelreNia.SerialDevices;

@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Specialized;
-using System.IO.Ports;
 using System.Windows.Forms;
-using System.Security.Cryptography;
-using BelreNia.Properties;
 namespace BelreNia
 {
     // 設定フォームクラス

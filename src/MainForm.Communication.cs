@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using System.Runtime.ExceptionServices;
-using System.Security;
 using System.IO;
 using System.Collections.Generic;
-using System.Management;
 using Firmware.Settings;
 using BelreNia.TabVisibility;
 

@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Security.Cryptography;
 using System.Security.AccessControl;
-using System.Threading;
-
-//20150811 Added for Serial port ,USB Port to auto detect.
-using System.Management;
-
 using Firmware.Settings;
 
 namespace BelreNia

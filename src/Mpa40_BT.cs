@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using ResourceKeys;
-using System.Resources;
 using BelreNia.Properties;
-using System.Runtime.CompilerServices;
 
 namespace BelreNia
 {
