@@ -14,10 +14,7 @@ namespace BelreNia
 			base.defDeviceName = Messages.GetString(420);
 			base.hasOtherConnection = true;
 			// Connection ids 2 and 0 are kept in this order.
-			List<int> list = new List<int>();
-			list.Add(2);
-			list.Add(0);
-			base.availableConnections = list;
+			base.availableConnections = new List<int>(new int[] { 2, 0 });
 			this.btInfo.IFSupported = true;
 			// Copies defDeviceName as set above, so this line must stay after that assignment.
 			this.btInfo.deviceName.defaultVal = base.defDeviceName;
@@ -26,20 +23,23 @@ namespace BelreNia
 			this.btInfo.profileMode.defaultVal = Messages.GetString(436);
 			// Each choice map is keyed 0 and 1. The defaults come from the message table rather
 			// than from these keys.
-			Dictionary<int, string> dictionary = new Dictionary<int, string>();
-			dictionary.Add(0, Resources.SPP);
-			dictionary.Add(1, Resources.IAP2);
-			this.btInfo.profileMode.items = dictionary;
+			this.btInfo.profileMode.items = new Dictionary<int, string>()
+			{
+				{ 0, Resources.SPP},
+				{ 1, Resources.IAP2},
+			};
 			this.btInfo.inquiryResponse.defaultVal = Messages.GetString(436);
-			Dictionary<int, string> dictionary2 = new Dictionary<int, string>();
-			dictionary2.Add(0, Resources.PAIRING);
-			dictionary2.Add(1, Resources.ALWAYS);
-			this.btInfo.inquiryResponse.items = dictionary2;
+			this.btInfo.inquiryResponse.items = new Dictionary<int, string>()
+			{
+				{ 0, Resources.PAIRING},
+				{ 1, Resources.ALWAYS},
+			};
 			this.btInfo.iOSAutoConnection.defaultVal = Messages.GetString(436);
-			Dictionary<int, string> items = new Dictionary<int, string>();
-			items.Add(0, Resources.DISABLE);
-			items.Add(1, Resources.ENABLE);
-			this.btInfo.iOSAutoConnection.items = items;
+			this.btInfo.iOSAutoConnection.items = new Dictionary<int, string>()
+			{
+				{ 0, Resources.DISABLE},
+				{ 1, Resources.ENABLE},
+			};
 			this.lanInfo.IFSupported = false;
 			this.serialInfo.IFSupported = false;
 		}

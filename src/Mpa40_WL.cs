@@ -15,18 +15,16 @@ namespace BelreNia
 			base.defDeviceName = Messages.GetString(420);
 			base.hasOtherConnection = true;
 			// Connection ids 2 and 1 are kept in this order.
-			List<int> list = new List<int>();
-			list.Add(2);
-			list.Add(1);
-			base.availableConnections = list;
+			base.availableConnections = new List<int>(new int[] { 2, 1 });
 			this.btInfo.IFSupported = false;
 			this.lanInfo.IFSupported = true;
 			// Choices are keyed 0 and 1. The default is a message string, not a key.
 			this.lanInfo.saveDHCPinfo.defaultVal = Messages.GetString(436);
-			Dictionary<int, string> items = new Dictionary<int, string>();
-			items.Add(0, Resources.DISABLE);
-			items.Add(1, Resources.ENABLE);
-			this.lanInfo.saveDHCPinfo.items = items;
+			this.lanInfo.saveDHCPinfo.items = new Dictionary<int, string>()
+			{
+				{ 0, Resources.DISABLE},
+				{ 1, Resources.ENABLE},
+			};
 			this.serialInfo.IFSupported = false;
 		}
 	}
