@@ -795,8 +795,8 @@ namespace BelreNia
 				        ConfigFile = new FileStruct();
 				        FillFileStruct();
 // Fileメンバ要素を取得
-				        Type t1 = typeof(FileStruct);
-				        FieldInfo[] fields = t1.GetFields();
+				        Type type = typeof(FileStruct);
+				        FieldInfo[] fields = type.GetFields();
 				        List<byte> command = new List<byte>();
 				        // The frame's byte layout follows the order GetFields returns. Every
 				        // public field of FileStruct must hold a byte[], or the cast throws and

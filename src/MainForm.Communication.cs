@@ -458,10 +458,10 @@ namespace BelreNia
         {
             try
             {
-                System.Type t = typeof(FileStruct);
-                System.Reflection.FieldInfo[] f = t.GetFields();
+                System.Type type = typeof(FileStruct);
+                System.Reflection.FieldInfo[] fields = type.GetFields();
                 var command = new List<byte>();
-                foreach (System.Reflection.FieldInfo item in f)
+                foreach (System.Reflection.FieldInfo item in fields)
                 {
                     command.AddRange((byte[])item.GetValue(ConfigFile));
                 }

@@ -350,7 +350,7 @@ namespace BelreNia
             while (index * 2 < length)
             {
                 ulong value = (ulong)(data[index * 2] & 15);
-                value += (ulong)((ulong)((data[index * 2 + 1] & 15) << 4));
+                value += (ulong)((data[index * 2 + 1] & 15) << 4);
                 // C# masks a ulong shift count to 0–63, so a ninth pair (index 8, shift 64) would
                 // add into the lowest byte again instead of overflowing.
                 result += value << 8 * index++;
