@@ -17,7 +17,7 @@ namespace BelreNia
 		public const int PARAM_DEFAULT = 255;
 		public const int FW_SETTING_NUM_BT_IOSAUTO = 32;
 		public const int FW_SETTING_NUM_BT_PROFILE = 36;
-		public const int FW_SETTING_NUM_BT_INQUIRYRESPONCE = 34;
+		public const int FW_SETTING_NUM_BT_INQUIRYRESPONSE = 34;
 		public const int FW_SETTING_NUM_BT_SECURITYMODE = 33;
 		public const int FW_SETTING_NUM_BT_DEVICENAME = 35;
 		/// <summary>

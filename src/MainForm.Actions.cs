@@ -609,9 +609,9 @@ namespace BelreNia
 		{
 			try
 			{
-				// A connection is opened only when offline. When already connected, the current
-				// receivedData is reused as it is.
-				if (!IsConnected)
+				// The printer is read only when its defaults are not loaded. When they are, the
+				// defaults already read are shown as they are.
+				if (!DefaultsLoaded)
 				{
 					string message = string.Format(Resources.WARN_MSG_DEFAULTCONTINUE_FROM_PRINTER + ResourceKeys.Messages.GetString(2988) + Resources.ERR_MSG_OFFLINE);
 					if (HasUnsavedChanges())
@@ -697,9 +697,9 @@ namespace BelreNia
 				}
 				RefreshPortList();
 				ResetModifiedState();
-				// After writing, the form is marked disconnected, so settings must be read again
-				// before further edits.
-				IsConnected = false;
+				// After writing, the defaults count as not loaded, so they are read again before
+				// further edits.
+				DefaultsLoaded = false;
 				BaudRateDipSwitchLabel.Text = "";
 				ParityDipSwitchLabel.Text = "";
 				message = Resources.ERR_MSG_WRITESUCCESS;
@@ -759,8 +759,8 @@ namespace BelreNia
 						return false;
 					}
 					// For Read and ReadDefaults, a mismatch is not fatal. The device description is
-					// rebuilt from ModelKind and the printer is treated as newly connected.
-					IsConnected = false;
+					// rebuilt from ModelKind and its defaults count as not loaded.
+					DefaultsLoaded = false;
 					DeviceInfo = CreateInfoForModel(ModelKind);
 					if (DeviceInfo == null)
 					{
@@ -784,9 +784,8 @@ namespace BelreNia
 				        break;
 				    case ConnectAction.Read:
 				        RequestAllSettings();
-				        // Read requests the defaults as well only when RequestAllSettings left the form
-				        // disconnected.
-				        if (!IsConnected)
+				        // Read requests the defaults as well only when they are not loaded.
+				        if (!DefaultsLoaded)
 				        {
 				            RequestAllDefaults();
 				        }

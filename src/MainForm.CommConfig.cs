@@ -46,7 +46,7 @@ namespace BelreNia
             /// sensitivity, 7 TX continue, 8 OutX, 9 InX, 10 error char, 11 Null, 12-13 RTS
             /// control, 14 abort on error. Bits 15-31 are never set.
             /// </summary>
-            private BitVector32 Half1;
+            private BitVector32 Flags;
             /// <summary>
             /// Each mask is built from the one declared before it. Static fields initialize in text
             /// order, so moving a line above its base breaks the chain.
@@ -88,8 +88,8 @@ namespace BelreNia
             /// </summary>
             public bool Binary
             {
-                get { return Half1[BinaryMask]; }
-                set { Half1[BinaryMask] = value; }
+                get { return Flags[BinaryMask]; }
+                set { Flags[BinaryMask] = value; }
             }
 
             /// <summary>
@@ -97,8 +97,8 @@ namespace BelreNia
             /// </summary>
             public bool CheckParity
             {
-                get { return Half1[CheckParityMask]; }
-                set { Half1[CheckParityMask] = value; }
+                get { return Flags[CheckParityMask]; }
+                set { Flags[CheckParityMask] = value; }
             }
 
             /// <summary>
@@ -106,8 +106,8 @@ namespace BelreNia
             /// </summary>
             public bool OutxCtsFlow
             {
-                get { return Half1[OutxCtsFlowMask]; }
-                set { Half1[OutxCtsFlowMask] = value; }
+                get { return Flags[OutxCtsFlowMask]; }
+                set { Flags[OutxCtsFlowMask] = value; }
             }
 
             /// <summary>
@@ -115,8 +115,8 @@ namespace BelreNia
             /// </summary>
             public bool OutxDsrFlow
             {
-                get { return Half1[OutxDsrFlowMask]; }
-                set { Half1[OutxDsrFlowMask] = value; }
+                get { return Flags[OutxDsrFlowMask]; }
+                set { Flags[OutxDsrFlowMask] = value; }
             }
 
             /// <summary>
@@ -126,8 +126,8 @@ namespace BelreNia
             {
                 // Casts the raw two-bit value, so 3 comes back as an enum value with no named
                 // member.
-                get { return (BelreNia.MainForm.DtrControl)Half1[DtrControlSection]; }
-                set { Half1[DtrControlSection] = (int)value; }
+                get { return (BelreNia.MainForm.DtrControl)Flags[DtrControlSection]; }
+                set { Flags[DtrControlSection] = (int)value; }
             }
 
             /// <summary>
@@ -135,8 +135,8 @@ namespace BelreNia
             /// </summary>
             public bool DsrSensitivity
             {
-                get { return Half1[DsrSensitivityMask]; }
-                set { Half1[DsrSensitivityMask] = value; }
+                get { return Flags[DsrSensitivityMask]; }
+                set { Flags[DsrSensitivityMask] = value; }
             }
 
             /// <summary>
@@ -144,8 +144,8 @@ namespace BelreNia
             /// </summary>
             public bool TxContinueOnXoff
             {
-                get { return Half1[TxContinueOnXoffMask]; }
-                set { Half1[TxContinueOnXoffMask] = value; }
+                get { return Flags[TxContinueOnXoffMask]; }
+                set { Flags[TxContinueOnXoffMask] = value; }
             }
 
             /// <summary>
@@ -153,8 +153,8 @@ namespace BelreNia
             /// </summary>
             public bool OutX
             {
-                get { return Half1[OutXMask]; }
-                set { Half1[OutXMask] = value; }
+                get { return Flags[OutXMask]; }
+                set { Flags[OutXMask] = value; }
             }
 
             /// <summary>
@@ -162,8 +162,8 @@ namespace BelreNia
             /// </summary>
             public bool InX
             {
-                get { return Half1[InXMask]; }
-                set { Half1[InXMask] = value; }
+                get { return Flags[InXMask]; }
+                set { Flags[InXMask] = value; }
             }
 
             /// <summary>
@@ -171,8 +171,8 @@ namespace BelreNia
             /// </summary>
             public bool ReplaceErrorChar
             {
-                get { return Half1[ReplaceErrorCharMask]; }
-                set { Half1[ReplaceErrorCharMask] = value; }
+                get { return Flags[ReplaceErrorCharMask]; }
+                set { Flags[ReplaceErrorCharMask] = value; }
             }
 
             /// <summary>
@@ -180,8 +180,8 @@ namespace BelreNia
             /// </summary>
             public bool Null
             {
-                get { return Half1[NullMask]; }
-                set { Half1[NullMask] = value; }
+                get { return Flags[NullMask]; }
+                set { Flags[NullMask] = value; }
             }
 
             /// <summary>
@@ -189,8 +189,8 @@ namespace BelreNia
             /// </summary>
             public BelreNia.MainForm.RtsControl RtsControl
             {
-                get { return (BelreNia.MainForm.RtsControl)Half1[RtsControlSection]; }
-                set { Half1[RtsControlSection] = (int)value; }
+                get { return (BelreNia.MainForm.RtsControl)Flags[RtsControlSection]; }
+                set { Flags[RtsControlSection] = (int)value; }
             }
 
             /// <summary>
@@ -198,8 +198,8 @@ namespace BelreNia
             /// </summary>
             public bool AbortOnError
             {
-                get { return Half1[AbortOnErrorMask]; }
-                set { Half1[AbortOnErrorMask] = value; }
+                get { return Flags[AbortOnErrorMask]; }
+                set { Flags[AbortOnErrorMask] = value; }
             }
             /// <summary>
             /// Keeps the following fields at their DCB positions.

@@ -21,9 +21,9 @@ namespace BelreNia
         /// <summary>
         /// プリンタ通信用　コマンド送受信
         /// </summary>
-        /// <param name="pcbReadLen">エラーコード, 成功[0]</param>
+        /// <param name="errorCode">エラーコード, 成功[0]</param>
         /// <returns>true:応答受信完了</returns>
-        private bool SendCommandEx(out int pcbReadLen)
+        private bool SendCommandEx(out int errorCode)
         {
             int dwRet;
             byte[] response = new byte[4096];
@@ -47,7 +47,7 @@ namespace BelreNia
             if (dwRet != 0)
             {
                 pinnedResp.Free();
-                pcbReadLen = dwRet;
+                errorCode = dwRet;
                 return false;
             }
 
@@ -98,7 +98,7 @@ namespace BelreNia
             ReadBuffer = ms.ToArray();
             ReadLength = (uint)ms.Length;
             ms.Dispose();
-            pcbReadLen = dwRet;
+            errorCode = dwRet;
             return finished;
         }
 
@@ -208,37 +208,37 @@ namespace BelreNia
 
                         case CommandTarget.BtDeviceNameDefault:
                             DeviceInfo.btInfo.deviceName.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtSecurityModeDefault:
                             DeviceInfo.btInfo.securityMode.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtInquiryResponseDefault:
                             DeviceInfo.btInfo.inquiryResponse.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtAssociationModelDefault:
                             DeviceInfo.btInfo.associationModel.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtIosAutoConnectDefault:
                             DeviceInfo.btInfo.iOSAutoConnection.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtProfileModeDefault:
                             DeviceInfo.btInfo.profileMode.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtPinCodeDefault:
                             DeviceInfo.btInfo.pinCode.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanDhcpTimeout:
@@ -255,17 +255,17 @@ namespace BelreNia
 
                         case CommandTarget.LanDhcpTimeoutDefault:
                             DeviceInfo.lanInfo.DHCPTimeout.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanReceiveTimeoutDefault:
                             DeviceInfo.lanInfo.receiveTimeout.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanSaveDhcpInfoDefault:
                             DeviceInfo.lanInfo.saveDHCPinfo.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.PrinterSerialNumber:
@@ -278,7 +278,7 @@ namespace BelreNia
 
                         case CommandTarget.UsbSettingInputDefault:
                             DeviceInfo.usbInfo.settingInput.defaultVal = str;
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.SerialBaudrate:
@@ -391,7 +391,7 @@ namespace BelreNia
                                     + ((payload[83] & 0X01) << 1);
                             DeviceInfo.serialInfo.parity.defaultVal =
                                 parityVal.ToString();
-                            IsConnected = true;
+                            DefaultsLoaded = true;
                             break;
 
                         default:
@@ -468,8 +468,8 @@ namespace BelreNia
                 Command.GET_PRINTER_ID[2] = 1;
                 command.AddRange(Command.GET_PRINTER_ID);
                 QueueCommandFrame(command.ToArray(), CommandTarget.WrittenPrinterId);
-                int pcbReadLen = -1;
-                if (SendCommandEx(out pcbReadLen))
+                int errorCode = -1;
+                if (SendCommandEx(out errorCode))
                 {
                     if (ParseResponse())
                     {
@@ -507,12 +507,12 @@ namespace BelreNia
         /// <summary>
         /// タブ切り替え
         /// </summary>
-        /// <param name="i">タブID</param>
-        private void HideTabById(int i)
+        /// <param name="connectionType">タブID</param>
+        private void HideTabById(int connectionType)
         {
             string str;
             int tabIndex = -1;
-            SettingTable.Labels.TryGetValue(i, out str);
+            SettingTable.Labels.TryGetValue(connectionType, out str);
             for (int n = 0; n < MainTabs.TabPages.Count; n++)
             {
                 MainTabs.SelectedIndex = n;

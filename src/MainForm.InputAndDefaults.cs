@@ -210,27 +210,27 @@ namespace BelreNia
         /// <summary>
         /// 設定畫面 - 文字輸入 - 黑名單防呆檢查
         /// </summary>
-        /// <param name="nType">0:BT NAME/PIN(ASCII)</param>
-        private bool IsValidInput(int nType, String strPara)
+        /// <param name="kind">0:BT NAME/PIN(ASCII)</param>
+        private bool IsValidInput(int kind, String text)
         {
-            // Each character of strPara is checked against the rule for nType: 0 uses the BT
+            // Each character of text is checked against the rule for kind: 0 uses the BT
             // name/PIN allowed set, 1 allows ASCII digits, 2 uses the serial-number allowed set.
-            // An empty string always passes, and an unknown nType accepts anything.
-            switch (nType)
+            // An empty string always passes, and an unknown kind accepts anything.
+            switch (kind)
             {
                 case 0:
-                    for (int i = 0; i < strPara.Length; i++)
+                    for (int i = 0; i < text.Length; i++)
                     {
-                        String tempStr = strPara.Substring(i, 1);
+                        String tempStr = text.Substring(i, 1);
                         if (!DeviceInfo.OKchar_BTName_PIN.Contains(tempStr))
                         { return false; }
                     }
                     return true;
 
                 case 1:
-                    for (int i = 0; i <= strPara.Length - 1; i++)
+                    for (int i = 0; i <= text.Length - 1; i++)
                     {
-                        char ch = System.Convert.ToChar(strPara.Substring(i, 1));
+                        char ch = System.Convert.ToChar(text.Substring(i, 1));
                         // Only ASCII digits pass; other Unicode digits such as full-width ones
                         // fail.
                         if (ch < '0' || ch > '9') { return false; }
@@ -238,9 +238,9 @@ namespace BelreNia
                     return true;
 
                 case 2:
-                    for (int i = 0; i < strPara.Length; i++)
+                    for (int i = 0; i < text.Length; i++)
                     {
-                        String tempStr = strPara.Substring(i, 1);
+                        String tempStr = text.Substring(i, 1);
                         if (!DeviceInfo.OKchar_ISERIAL.Contains(tempStr))
                         { return false; }
                     }
@@ -552,7 +552,7 @@ namespace BelreNia
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                     {
                         //BT Response //Not in client mode
-                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, empty).ToArray(), CommandTarget.BtInquiryResponseDefault);
+                        QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, empty).ToArray(), CommandTarget.BtInquiryResponseDefault);
                     }
                     if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                     {
@@ -898,34 +898,34 @@ namespace BelreNia
         /// <summary>
         /// 加入command header format
         /// </summary>
-        /// <param name="para1"></param>
-        /// <param name="para2"></param>
+        /// <param name="parameter"></param>
+        /// <param name="settingNumber"></param>
         /// <param name="data"></param>
         /// <returns></returns>
-        private List<byte> BuildBluetoothCommand(int para1, int para2, byte[] data)
+        private List<byte> BuildBluetoothCommand(int parameter, int settingNumber, byte[] data)
         {
-            // Frame layout is the BLUETOOTH_INFO prefix, a length byte, three zero bytes, para1,
-            // para2, then data. The length byte counts para1, para2 and data but not the zeros.
+            // Frame layout is the BLUETOOTH_INFO prefix, a length byte, three zero bytes, parameter,
+            // settingNumber, then data. The length byte counts parameter, settingNumber and data but not the zeros.
             // For BuildBluetoothCommand(0xff, 0x23, empty) the bytes after the prefix are 02 00 00
             // 00 FF 23.
             List<byte> commandHead = new List<byte>();
 
             commandHead.AddRange(Command.BLUETOOTH_INFO);
-            // Cast to byte, so a payload over 253 bytes wraps the length. para1 and para2 keep
+            // Cast to byte, so a payload over 253 bytes wraps the length. parameter and settingNumber keep
             // only their low 8 bits.
             commandHead.Add((byte)(2 + data.Length));
             commandHead.Add(0x00);
             commandHead.Add(0x00);
             commandHead.Add(0x00);
-            commandHead.Add((byte)para1);
-            commandHead.Add((byte)para2);
+            commandHead.Add((byte)parameter);
+            commandHead.Add((byte)settingNumber);
             commandHead.AddRange(data);
             return commandHead;
         }
         /// <summary>
         /// 加入command header format for lan
         /// </summary>
-        private List<byte> BuildLanCommand(int para1, int para2, byte[] data)
+        private List<byte> BuildLanCommand(int parameter, int settingNumber, byte[] data)
         {
             // Same layout as the Bluetooth builder, with the LAN_INFO prefix.
             List<byte> commandHead = new List<byte>();
@@ -935,12 +935,12 @@ namespace BelreNia
             commandHead.Add(0x00);
             commandHead.Add(0x00);
             commandHead.Add(0x00);
-            commandHead.Add((byte)para1);
-            commandHead.Add((byte)para2);
+            commandHead.Add((byte)parameter);
+            commandHead.Add((byte)settingNumber);
             commandHead.AddRange(data);
             return commandHead;
         }
-        private List<byte> BuildSerialCommand(int para1, int para2, byte[] data)
+        private List<byte> BuildSerialCommand(int parameter, int settingNumber, byte[] data)
         {
             // Same layout as the Bluetooth builder, with the SERIAL_INFO prefix.
             List<byte> commandHead = new List<byte>();
@@ -950,8 +950,8 @@ namespace BelreNia
             commandHead.Add(0x00);
             commandHead.Add(0x00);
             commandHead.Add(0x00);
-            commandHead.Add((byte)para1);
-            commandHead.Add((byte)para2);
+            commandHead.Add((byte)parameter);
+            commandHead.Add((byte)settingNumber);
             commandHead.AddRange(data);
             return commandHead;
         }

@@ -138,12 +138,12 @@ namespace BelreNia
                 // the Dictionary bound below.
                 KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)PortComboBox.SelectedItem;
 
-                string[] str = selectedItem.Key.Split(new Char[] { '(' });
-                currentPortValue = str[0];
+                string[] parts = selectedItem.Key.Split(new Char[] { '(' });
+                currentPortValue = parts[0];
             }
 
             // 処理前の値を保持しておく。処理の合間に、もう一度描画メソッドが叩かれてしまうので、これは退避しておかなければならない。
-            bool wasConnected = IsConnected;
+            bool defaultsLoaded = DefaultsLoaded;
 
             int offset;
             string entry;
@@ -262,12 +262,12 @@ namespace BelreNia
 
                 // The earlier selection is matched by the text before the first '(', so a port
                 // keeps its selection even if its description changes; if it vanished, index 0 is
-                // picked and the saved connected state is cleared.
+                // picked and the saved DefaultsLoaded state is cleared.
                 int selectIdx = PortComboBox.FindString(currentPortValue);
                 if (selectIdx < 0)
                 {
                     selectIdx = 0;
-                    wasConnected = false;
+                    defaultsLoaded = false;
                 }
                 PortComboBox.SelectedIndex = selectIdx;
             }
@@ -293,7 +293,7 @@ namespace BelreNia
             PortComboBox.Enabled = true;
 
             // 一応処理した後に、処理前の値をセット
-            IsConnected = wasConnected;
+            DefaultsLoaded = defaultsLoaded;
             IsPortListReady = true;
             return true;
         }

@@ -39,7 +39,7 @@ namespace BelreNia
                 // aborts the load. The interface checks below dereference DeviceInfo.
                 if (!IsConnectionMatched())
                 {
-                    IsConnected = false;
+                    DefaultsLoaded = false;
                     DeviceInfo = CreateInfoForModel(ModelKind);
                     if (DeviceInfo == null)
                     {
@@ -421,7 +421,7 @@ namespace BelreNia
                     {
                         (byte)item.Key
                     };
-                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, data).CopyTo(ConfigFile.inquiryResponse);
+                    BuildBluetoothCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, data).CopyTo(ConfigFile.inquiryResponse);
                 }
                 if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
@@ -609,7 +609,7 @@ namespace BelreNia
                 }
                 if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
-                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONCE, empty).ToArray(), CommandTarget.BtInquiryResponse);
+                    QueueCommandFrame(BuildBluetoothCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, empty).ToArray(), CommandTarget.BtInquiryResponse);
                 }
                 if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {

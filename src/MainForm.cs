@@ -75,7 +75,7 @@ namespace BelreNia
 
 		private bool IsModified;
 
-		private bool IsConnected;
+		private bool DefaultsLoaded;
 
 		private string AppTitle;
 
@@ -794,7 +794,7 @@ namespace BelreNia
 		{
 			if (IsPortListReady)
 			{
-				IsConnected = false;
+				DefaultsLoaded = false;
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace BelreNia.Tests
                 new[] { serial.busyConditions.defaultVal, serial.busyThreshold.defaultVal, serial.flowControl.defaultVal, serial.printerBusy.defaultVal,
                         serial.hostBusy.defaultVal, serial.Break.defaultVal, serial.baudRate.defaultVal, serial.parity.defaultVal });
             Assert.True(serial.parity.items.ContainsKey(int.Parse(serial.parity.defaultVal)));
-            Assert.True(form.Get<bool>("IsConnected"));
+            Assert.True(form.Get<bool>("DefaultsLoaded"));
         }
     }
 }
