@@ -599,8 +599,8 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2944));
-				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None,
+				string message = string.Format(Resources.ERR_MSG_UNKNOWN + ResourceKeys.Messages.GetString(2944));
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None,
 				MessageBoxDefaultButton.Button1);
 				SetControlsEnabled(false);
 			}
@@ -708,9 +708,9 @@ namespace BelreNia
 			}
 			catch (Exception)
 			{
-				string s = string.Format(Resources.ERR_MSG_UNKNOWN +
+				string message = string.Format(Resources.ERR_MSG_UNKNOWN +
 				ResourceKeys.Messages.GetString(3046));
-				ShowMessage(s, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+				ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 				SetControlsEnabled(false);
 			}
 		}

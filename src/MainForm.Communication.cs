@@ -164,126 +164,126 @@ namespace BelreNia
                     Array.Resize(ref payload, (int)(pos - dataStart));
                     Array.Copy(data, dataStart, payload, 0, pos - dataStart);
 
-                    string str = DecodeReceivedText(payload, type);
+                    string text = DecodeReceivedText(payload, type);
                     switch ((CommandTarget)target)
                     {
                         case CommandTarget.WrittenPrinterId:
-                            if (PrinterId != str)
+                            if (PrinterId != text)
                             {
                                 found = false;
                             }
                             break;
 
                         case CommandTarget.PrinterId:
-                            receivedData.printerID = str;
+                            receivedData.printerID = text;
                             break;
 
                         case CommandTarget.TypeId:
-                            receivedData.typeID = str;
+                            receivedData.typeID = text;
                             break;
 
                         case CommandTarget.BtDeviceName:
-                            receivedData.deviceName = str;
+                            receivedData.deviceName = text;
                             break;
 
                         case CommandTarget.BtSecurityMode:
-                            receivedData.securityMode = str;
+                            receivedData.securityMode = text;
                             break;
 
                         case CommandTarget.BtInquiryResponse:
-                            receivedData.inquiryResponse = str;
+                            receivedData.inquiryResponse = text;
                             break;
 
                         case CommandTarget.BtAssociationModel:
-                            receivedData.associationModel = str;
+                            receivedData.associationModel = text;
                             break;
 
                         case CommandTarget.BtIosAutoConnect:
-                            receivedData.iOSAutoConnect = str;
+                            receivedData.iOSAutoConnect = text;
                             break;
 
                         case CommandTarget.BtProfileMode:
-                            receivedData.profileMode = str;
+                            receivedData.profileMode = text;
                             break;
 
                         case CommandTarget.BtDeviceNameDefault:
-                            DeviceInfo.btInfo.deviceName.defaultVal = str;
+                            DeviceInfo.btInfo.deviceName.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtSecurityModeDefault:
-                            DeviceInfo.btInfo.securityMode.defaultVal = str;
+                            DeviceInfo.btInfo.securityMode.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtInquiryResponseDefault:
-                            DeviceInfo.btInfo.inquiryResponse.defaultVal = str;
+                            DeviceInfo.btInfo.inquiryResponse.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtAssociationModelDefault:
-                            DeviceInfo.btInfo.associationModel.defaultVal = str;
+                            DeviceInfo.btInfo.associationModel.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtIosAutoConnectDefault:
-                            DeviceInfo.btInfo.iOSAutoConnection.defaultVal = str;
+                            DeviceInfo.btInfo.iOSAutoConnection.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtProfileModeDefault:
-                            DeviceInfo.btInfo.profileMode.defaultVal = str;
+                            DeviceInfo.btInfo.profileMode.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.BtPinCodeDefault:
-                            DeviceInfo.btInfo.pinCode.defaultVal = str;
+                            DeviceInfo.btInfo.pinCode.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanDhcpTimeout:
-                            receivedData.DHCPTimeout = str;
+                            receivedData.DHCPTimeout = text;
                             break;
 
                         case CommandTarget.LanReceiveTimeout:
-                            receivedData.receiveTimeout = str;
+                            receivedData.receiveTimeout = text;
                             break;
 
                         case CommandTarget.LanSaveDhcpInfo:
-                            receivedData.saveDHCPInfo = str;
+                            receivedData.saveDHCPInfo = text;
                             break;
 
                         case CommandTarget.LanDhcpTimeoutDefault:
-                            DeviceInfo.lanInfo.DHCPTimeout.defaultVal = str;
+                            DeviceInfo.lanInfo.DHCPTimeout.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanReceiveTimeoutDefault:
-                            DeviceInfo.lanInfo.receiveTimeout.defaultVal = str;
+                            DeviceInfo.lanInfo.receiveTimeout.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.LanSaveDhcpInfoDefault:
-                            DeviceInfo.lanInfo.saveDHCPinfo.defaultVal = str;
+                            DeviceInfo.lanInfo.saveDHCPinfo.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.PrinterSerialNumber:
-                            receivedData.printerSerialNumber = str;
+                            receivedData.printerSerialNumber = text;
                             break;
 
                         case CommandTarget.CurrentSerialNumber:
-                            receivedData.currentiSerialNumber = str;
+                            receivedData.currentiSerialNumber = text;
                             break;
 
                         case CommandTarget.UsbSettingInputDefault:
-                            DeviceInfo.usbInfo.settingInput.defaultVal = str;
+                            DeviceInfo.usbInfo.settingInput.defaultVal = text;
                             DefaultsLoaded = true;
                             break;
 
                         case CommandTarget.SerialBaudrate:
                             {
-                                receivedData.baudrate = str;
+                                receivedData.baudrate = text;
                                 int resNum = Convert.ToInt32(receivedData.baudrate);
                                 if (resNum > 128)
                                 {
@@ -313,7 +313,7 @@ namespace BelreNia
 
                         case CommandTarget.SerialParity:
                             {
-                                receivedData.parity = str;
+                                receivedData.parity = text;
                                 int resNum = Convert.ToInt32(receivedData.parity);
                                 if (resNum > 127)
                                 {
@@ -342,27 +342,27 @@ namespace BelreNia
                             break;
 
                         case CommandTarget.SerialBusyConditions:
-                            receivedData.busyConditions = str;
+                            receivedData.busyConditions = text;
                             break;
 
                         case CommandTarget.SerialFlowControl:
-                            receivedData.flowControl = str;
+                            receivedData.flowControl = text;
                             break;
 
                         case CommandTarget.SerialPrinterBusy:
-                            receivedData.printerBusy = str;
+                            receivedData.printerBusy = text;
                             break;
 
                         case CommandTarget.SerialHostBusy:
-                            receivedData.hostBusy = str;
+                            receivedData.hostBusy = text;
                             break;
 
                         case CommandTarget.SerialBreak:
-                            receivedData.Break = str;
+                            receivedData.Break = text;
                             break;
 
                         case CommandTarget.SerialBusyThreshold:
-                            receivedData.busyThreshold = str;
+                            receivedData.busyThreshold = text;
                             break;
 
                         case CommandTarget.SerialDefaults:
@@ -510,13 +510,13 @@ namespace BelreNia
         /// <param name="connectionType">タブID</param>
         private void HideTabById(int connectionType)
         {
-            string str;
+            string title;
             int tabIndex = -1;
-            SettingTable.Labels.TryGetValue(connectionType, out str);
+            SettingTable.Labels.TryGetValue(connectionType, out title);
             for (int n = 0; n < MainTabs.TabPages.Count; n++)
             {
                 MainTabs.SelectedIndex = n;
-                if (MainTabs.SelectedTab.Text == str)
+                if (MainTabs.SelectedTab.Text == title)
                 {
                     tabIndex = n;
                     break;

@@ -490,10 +490,10 @@ namespace BelreNia
                 message = "";
                 resultPrinterId = "";
                 resultTypeId = "";
-                int cnt = 1;
+                int retries = 1;
                 // The loop runs at most twice: the first failure triggers a printer reset and one
                 // resend, the second failure is final.
-                for (int i = 0; i <= cnt; ++i)
+                for (int i = 0; i <= retries; ++i)
                 {
                     // Byte 2 of the shared GET_PRINTER_ID buffer picks the field: 1 asks for the
                     // printer ID, 2 for the type ID. The buffer is modified in place, so it holds

@@ -459,8 +459,7 @@ namespace BelreNia
                     foreach (object obj in SecurityModeComboBox.Items)
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
-                        int key = item.Key;
-                        if (key.ToString() == receivedData.securityMode)
+                        if (item.Key.ToString() == receivedData.securityMode)
                         {
                             SecurityModeComboBox.SelectedIndex = SecurityModeComboBox.FindStringExact(item.Value);
                         }
@@ -471,8 +470,7 @@ namespace BelreNia
                     foreach (object obj in AssociationModelComboBox.Items)
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
-                        int key = item.Key;
-                        if (key.ToString() == receivedData.associationModel)
+                        if (item.Key.ToString() == receivedData.associationModel)
                         {
                             AssociationModelComboBox.SelectedIndex = AssociationModelComboBox.FindStringExact(item.Value);
                         }
@@ -483,8 +481,7 @@ namespace BelreNia
                     foreach (object obj in ProfileModeComboBox.Items)
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
-                        int key = item.Key;
-                        if (key.ToString() == receivedData.profileMode)
+                        if (item.Key.ToString() == receivedData.profileMode)
                         {
                             ProfileModeComboBox.SelectedIndex = ProfileModeComboBox.FindStringExact(item.Value);
                         }
@@ -495,8 +492,7 @@ namespace BelreNia
                     foreach (object obj in InquiryResponseComboBox.Items)
                     {
                         KeyValuePair<int, string> item = (KeyValuePair<int, string>)obj;
-                        int key = item.Key;
-                        if (key.ToString() == receivedData.inquiryResponse)
+                        if (item.Key.ToString() == receivedData.inquiryResponse)
                         {
                             InquiryResponseComboBox.SelectedIndex = InquiryResponseComboBox.FindStringExact(item.Value);
                         }
