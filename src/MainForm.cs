@@ -91,7 +91,7 @@ namespace BelreNia
 
 		private uint PrinterStatus;
 
-		private static UIntPtr RegistryKeyHandle = new UIntPtr(0x80000002u);
+		private static UIntPtr RegistryKeyHandle = new UIntPtr(unchecked((uint)Microsoft.Win32.RegistryHive.LocalMachine));
 
 		private char[] SplitChars;
 
