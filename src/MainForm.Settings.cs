@@ -148,26 +148,26 @@ namespace BelreNia
                     }
                     receivedData.receiveTimeout = BitConverter.ToUInt16(timeoutBytes.ToArray(), 0).ToString("00000");
                 }
-                // USB serial-number mode decoding. Byte 0 == 0 gives 0. Otherwise byte 2 == 0
-                // gives 1. Byte 2 == 1 gives 3 if byte 3 is 0, else 2 with custom text. Any other
-                // byte 2 gives 0.
+                // USB serial-number mode decoding. Byte 0 == 0 gives CURRENT. Otherwise byte 2 == 0
+                // gives PRN_SERIAL. Byte 2 == 1 gives CLEAR if byte 3 is 0, else INPUT with custom
+                // text. Any other byte 2 gives CURRENT.
                 if (fileData.iSerialNumber[0] == 0)
                 {
-                    receivedData.usb_radioButtonPos = 0;
+                    receivedData.usb_radioButtonPos = (int)BaseInfo.iSerialSettingType.CURRENT;
                 }
                 else if (fileData.iSerialNumber[2] == 0)
                 {
-                    receivedData.usb_radioButtonPos = 1;
+                    receivedData.usb_radioButtonPos = (int)BaseInfo.iSerialSettingType.PRN_SERIAL;
                 }
                 else if (fileData.iSerialNumber[2] == 1)
                 {
                     if (fileData.iSerialNumber[3] == 0)
                     {
-                        receivedData.usb_radioButtonPos = 3;
+                        receivedData.usb_radioButtonPos = (int)BaseInfo.iSerialSettingType.CLEAR;
                     }
                     else
                     {
-                        receivedData.usb_radioButtonPos = 2;
+                        receivedData.usb_radioButtonPos = (int)BaseInfo.iSerialSettingType.INPUT;
                         List<byte> serialBytes = new List<byte>();
                         // Takes the text from index 3 up to but not including the last byte, then
                         // strips NULs.
@@ -181,7 +181,7 @@ namespace BelreNia
                 }
                 else
                 {
-                    receivedData.usb_radioButtonPos = 0;
+                    receivedData.usb_radioButtonPos = (int)BaseInfo.iSerialSettingType.CURRENT;
                 }
                 receivedData.baudrate = fileData.baudRate[fileData.baudRate.Length - 1].ToString();
                 receivedData.parity = fileData.parity[fileData.parity.Length - 1].ToString();
@@ -738,21 +738,19 @@ namespace BelreNia
                 }
                 if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
-                    // The positions are those ApplyFileData decodes: 0 current, 1 printer serial
-                    // number, 2 input, 3 clear.
                     switch (receivedData.usb_radioButtonPos)
                     {
-                        case 0:
+                        case (int)BaseInfo.iSerialSettingType.CURRENT:
                             CurrentRadio.Checked = true;
                             break;
-                        case 1:
+                        case (int)BaseInfo.iSerialSettingType.PRN_SERIAL:
                             PrinterSerialRadio.Checked = true;
                             break;
-                        case 2:
+                        case (int)BaseInfo.iSerialSettingType.INPUT:
                             InputRadio.Checked = true;
                             SerialNumberBox.Text = receivedData.inputiSerialNumber;
                             break;
-                        case 3:
+                        case (int)BaseInfo.iSerialSettingType.CLEAR:
                             ClearRadio.Checked = true;
                             break;
                     }
